@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public static class Help {
+    public enum Fill { Default, Parent, Child };
+    public static bool FillComponent<T>(this GameObject ob, ref T obj, Fill fill = Fill.Default) {
+        if (ob == null) return false;
+        switch (fill) {
+            case Fill.Default:
+                obj = ob.GetComponent<T>();
+                break;
+            case Fill.Parent:
+                obj = ob.GetComponentInParent<T>();
+                break;
+            case Fill.Child:
+                obj = ob.GetComponentInChildren<T>();
+                break;
+        }
+        if (obj == null) {
+            System.Type t = typeof(T);
+            Debug.LogWarning("Make shure " + t.Name + " is attached to " + ob.name + "!");
+            return false;
+        }
+        return true;
+    }
+
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace Zalmera
+{
+    public class RightDoor : MonoBehaviour
+    {
+
+        public Door door;
+        PickController pc;
+
+	    void Start () {
+	       pc = GetComponent<PickController>();
+            pc.OnMouseDown += HandleMouseDown;
+	    }
+
+        void HandleMouseDown()
+        {
+            door.CloseDoor();
+        }
+    }
+
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace Zalmera {
+    public class ItemSupport:MonoBehaviour{
+        public Transform start;
+        public int start_order;
+        public Transform end;
+        public int end_order;
+        public bool FlipOnSnap;
+
+        void Awake() {
+            SnapToSupport.supports.Add(this);
+        }
+
+        void OnDrawGizmos() {
+            if(start!=null && end!=null) {
+                Gizmos.color = Color.blue;
+                Gizmos.DrawLine(start.position, end.position);
+                GUIStyle s = new GUIStyle();
+                s.normal.textColor = Color.blue;
+            }
+        }
+    }
+}
