@@ -97,7 +97,7 @@ namespace Zalmera
                 }
                 if (holdingOffsetRightHand != Vector2.zero)
                 {
-                    if ((con).GetComponentInParent<CharController>().CharType == CharController.CharacterType.ADULT || (con).GetComponentInParent<CharController>().CharType == CharController.CharacterType.MOM)
+                    if ((con).GetComponentInParent<CharController>().CharType == CharController.CharacterType.DAD || (con).GetComponentInParent<CharController>().CharType == CharController.CharacterType.MOM)
                     {
                         pc.HoldingOffsetX = holdingOffsetRightHand.x;
                         pc.HoldingOffsetY = holdingOffsetRightHand.y;
@@ -129,7 +129,7 @@ namespace Zalmera
                 }
                 if (holdingOffsetLeftHand != Vector2.zero)
                 {
-                    if ((con).GetComponentInParent<CharController>().CharType == CharController.CharacterType.ADULT || (con).GetComponentInParent<CharController>().CharType == CharController.CharacterType.MOM)
+                    if ((con).GetComponentInParent<CharController>().CharType == CharController.CharacterType.DAD || (con).GetComponentInParent<CharController>().CharType == CharController.CharacterType.MOM)
                     {
                         pc.HoldingOffsetX = holdingOffsetLeftHand.x;
                         pc.HoldingOffsetY = holdingOffsetLeftHand.y;

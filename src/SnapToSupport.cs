@@ -119,9 +119,9 @@ namespace Zalmera
         // Use this for initialization
         void Start()
         {
-            Help.FillComponent<PickController>(gameObject, out pc);
-            Help.FillComponent(gameObject, out rigid);
-            Help.FillComponent(gameObject, out setup);
+            Help.FillComponent<PickController>(gameObject, ref pc);
+            Help.FillComponent(gameObject, ref rigid);
+            Help.FillComponent(gameObject, ref setup);
 
             pc.OnMouseDrag += OnDraggHandler;
             pc.OnMouseUp += OnMouseUpHandler;

@@ -197,7 +197,7 @@ namespace Zalmera
 			if(setZtoZero)
 				target = new Vector3(target.x, target.y, 0);
 
-			if(tagName== TagName.CharHead || tagName == TagName.CharHandR)
+			if(tagName== TagName.CharHandL || tagName == TagName.CharHandR)
 			{
 				target.y += pc.HoldingOffsetY;
 				target.x += pc.HoldingOffsetX;

@@ -104,7 +104,7 @@ namespace Zalmera
 		{
 			if (pc.GetComponentInParent<Container> ().tagName == TagName.CharHandR) {
 				pc.transform.localScale = flipRight;
-				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.MALE) {
+				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.DAD) {
 					pc.transform.localPosition = offsetRightMaleStanding;
 					pc.transform.localEulerAngles = angleRightMaleStanding;
 				}
@@ -125,7 +125,7 @@ namespace Zalmera
 			}
 			if (pc.GetComponentInParent<Container> ().tagName == TagName.CharHandL) {
 				pc.transform.localScale = flipLeft;
-				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.MALE) {
+				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.DAD) {
 					pc.transform.localPosition = offsetLeftMaleStanding;
 					pc.transform.localEulerAngles = angleLeftMaleStanding;
 				}
@@ -158,7 +158,7 @@ namespace Zalmera
 		{
 			if (pc.GetComponentInParent<Container> ().tagName == TagName.CharHandR) {
 				pc.transform.localScale = flipRight;
-				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.MALE) {
+				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.DAD) {
 					pc.transform.localPosition = offsetRightMaleSitting;
 					pc.transform.localEulerAngles = angleRightMaleSitting;
 				}
@@ -179,7 +179,7 @@ namespace Zalmera
 			}
 			if (pc.GetComponentInParent<Container> ().tagName == TagName.CharHandL) {
 				pc.transform.localScale = flipLeft;
-				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.MALE) {
+				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.DAD) {
 					pc.transform.localPosition = offsetLeftMaleStanding;
 					pc.transform.localEulerAngles = angleLeftMaleStanding;
 				}

@@ -1,4 +1,3 @@
-using Zalmera.Minigames.Quiz;
 using System;
 using System.Collections;
 using System.Collections.Generic;

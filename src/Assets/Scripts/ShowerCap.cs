@@ -48,7 +48,7 @@ public class ShowerCap : MonoBehaviour {
 	
 	void HandleMouseUp (){
 		
-			if((pc.GetComponentInParent<Container>()== null) || (pc.GetComponentInParent<Container>()!= null && (pc.GetComponentInParent<Container>().tagName == TagName.CabinetKitchen || pc.GetComponentInParent<Container>().tagName == TagName.Untagged || pc.GetComponentInParent<Container>().tagName == TagName.CharHandR))){
+			if((pc.GetComponentInParent<Container>()== null) || (pc.GetComponentInParent<Container>()!= null && (pc.GetComponentInParent<Container>().tagName == TagName.CabinetKitchen || pc.GetComponentInParent<Container>().tagName == TagName.CharHandL || pc.GetComponentInParent<Container>().tagName == TagName.CharHandR))){
 				onHead.enabled=false;
 				inHand.enabled=true;
 			}

@@ -48,7 +48,7 @@ namespace Zalmera
 
         void HandleAccepted(Container con)
         {
-            if (con.tagName == TagName.Default || con.tagName == TagName.CharHandR) {
+            if (con.tagName == TagName.CharHandL || con.tagName == TagName.CharHandR) {
                 defaultSoundPosition = anima.ac.transform.position;
                 cc = GetComponentInParent<CharController>();
                 GetComponentInParent<CharController>().GetComponent<PickController>().OnMouseDrag += HandleCharDrag;
@@ -58,7 +58,7 @@ namespace Zalmera
 
         void HandleRemoved(Container con)
         {
-            if (con.tagName == TagName.Default || con.tagName == TagName.CharHandR)
+            if (con.tagName == TagName.CharHandL || con.tagName == TagName.CharHandR)
             {
                 GetComponentInParent<CharController>().GetComponent<PickController>().OnMouseDrag -= HandleCharDrag;
                 GetComponentInParent<CharController>().visibilityObject.OnVisibility -= HandleVisibility;

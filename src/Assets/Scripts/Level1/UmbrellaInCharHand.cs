@@ -53,7 +53,7 @@ namespace Zalmera
         void HandleMouseDragCollHit(Container con)
         {
 			//!if there is a collision with the touch fill a variable
-            if ((con.tagName == TagName.CharHandR || con.tagName == TagName.Default) )
+            if ((con.tagName == TagName.CharHandR || con.tagName == TagName.CharHandL) )
             {
 				//!if the container is empty do the rotation of the umbrella
                 if (con.IsEmpty)
@@ -69,7 +69,7 @@ namespace Zalmera
                 isOpened = true;
                 transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
                 transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
-                if (con.tagName == TagName.Default)
+                if (con.tagName == TagName.CharHandL)
                 {
                     transform.localScale = new Vector3(-1, 1, 1);
                 }
@@ -101,7 +101,7 @@ namespace Zalmera
         void HandleAccepted(Container con)
         {
 			//!if the container is the Charactesrs hand
-            if (con.tagName == TagName.CharHandR || con.tagName == TagName.Default)
+            if (con.tagName == TagName.CharHandR || con.tagName == TagName.CharHandL)
             {
 				//!change the sprite and the hitbox
                 transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;

@@ -52,7 +52,7 @@ public class TowelPosition : MonoBehaviour
                 GetComponent<BoxCollider2D>().offset = defaultBoxColliderOffset;
                 GetComponent<BoxCollider2D>().size = defaultBoxColliderSize;
             }
-            if(GetComponentInParent<Container>().tagName == TagName.NoneTag || GetComponentInParent<Container>().tagName == TagName.CharHandR)
+            if(GetComponentInParent<Container>().tagName == TagName.CharHandL || GetComponentInParent<Container>().tagName == TagName.CharHandR)
             {
                 onGround.enabled = false;
                 inHand.enabled = true;

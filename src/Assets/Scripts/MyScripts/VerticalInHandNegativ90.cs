@@ -68,7 +68,7 @@ public class VerticalInHandNegativ90 : MonoBehaviour
             pc.transform.eulerAngles = new Vector3(0,0,-90);
             pc.RecalculateBounds();
             pc.transform.localPosition = offset;
-        }else if(con.tagName != TagName.NoneTag && con.tagName != TagName.CharHandR ){
+        }else if(con.tagName != TagName.CharHandL && con.tagName != TagName.CharHandR ){
             pc.transform.eulerAngles = new Vector3(0,0,0f);
         }
     }

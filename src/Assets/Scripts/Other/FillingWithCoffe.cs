@@ -32,7 +32,7 @@ namespace Zalmera
                 ac = null;
             }
             if (GetComponentInParent<Container>())
-                if ((GetComponentInParent<Container>().tagName == TagName.Nothing || GetComponentInParent<Container>().tagName == TagName.CharHandR))
+                if ((GetComponentInParent<Container>().tagName == TagName.CharHandL || GetComponentInParent<Container>().tagName == TagName.CharHandR))
                 {
                     transform.localScale = new Vector3(-1, 1, 1);
                     filled = true;

@@ -85,7 +85,7 @@ namespace Zalmera
                 pc.GetComponent<BoxCollider2D>().size = defaultSize;
                 pc.GetComponent<BoxCollider2D>().offset = defaultOffset;
             }
-            if (con.tagName == TagName.Nothing)
+            if (con.tagName == TagName.CharHandL)
             {
                 pc.GetComponentInChildren<SpriteRenderer>().sprite = inShelf;
                 pc.transform.localScale = new Vector3(-1, 1, 1);

@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityEngine.UI.Extensions;
-using MobileNative;
 
 namespace Zalmera
 {
@@ -231,7 +229,7 @@ namespace Zalmera
             }
         }
 
-        public void AddItemToLayout(GameObject obj, MenuLayout.LayoutType layoutType, bool wasDropped, float Offset, Transform background)
+        public void AddItemToLayout(GameObject obj, MenuLayout.LayoutType layoutType, bool wasDropped, float Offset, Transform background = null)
         {
             MenuLayout lay = GetLayout(layoutType);
             if (lay != null && lay.ItemExists(obj) == false && obj.GetComponent<MenuLockItem>().IsLocked == false)

@@ -106,7 +106,7 @@ public class Saxophone : MonoBehaviour {
 	}
 	void HandleRemoved (Container con)
 	{
-		if (con.tagName == TagName.None || con.tagName == TagName.CharHandR) {
+		if (con.tagName == TagName.CharHandL || con.tagName == TagName.CharHandR) {
 			pc.GetComponentInParent<CharController> ().OnChangeState -= HandleCharStance;
 			pc.GetComponentInParent<CharController> ().visibilityObject.GetComponent<Visibiliti> ().OnVisibility -= HandleVisibiliti;
 			pc.GetComponentInParent<CharController> ().GetComponent<PickController> ().OnMouseDrag -= HandleCharDrag;
@@ -143,11 +143,11 @@ public class Saxophone : MonoBehaviour {
 
 	void HandleAccepted (Container con)
 	{
-		if (con.tagName == TagName.CharHandR || con.tagName == TagName.None) {
+		if (con.tagName == TagName.CharHandR || con.tagName == TagName.CharHandL) {
 			if (con.tagName == TagName.CharHandR) {
 				pc.transform.localScale = rightScale;
 			}
-			if (con.tagName == TagName.None) {
+			if (con.tagName == TagName.CharHandL) {
 				pc.transform.localScale = leftScale;
 			}
 			cc = pc.GetComponentInParent<CharController> ();
@@ -207,7 +207,7 @@ public class Saxophone : MonoBehaviour {
 			}
 
 		}
-		if (pc.GetComponentInParent<Container> ().tagName == TagName.None) {
+		if (pc.GetComponentInParent<Container> ().tagName == TagName.CharHandL) {
 			transform.localScale = leftScale;
 			if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.MOM) {
 				pc.transform.localPosition = leftOffsetAdult;
@@ -254,7 +254,7 @@ public class Saxophone : MonoBehaviour {
 			}
 
 		}
-		if (pc.GetComponentInParent<Container> ().tagName == TagName.None) {
+		if (pc.GetComponentInParent<Container> ().tagName == TagName.CharHandL) {
 			transform.localScale = leftScale;
 			if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.MOM) {
 				pc.transform.localPosition = leftOffsetAdult;

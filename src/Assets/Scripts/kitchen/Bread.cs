@@ -119,7 +119,7 @@ namespace Zalmera
 					con.Discard (pc);
 					pc.SetSortingOrderTo (10,"S_PICK");
 				}
-			} else if (con.tagName == TagName.Default || con.tagName == TagName.CharHandR || con.tagName == TagName.CabinetKitchen) {
+			} else if (con.tagName == TagName.CharHandL || con.tagName == TagName.CharHandR || con.tagName == TagName.CabinetKitchen) {
 				transform.position = transform.position + new Vector3(0,0,-0.01f);
 				if (toasted) {
 					toast.enabled = false;

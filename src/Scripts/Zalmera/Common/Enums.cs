@@ -179,7 +179,8 @@ namespace Zalmera
         SugarLid,
         SeedKiller,
         BowlForCereal,
-        BuckContainer
+        BuckContainer,
+        PotContainer
 	}
     public enum BrushSize
     {

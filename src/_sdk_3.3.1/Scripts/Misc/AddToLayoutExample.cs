@@ -141,7 +141,7 @@ namespace Zalmera
         {
             print("####: HandleLoadScene");
 
-            if (crosspromoDownloadedTime < Time.time && type == Scene.Type.Menu && Singleton<ParseController>.instance != null)
+            if (crosspromoDownloadedTime < Time.time && type == Scene.Type.MainMenu && Singleton<ParseController>.instance != null)
             {
                 Singleton<ParseController>.instance.ClearForReload();
                 Singleton<ParseController>.instance.GetCrossMarketingObjects();

@@ -32,7 +32,7 @@ public class Binocular : MonoBehaviour
                 con.Discard(pc);
             }
         }
-        else if(con.tagName == TagName.NoneTag || con.tagName == TagName.CharHandR || con.tagName == TagName.CabinetKitchen){
+        else if(con.tagName == TagName.CharHandL || con.tagName == TagName.CharHandR || con.tagName == TagName.CabinetKitchen){
             inHand.enabled = false;
             onShelf.enabled = true;
             lenses.enabled = false;

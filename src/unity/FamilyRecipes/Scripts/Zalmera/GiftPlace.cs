@@ -18,7 +18,7 @@ namespace Zalmera
 
 			Vector3 endPosition = Vector3.zero;
 
-			if (ob.GetComponent<GiftItem>().position == GiftItem.Position.Left)
+			if (ob.GetComponent<GiftItem>().position == GiftItem.GiftPosition.Left)
 			{
 				endPosition = new Vector3(GetMaxPosition(true), Camera.main.transform.position.y, Camera.main.transform.position.z);
 			}

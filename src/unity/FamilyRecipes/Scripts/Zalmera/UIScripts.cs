@@ -18,7 +18,7 @@ namespace Zalmera
 		
 		void HandleOnStateChange (CharController.StanceTypes stanceType)
 		{
-			if(stanceType == CharController.StanceTypes.Blanked){
+			if(stanceType == CharController.StanceTypes.STANDING){
 				GetComponent<SpriteRenderer>().enabled = false;
 				CancelInvoke();
 				InvokeRepeating("Blinking",Random.Range(5,10),Random.Range(10,13));

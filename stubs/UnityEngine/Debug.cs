@@ -1,0 +1,27 @@
+// Stand-in for Unity's UnityEngine.Debug (the engine is not available here): prints to the console.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Console.WriteLine(message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Console.WriteLine("Warning: " + message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.Error.WriteLine("Error: " + message);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f)
+        {
+        }
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for Unity's UnityEngine.Bounds (engine not available here): axis-aligned bounding box stored as center and extents.
+using System;
+
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        private Vector3 m_Center;
+        private Vector3 m_Extents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            m_Center = center;
+            m_Extents = size * 0.5f;
+        }
+
+        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
+        public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
+        public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
+        public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+
+        public void SetMinMax(Vector3 min, Vector3 max)
+        {
+            m_Extents = (max - min) * 0.5f;
+            m_Center = min + m_Extents;
+        }
+
+        public bool Contains(Vector3 point)
+        {
+            Vector3 lo = min, hi = max;
+            return point.x >= lo.x && point.x <= hi.x
+                && point.y >= lo.y && point.y <= hi.y
+                && point.z >= lo.z && point.z <= hi.z;
+        }
+
+        public bool Intersects(Bounds bounds)
+        {
+            Vector3 lo = min, hi = max, otherLo = bounds.min, otherHi = bounds.max;
+            return lo.x <= otherHi.x && hi.x >= otherLo.x
+                && lo.y <= otherHi.y && hi.y >= otherLo.y
+                && lo.z <= otherHi.z && hi.z >= otherLo.z;
+        }
+
+        public void Encapsulate(Vector3 point)
+        {
+            SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
+        }
+
+        public void Encapsulate(Bounds bounds)
+        {
+            Encapsulate(bounds.m_Center - bounds.m_Extents);
+            Encapsulate(bounds.m_Center + bounds.m_Extents);
+        }
+
+        public override string ToString()
+        {
+            return "Center: " + m_Center + ", Extents: " + m_Extents;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Unity's UnityEngine.SystemInfo (the engine is not available here): this machine's
+// name as the device id, and its operating system.
+using System;
+
+namespace UnityEngine
+{
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
+
+        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+    }
+}

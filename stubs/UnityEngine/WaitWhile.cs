@@ -1,0 +1,17 @@
+// Stand-in for Unity's UnityEngine.WaitWhile (the engine is not available here).
+using System;
+
+namespace UnityEngine
+{
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+
+        public WaitWhile(Func<bool> predicate)
+        {
+            this.predicate = predicate;
+        }
+
+        public override bool keepWaiting { get { return predicate(); } }
+    }
+}
