@@ -99,8 +99,8 @@ namespace UnityEngine
             {
                 Transform old = _transform;
                 Transform t = (Transform)c;
-                t.CopyLocal(old);
                 t.TakeHierarchyOf(old);
+                t.CopyLocal(old);
                 components[components.IndexOf(old)] = t;
                 _transform = t;
                 return t;

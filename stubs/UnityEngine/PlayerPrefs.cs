@@ -49,7 +49,7 @@ namespace UnityEngine
 
         static void Set(string key, string value)
         {
-            Values[key] = value;
+            Values[key] = value ?? "";
             Save();
         }
 

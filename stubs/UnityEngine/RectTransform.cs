@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.RectTransform (the engine is not available here): a rectangle
-// laid out in its parent's rectangle by anchors, pivot, size delta and anchored position. A root
-// rectangle (a screen-space canvas) sits in the screen, one world unit a pixel.
+// laid out in its parent's rectangle by anchors, pivot, size delta and anchored position, which it
+// keeps as Unity does (its local position follows from them). A root rectangle (a screen-space
+// canvas) sits in the screen, one world unit a pixel.
 namespace UnityEngine
 {
     public class RectTransform : Transform
@@ -9,6 +10,8 @@ namespace UnityEngine
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100f, 100f);
+        public Vector2 anchoredPosition;
+        float z;
 
         Rect ParentRect
         {
@@ -39,14 +42,31 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 anchoredPosition
+        public override Vector3 localPosition
         {
-            get { return (Vector2)localPosition - AnchorReference; }
+            get
+            {
+                Vector2 p = AnchorReference + anchoredPosition;
+                return new Vector3(p.x, p.y, z);
+            }
             set
             {
-                Vector2 p = AnchorReference + value;
-                localPosition = new Vector3(p.x, p.y, localPosition.z);
+                anchoredPosition = (Vector2)value - AnchorReference;
+                z = value.z;
             }
+        }
+
+        internal override void CopyLocal(Transform other)
+        {
+            RectTransform r = other as RectTransform;
+            if (r != null)
+            {
+                anchorMin = r.anchorMin;
+                anchorMax = r.anchorMax;
+                pivot = r.pivot;
+                sizeDelta = r.sizeDelta;
+            }
+            base.CopyLocal(other);
         }
 
         public Vector2 offsetMin

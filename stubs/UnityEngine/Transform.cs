@@ -10,9 +10,15 @@ namespace UnityEngine
         Transform _parent;
         internal List<Transform> children = new List<Transform>();
 
-        public Vector3 localPosition;
+        Vector3 _localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
+
+        public virtual Vector3 localPosition
+        {
+            get { return _localPosition; }
+            set { _localPosition = value; }
+        }
 
         public Transform parent
         {
@@ -125,7 +131,7 @@ namespace UnityEngine
                 p.children.Add(this);
         }
 
-        internal void CopyLocal(Transform other)
+        internal virtual void CopyLocal(Transform other)
         {
             localPosition = other.localPosition;
             localRotation = other.localRotation;
