@@ -1,0 +1,6 @@
+using Parse;
+
+/* Parse table "fish", registered by ParseController */
+[ParseClassName("fish")]
+public class fish : ParseObject {
+}
