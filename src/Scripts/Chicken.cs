@@ -68,7 +68,7 @@ namespace Zalmera
         public void HandleAccepted(Container con)
         {
             if ((con.tagName == TagName.Stove && con.GetComponentInParent<StowContainer>().isOn)
-                || (con.tagName == TagName.OvenSocket && con.transform.parent.GetComponentInChildren<OvenDoor>().isOpen == false))
+                || (con.tagName == TagName.OvenSocket && con.transform.parent.GetComponentInChildren<DoorHandeler>().isOpen == false))
             {
                 if (canBeCooked)
                 {

@@ -51,7 +51,7 @@ namespace Zalmera
 						//--- if it is not empty
 							if(chickenRibs.GetComponentInChildren<Chicken>() != null)
 							{
-									if(chickenRibs.transform.parent.GetComponentInChildren<OvenDoor>().isOpen == false)
+									if(chickenRibs.transform.parent.GetComponentInChildren<DoorHandeler>().isOpen == false)
 									{
 										chickenRibs.GetComponentInChildren<Chicken>().StartAnimation ();
 									

@@ -45,8 +45,8 @@ namespace Zalmera
         {
             if (con.tagName == TagName.FirePlaceFire) {
                 Invoke("DestroyingObject", 3f);
-                con.GetComponent<FireSocket>().CancelInvoke("StopFire");
-                con.GetComponent<FireSocket>().Invoke("StopFire", 300f);
+                con.GetComponent<FireSocket>().fire.GetComponent<FireIsOn>().CancelInvoke("StopFire");
+                con.GetComponent<FireSocket>().fire.GetComponent<FireIsOn>().Invoke("StopFire", 300f);
             }
         }
 

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Zalmera
+{
+    public class GarageSeeds : MonoBehaviour
+    {
+        public bool isLocked;
+        public int seed;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Zalmera
+{
+    public class Flask : MonoBehaviour
+    {
+        public Color flask_Color;
+    }
+}
