@@ -5,7 +5,7 @@ namespace Zalmera
     public class RightDoor : MonoBehaviour
     {
 
-        public Door door;
+        public DoorHandeler door;
         PickController pc;
 
 	    void Start () {

@@ -12,6 +12,15 @@ namespace Zalmera {
             SnapToSupport.supports.Add(this);
         }
 
+        //! distance from point to the segment start-end (in x and y); closest: the nearest point on it, at point's z
+        public float FindDistanceToSegment(Vector3 point, out Vector3 closest) {
+            Vector2 a = start.position;
+            Vector2 ab = (Vector2)end.position - a;
+            float t = Mathf.Clamp01(Vector2.Dot((Vector2)point - a, ab) / ab.sqrMagnitude);
+            closest = new Vector3(a.x + ab.x * t, a.y + ab.y * t, point.z);
+            return Vector2.Distance(point, closest);
+        }
+
         void OnDrawGizmos() {
             if(start!=null && end!=null) {
                 Gizmos.color = Color.blue;

@@ -38,5 +38,10 @@ namespace Zalmera {
 				}
 			}
 		}
+
+		public void CloseDoor()
+		{
+			if ( isOpen ) HandleMouseDown();
+		}
 	}
 }
