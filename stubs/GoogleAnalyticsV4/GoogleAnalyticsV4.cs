@@ -6,7 +6,7 @@ using UnityEngine;
 public class GoogleAnalyticsV4 : MonoBehaviour
 {
     public static GoogleAnalyticsV4 instance;
-    public static readonly List<string> Screens = new List<string>();
+    public readonly List<string> Screens = new List<string>();
 
     void Awake()
     {

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.AudioSource (the engine is not available here): state only;
-// once played it is playing until its clip's length has passed, unless it loops.
+// once played it is playing until its clip's length has passed (pauses not
+// counted), unless it loops.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -15,6 +16,7 @@ namespace UnityEngine
         public float maxDistance = 500f;
         bool playing;
         bool paused;
+        float pausedAt;
         float startedAt;
         float delay;
 
@@ -63,11 +65,15 @@ namespace UnityEngine
 
         public void Pause()
         {
+            if (!paused)
+                pausedAt = Time.time;
             paused = true;
         }
 
         public void UnPause()
         {
+            if (paused)
+                startedAt += Time.time - pausedAt;
             paused = false;
         }
     }

@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         internal static readonly List<Exception> Errors = new List<Exception>();
         internal static bool endOfFrame;
 
@@ -93,7 +93,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMessage(Type type, string name)
         {
-            string key = type.FullName + ":" + name;
+            var key = (type, name);
             MethodInfo found;
             if (messages.TryGetValue(key, out found))
                 return found;
