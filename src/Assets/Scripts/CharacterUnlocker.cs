@@ -38,8 +38,19 @@ namespace Zalmera
 
         public void BuyThis()
         {
+            MaturityTest.Instance.TestCompleted = TestCompleted;
             MaturityTest.Instance.BeginTest();
             this.transform.localScale = Vector3.zero;
+        }
+
+        void TestCompleted(bool passed)
+        {
+            if (passed && InAppBilling.Purchase(locked.name))
+            {
+                GameManager.Instance.IAPCollected++;
+                UnlockLastItem();
+                SaveManager.Instance.SaveGame();
+            }
         }
 
         public void TryToUnlock(GameObject lo,Texture txt,float price)

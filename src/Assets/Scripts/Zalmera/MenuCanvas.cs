@@ -232,7 +232,7 @@ namespace Zalmera
         public void AddItemToLayout(GameObject obj, MenuLayout.LayoutType layoutType, bool wasDropped, float Offset, Transform background = null)
         {
             MenuLayout lay = GetLayout(layoutType);
-            if (lay != null && lay.ItemExists(obj) == false && obj.GetComponent<MenuLockItem>().IsLocked == false)
+            if (lay != null && lay.ItemExists(obj) == false)
             {
                 StartCoroutine(waitEndOfFrame(obj, lay, wasDropped, Offset, background));
             }

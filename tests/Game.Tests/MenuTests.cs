@@ -1,0 +1,127 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+using Zalmera;
+
+namespace Game.Tests
+{
+    public class MenuTests : HouseTest
+    {
+        // The scene's part for the menu: every character has its visibility marker (it tells when
+        // the character leaves the camera's view), the thumbnail prefabs are assets, the buttons are
+        // drawn over the trays, and the Reset button is in the scene active, for its script to hide it.
+        internal static void Build(House house)
+        {
+            GameObject assets = new GameObject("Assets");
+            assets.SetActive(false);
+            GameObject marker = House.Child(assets, "Visibility", Vector3.zero);
+            marker.AddComponent<SpriteRenderer>().sprite = House.Blank(1f, 1f);
+            marker.AddComponent<Visibiliti>();
+            foreach (CharController character in house.Room.GetComponentsInChildren<CharController>(true))
+                character.visibilityPrefab = marker;
+            foreach (MenuLayout layout in house.Layouts)
+            {
+                layout.itemPrefab.transform.SetParent(assets.transform, false);
+                layout.itemPrefab.SetActive(true);
+            }
+            Button(house, MenuButton.ButtonType.Characters).transform.parent.SetAsLastSibling();
+            Button(house, MenuButton.ButtonType.Reset).gameObject.SetActive(true);
+        }
+
+        internal static MenuButton Button(House house, MenuButton.ButtonType type)
+        {
+            return house.Menu.GetComponentsInChildren<MenuButton>(true).First(b => b.buttonType == type);
+        }
+
+        internal static Vector2 OnScreen(Component ui)
+        {
+            var corners = new Vector3[4];
+            ((RectTransform)ui.transform).GetWorldCorners(corners);
+            return (corners[0] + corners[2]) / 2f;
+        }
+
+        internal static void TapUi(Component ui)
+        {
+            EngineHost.MovePointer(OnScreen(ui));
+            EngineHost.Press();
+            EngineHost.Step();
+            EngineHost.Release();
+            EngineHost.Run(1f);
+        }
+
+        internal static void DragOnScreen(Vector2 from, Vector2 to)
+        {
+            EngineHost.MovePointer(from);
+            EngineHost.Press();
+            EngineHost.Step();
+            for (int i = 1; i <= 20; i++)
+            {
+                EngineHost.MovePointer(Vector2.Lerp(from, to, i / 20f));
+                EngineHost.Step();
+            }
+            EngineHost.Release();
+            EngineHost.Run(0.5f);
+        }
+
+        [Fact]
+        public void TraysOpenAndCloseACharacterGoesToItsTrayAndBackAndHomeLeaves()
+        {
+            Build(house);
+            house.Load();
+            EngineHost.Run(1f);
+            MenuLayout characters = house.Layouts[0], clothes = house.Layouts[1];
+
+            TapUi(Button(house, MenuButton.ButtonType.Clothes));
+            Assert.False(clothes.isHidden);
+            TapUi(Button(house, MenuButton.ButtonType.Characters));
+            Assert.True(clothes.isHidden);
+            Assert.False(characters.isHidden);
+
+            DragOnScreen(house.Camera.WorldToScreenPoint(house.Mom.transform.position), new Vector2(800f, 120f));
+            Assert.False(house.Mom.gameObject.activeSelf);
+            MenuLayoutItem thumbnail = Assert.Single(characters.layoutItems);
+            Assert.Same(house.Mom.gameObject, thumbnail.worldObject);
+
+            DragOnScreen(OnScreen(thumbnail), new Vector2(800f, 600f));
+            Assert.Empty(characters.layoutItems);
+            Assert.True(house.Mom.gameObject.activeInHierarchy);
+            Assert.Same(house.Floor.transform, house.Mom.transform.parent);
+
+            TapUi(Button(house, MenuButton.ButtonType.GoHome));
+            Assert.True(characters.isHidden);
+            Assert.Equal(Scene.Type.MainMenu, house.Screens.SelectedScene);
+            Assert.False(house.Menu.MenuIsActive);
+            NoErrors();
+        }
+
+        [Fact]
+        public void ResetShowsOnlyInTheCellarAndStartsANewGameKeepingPurchases()
+        {
+            Build(house);
+            GameManager game = house.Game;
+            game.StarsColected = 4;
+            game.HeartsCollected = 5;
+            game.IAPCollected = 1;
+            game.UnlockedItemsID.Add(3);
+            house.Load();
+            MenuButton reset = Button(house, MenuButton.ButtonType.Reset), home = Button(house, MenuButton.ButtonType.GoHome);
+            Assert.False(reset.gameObject.activeSelf);
+
+            house.Screens.GoToScene(Scene.Type.Celler);
+            Assert.True(reset.gameObject.activeSelf);
+            Assert.False(home.gameObject.activeSelf);
+            TapUi(reset);
+
+            game.StarsColected = 9;
+            house.Save.LoadGame();
+            Assert.Equal(new[] { 0, 0, 1 }, new[] { game.StarsColected, game.HeartsCollected, game.IAPCollected });
+            Assert.Empty(game.UnlockedItemsID);
+            Assert.Equal("X0", house.Menu.StarsAmmount.text);
+            house.Screens.GoToScene(Scene.Type.FirstFloor);
+            Assert.False(reset.gameObject.activeSelf);
+            Assert.True(home.gameObject.activeSelf);
+            NoErrors();
+        }
+    }
+}
