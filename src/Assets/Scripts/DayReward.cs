@@ -125,6 +125,7 @@ namespace Zalmera
             GameManager.Instance.HeartsCollected++;
             SaveManager.Instance.SaveGame();
             MenuCanvas.Instance.UpdateStarsAmmount();
+            Giftbar.Instance.UpdateHearts();
 
 
             Destroy(ob.gameObject);

@@ -64,6 +64,7 @@ namespace Zalmera
             GameManager.Instance.HeartsCollected++;
             SaveManager.Instance.SaveGame();
             MenuCanvas.Instance.UpdateStarsAmmount();
+            Giftbar.Instance.UpdateHearts();
             transform.position = StartPos;
             transform.localScale = Vector3.one;
             gameObject.SetActive(false);
