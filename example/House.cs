@@ -14,6 +14,7 @@ namespace Example
         public const float CameraY = 7.68f;
 
         readonly List<GameObject> roots = new List<GameObject>();
+        readonly GameObject assets;
         public SoundManager Sound;
         public GameManager Game;
         public SaveManager Save;
@@ -32,6 +33,8 @@ namespace Example
         {
             EngineHost.Reset();
             EngineHost.SetScreen(ScreenWidth, ScreenHeight);
+            assets = new GameObject("Assets");
+            assets.SetActive(false);
 
             Root("EventsManager").AddComponent<EventsManager>();
             Game = Root("GameManager").AddComponent<GameManager>();
@@ -120,13 +123,14 @@ namespace Example
             MenuButton clothes = Button(buttons, "Clothes", new Vector2(0f, 0f), MenuButton.ButtonType.Clothes);
             MenuButton games = Button(buttons, "Games", new Vector2(200f, 0f), MenuButton.ButtonType.Games);
             Button(canvas, "Home", new Vector2(-580f, 420f), MenuButton.ButtonType.GoHome);
-            Button(canvas, "Reset", new Vector2(-460f, 420f), MenuButton.ButtonType.Reset).gameObject.SetActive(false);
+            Button(canvas, "Reset", new Vector2(-460f, 420f), MenuButton.ButtonType.Reset);
             Layouts = new[]
             {
                 Layout(canvas, MenuLayout.LayoutType.CharactersLayout, characters),
                 Layout(canvas, MenuLayout.LayoutType.ClothesLayout, clothes),
                 Layout(canvas, MenuLayout.LayoutType.GamesLayout, games)
             };
+            buttons.transform.SetAsLastSibling();
         }
 
         MenuButton Button(GameObject parent, string name, Vector2 position, MenuButton.ButtonType type)
@@ -155,11 +159,10 @@ namespace Example
             return menuLayout;
         }
 
-        // The menu's thumbnail: frame (picture) / holder / item (its lock, with the star price).
+        // The menu's thumbnail, a prefab asset: frame (picture) / holder / item (its lock, with the star price).
         GameObject ItemPrefab()
         {
-            GameObject frame = Ui(null, "Item", Vector2.zero, new Vector2(190f, 190f));
-            frame.SetActive(false);
+            GameObject frame = Ui(assets, "Item", Vector2.zero, new Vector2(190f, 190f));
             frame.AddComponent<RawImage>();
             GameObject holder = Ui(frame, "Holder", Vector2.zero, new Vector2(190f, 190f));
             GameObject item = Ui(holder, "MenuItem", Vector2.zero, new Vector2(190f, 190f));

@@ -9,8 +9,7 @@ namespace Game.Tests
     public class MenuTests : HouseTest
     {
         // The scene's part for the menu: every character has its visibility marker (it tells when
-        // the character leaves the camera's view), the thumbnail prefabs are assets, the buttons are
-        // drawn over the trays, and the Reset button is in the scene active, for its script to hide it.
+        // the character leaves the camera's view).
         internal static void Build(House house)
         {
             GameObject assets = new GameObject("Assets");
@@ -20,13 +19,6 @@ namespace Game.Tests
             marker.AddComponent<Visibiliti>();
             foreach (CharController character in house.Room.GetComponentsInChildren<CharController>(true))
                 character.visibilityPrefab = marker;
-            foreach (MenuLayout layout in house.Layouts)
-            {
-                layout.itemPrefab.transform.SetParent(assets.transform, false);
-                layout.itemPrefab.SetActive(true);
-            }
-            Button(house, MenuButton.ButtonType.Characters).transform.parent.SetAsLastSibling();
-            Button(house, MenuButton.ButtonType.Reset).gameObject.SetActive(true);
         }
 
         internal static MenuButton Button(House house, MenuButton.ButtonType type)
