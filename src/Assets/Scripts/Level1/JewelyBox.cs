@@ -53,7 +53,6 @@ namespace Zalmera
                 pc.GetComponent<Animator>().Play("Close");
                 ballerina.GetComponentInChildren<SpriteRenderer>().enabled = false;
                 ballerina.Play("Default");
-				jewelspc.GetComponentInChildren<SpriteRenderer>().enabled = false;
 
                 if (ac != null && ac.IsPlaying)
                 {
@@ -64,6 +63,7 @@ namespace Zalmera
                 jewelSocket.doNotAcceptAnything = true;
                 if (!jewelSocket.IsEmpty)
                 {
+                    jewelspc.GetComponentInChildren<SpriteRenderer>().enabled = false;
                     jewelspc.DisablePick();
                 }
             }
