@@ -202,9 +202,22 @@ namespace Example
             cc.Accesories = Slot(body, "Accesories", new Vector3(0f, 0.5f, 0f), TagName.CharAccesory);
             cc.Feet = Slot(body, "Feet", new Vector3(0f, -1.8f, 0f), TagName.CharFeet);
             cc.menuPosition = Child(body, "MenuPosition", Vector3.zero).transform;
+            cc.visibilityPrefab = VisibilityPrefab();
             body.AddComponent<MenuLockItem>();
             body.AddComponent<Emotion>().faces = new Sprite[0];
             return cc;
+        }
+
+        // The marker prefab that tells a character when it leaves the camera's view.
+        GameObject VisibilityPrefab()
+        {
+            Transform marker = assets.transform.Find("Visibility");
+            if (marker != null)
+                return marker.gameObject;
+            GameObject visibility = Child(assets, "Visibility", Vector3.zero);
+            visibility.AddComponent<SpriteRenderer>().sprite = Blank(1f, 1f);
+            visibility.AddComponent<Visibiliti>();
+            return visibility;
         }
 
         CharController.CharContainer Slot(GameObject body, string name, Vector3 position, TagName tag)

@@ -19,7 +19,6 @@ namespace Game.Tests
         {
             grandpa = house.Character("Grandpa", CharController.CharacterType.DAD, new Vector3(45f, 3.5f, 0f));
             grandpa.GetComponent<MenuLockItem>().IsLocked = true;
-            MenuTests.Build(house);
             bar = GiftTests.Gifts(house);
             bar.bubbles.otherGifts.Add(bar.bubbles.objects[0]);
 

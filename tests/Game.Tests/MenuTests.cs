@@ -8,19 +8,6 @@ namespace Game.Tests
 {
     public class MenuTests : HouseTest
     {
-        // The scene's part for the menu: every character has its visibility marker (it tells when
-        // the character leaves the camera's view).
-        internal static void Build(House house)
-        {
-            GameObject assets = new GameObject("Assets");
-            assets.SetActive(false);
-            GameObject marker = House.Child(assets, "Visibility", Vector3.zero);
-            marker.AddComponent<SpriteRenderer>().sprite = House.Blank(1f, 1f);
-            marker.AddComponent<Visibiliti>();
-            foreach (CharController character in house.Room.GetComponentsInChildren<CharController>(true))
-                character.visibilityPrefab = marker;
-        }
-
         internal static MenuButton Button(House house, MenuButton.ButtonType type)
         {
             return house.Menu.GetComponentsInChildren<MenuButton>(true).First(b => b.buttonType == type);
@@ -59,7 +46,6 @@ namespace Game.Tests
         [Fact]
         public void TraysOpenAndCloseACharacterGoesToItsTrayAndBackAndHomeLeaves()
         {
-            Build(house);
             house.Load();
             EngineHost.Run(1f);
             MenuLayout characters = house.Layouts[0], clothes = house.Layouts[1];
@@ -90,7 +76,6 @@ namespace Game.Tests
         [Fact]
         public void ResetShowsOnlyInTheCellarAndStartsANewGameKeepingPurchases()
         {
-            Build(house);
             GameManager game = house.Game;
             game.StarsColected = 4;
             game.HeartsCollected = 5;

@@ -281,14 +281,6 @@ namespace Game.Tests
         [Fact]
         public void NewtonsCradleInAHandStopsWhileItsHolderIsOutOfView()
         {
-            GameObject prefabs = House.Child(null, "Prefabs", Vector3.zero);
-            prefabs.SetActive(false);
-            house.Layouts[0].itemPrefab.transform.SetParent(prefabs.transform, false);
-            house.Layouts[0].itemPrefab.SetActive(true);
-            GameObject visibility = House.Child(prefabs, "Visibility", Vector3.zero);
-            visibility.AddComponent<SpriteRenderer>().sprite = House.Blank(1f, 1f);
-            visibility.AddComponent<Visibiliti>();
-            house.Mom.visibilityPrefab = visibility;
             PickController cradle = house.Prop("Cradle", new Vector3(-4f, 3f, 0f), new Vector2(1.2f, 1.2f), TagName.CharHandR);
             cradle.gameObject.AddComponent<MovingBallsPickController>();
             PickController ballsPc = Inside(cradle, "Balls", new Vector3(0f, 0.4f, 0f));

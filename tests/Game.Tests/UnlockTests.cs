@@ -23,7 +23,6 @@ namespace Game.Tests
             lockItem = grandpa.GetComponent<MenuLockItem>();
             lockItem.IsLocked = true;
             lockItem.Price = 3;
-            MenuTests.Build(house);
 
             GameObject window = House.Ui(house.Menu.gameObject, "CharacterUnlocker", Vector2.zero, new Vector2(600f, 400f));
             unlocker = window.AddComponent<CharacterUnlocker>();
