@@ -1,0 +1,223 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+using Zalmera;
+
+namespace Game.Tests
+{
+    public class MusicTests : HouseTest
+    {
+        AudioClip Clip(string name)
+        {
+            AudioClip clip = House.Clips(name)[0];
+            house.Sound.audioEffs = house.Sound.audioEffs.Append(clip).ToArray();
+            return clip;
+        }
+
+        static T Add<T>(GameObject parent, string name) where T : Component
+        {
+            return House.Child(parent, name, Vector3.zero).AddComponent<T>();
+        }
+
+        static ParticleSystem Notes(GameObject parent, string name)
+        {
+            ParticleSystem notes = Add<ParticleSystem>(parent, name);
+            notes.playOnAwake = false;
+            return notes;
+        }
+
+        static bool Sounds(Component holder, string clip)
+        {
+            return holder.GetComponentsInChildren<AudioController>().Any(ac => ac.name == "eff_" + clip && ac.IsPlaying);
+        }
+
+        PickController Button(string name, Vector3 position)
+        {
+            PickController pc = house.Prop(name, position, new Vector2(1f, 1f));
+            pc.disableMove = true;
+            return pc;
+        }
+
+        // Presses on a prop and moves the finger until the prop is at the target, still held.
+        static void Hold(PickController prop, Vector3 target)
+        {
+            Vector3 finger = prop.transform.position;
+            EngineHost.MovePointerToWorld(finger);
+            EngineHost.Press();
+            EngineHost.Step();
+            for (int i = 0; i < 30; i++)
+            {
+                finger += (target - prop.transform.position) * 0.5f;
+                EngineHost.MovePointerToWorld(finger);
+                EngineHost.Step();
+            }
+        }
+
+        [Fact]
+        public void TheCassetteInTheSwitchedOnPlayerPlaysUntilTakenOut()
+        {
+            PickController player = Button("Player", new Vector3(-8f, 2f, 0f));
+            House.Child(player.gameObject, "On", Vector3.zero).AddComponent<SpriteRenderer>().enabled = false;
+            Container deck = house.Socket(house.Room, "Deck", new Vector3(-10f, 2f, 0f), TagName.Cassettes, new Vector2(1f, 1f));
+            deck.doNotAcceptAnything = true;
+            CassettePlay play = player.gameObject.AddComponent<CassettePlay>();
+            play.con = deck;
+            play.cassette = Add<Animator>(house.Room, "CassetteLid");
+            play.speaker = Add<Animator>(house.Room, "Speaker");
+            CassetesSpeakerPlaying speaker = deck.gameObject.AddComponent<CassetesSpeakerPlaying>();
+            speaker.note_1 = Notes(house.Room, "Note1");
+            speaker.note_2 = Notes(house.Room, "Note2");
+            speaker.speakers = play.speaker;
+            speaker.cs = play;
+            PickController cassette = house.Prop("Cassette", new Vector3(-6f, 2f, 0f), new Vector2(0.5f, 0.3f), TagName.Cassettes);
+            cassette.gameObject.AddComponent<CassettesInHand>().music = Clip("song");
+            house.Load();
+
+            house.Drag(cassette, deck.transform.position);
+            Assert.NotSame(deck.transform, cassette.transform.parent);
+            house.Tap(player.transform.position);
+            Assert.Equal("Open", play.cassette.currentState);
+            house.Drag(cassette, deck.transform.position);
+            Assert.Same(deck.transform, cassette.transform.parent);
+            Assert.True(Sounds(cassette, "song"));
+            Assert.True(speaker.note_1.isPlaying);
+            Assert.Equal("Speaker", play.speaker.currentState);
+
+            house.Tap(player.transform.position);
+            Assert.False(Sounds(cassette, "song"));
+            house.Tap(player.transform.position);
+            Assert.True(Sounds(cassette, "song"));
+
+            house.Drag(cassette, new Vector3(-6f, 2f, 0f));
+            Assert.False(Sounds(cassette, "song"));
+            Assert.False(speaker.note_1.isPlaying);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheAntennaTurnsTowardsTheFinger()
+        {
+            PickController antenna = Button("Antenna", new Vector3(-8f, 2f, 0f));
+            antenna.gameObject.AddComponent<CasettePlayerAntena>().rotateThis = antenna.transform;
+            house.Load();
+
+            EngineHost.MovePointerToWorld(antenna.transform.position);
+            EngineHost.Press();
+            EngineHost.Step();
+            EngineHost.MovePointerToWorld(antenna.transform.position + new Vector3(-1f, 1f, 0f));
+            EngineHost.Step();
+            EngineHost.Release();
+            EngineHost.Step();
+
+            Assert.Equal(315f, antenna.transform.eulerAngles.z, 2);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheSaxophonePlaysInAHandAndStopsWhenTakenAway()
+        {
+            house.Mom.visibilityObject = House.Child(house.Room, "MomVisibility", Vector3.zero).AddComponent<Visibiliti>();
+            PickController sax = house.Prop("Saxophone", new Vector3(-4f, 4f, 0f), new Vector2(0.6f, 1f), TagName.CharHandR);
+            Saxophone saxophone = sax.gameObject.AddComponent<Saxophone>();
+            saxophone.note_1 = Notes(sax.gameObject, "Note1");
+            saxophone.note_2 = Notes(sax.gameObject, "Note2");
+            saxophone.soundSaxo1 = Clip("sax 1");
+            saxophone.soundSaxo2 = Clip("sax 2");
+            saxophone.rightOffsetAdult = new Vector3(0.1f, 0.9f, 0f);
+            saxophone.rightScale = Vector3.one;
+            house.Load();
+
+            house.Drag(sax, house.Mom.RightHand.container.transform.position);
+            Assert.Same(house.Mom.RightHand.container.transform, sax.transform.parent);
+            Assert.Equal(saxophone.rightOffsetAdult, sax.transform.localPosition);
+            Assert.True(Sounds(sax, "sax 1") ^ Sounds(sax, "sax 2"));
+            Assert.True(saxophone.note_1.isPlaying);
+
+            house.Drag(sax, new Vector3(-4f, 4f, 0f));
+            Assert.False(Sounds(sax, "sax 1") || Sounds(sax, "sax 2"));
+            Assert.False(saxophone.note_1.isPlaying);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheTvSwitchesOnAndItsKnobFindsAChannelWithItsSound()
+        {
+            PickController tv = Button("Tv", new Vector3(-8f, 4f, 0f));
+            TvSwitch power = tv.gameObject.AddComponent<TvSwitch>();
+            power.chemicalLoop = Clip("chemical");
+            power.criminalLoop = Clip("criminal");
+            power.noChannelLoop = Clip("no channel");
+            power.staticSound = Clip("static");
+            GameObject buzzing = House.Child(house.Room, "Buzzing", Vector3.zero);
+            buzzing.AddComponent<Animator>();
+            buzzing.SetActive(false);
+            power.Buzzing = buzzing.transform;
+            power.channel = House.Child(house.Room, "Channels", Vector3.zero).transform;
+            Transform[] channels = new Transform[3];
+            for (int i = 0; i < 3; i++)
+            {
+                channels[i] = Add<Animator>(power.channel.gameObject, "Channel" + i).transform;
+                channels[i].gameObject.SetActive(i == 1);
+            }
+            PickController knob = Button("Knob", new Vector3(-6f, 4f, 0f));
+            ChannelFinder finder = knob.gameObject.AddComponent<ChannelFinder>();
+            finder.chemicalLoop = power.chemicalLoop;
+            finder.criminalLoop = power.criminalLoop;
+            finder.noChannelLoop = power.noChannelLoop;
+            finder.staticSound = power.staticSound;
+            finder.Buzzing = power.Buzzing;
+            finder.channels = channels;
+            finder.rotate = knob.transform;
+            finder.canBeRotated = power;
+            finder.rotateSwitch = Add<Animator>(knob.gameObject, "Switch");
+            power.channelFind = knob.transform;
+            house.Load();
+
+            house.Tap(knob.transform.position);
+            Assert.False(buzzing.activeSelf);
+            house.Tap(tv.transform.position);
+            Assert.True(buzzing.activeSelf);
+            Assert.True(Sounds(tv, "static"));
+            EngineHost.Run(1f);
+            Assert.False(buzzing.activeSelf);
+            Assert.True(power.channel.gameObject.activeSelf);
+            Assert.True(Sounds(tv, "criminal"));
+            Assert.False(Sounds(tv, "chemical"));
+
+            house.Tap(knob.transform.position);
+            Assert.False(Sounds(tv, "criminal"));
+            Assert.True(Sounds(knob, "static"));
+            EngineHost.Run(1f);
+            int found = System.Array.FindIndex(channels, c => c.gameObject.activeSelf);
+            Assert.True(Sounds(knob, new[] { "chemical", "criminal", "no channel" }[found]));
+            Assert.Single(channels, c => c.gameObject.activeSelf);
+
+            house.Tap(tv.transform.position);
+            Assert.False(power.channel.gameObject.activeSelf);
+            Assert.DoesNotContain(house.Room.GetComponentsInChildren<AudioController>(), ac => ac.IsPlaying && ac.Loop);
+            NoErrors();
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void APhoneTalksAtTheMouthUntilLetGo(bool modern)
+        {
+            PickController phone = house.Prop("Phone", new Vector3(-4f, 4f, 0f), new Vector2(0.6f, 0.3f), TagName.CharMouth, TagName.CharHandR);
+            phone.targetContainers[0].onlyDetectHover = true;
+            if (modern)
+                phone.gameObject.AddComponent<ModernPhone>().voicePhone = Clip("talk");
+            else
+                phone.gameObject.AddComponent<Phone>().phoneTalking = Clip("talk");
+            house.Load();
+
+            Hold(phone, house.Mom.Mouth.container.transform.position);
+            Assert.True(Sounds(phone, "talk"));
+            EngineHost.Release();
+            EngineHost.Step();
+            Assert.False(Sounds(phone, "talk"));
+            NoErrors();
+        }
+    }
+}
