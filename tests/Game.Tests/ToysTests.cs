@@ -1,0 +1,228 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+using Zalmera;
+
+namespace Game.Tests
+{
+    public class ToysTests : HouseTest
+    {
+        AudioClip Clip(string name)
+        {
+            AudioClip clip = House.Clips(name)[0];
+            house.Sound.audioEffs = house.Sound.audioEffs.Append(clip).ToArray();
+            return clip;
+        }
+
+        static bool Sounds(Component holder, string clip)
+        {
+            return holder.GetComponentsInChildren<AudioController>().Any(ac => ac.name == "eff_" + clip && ac.IsPlaying);
+        }
+
+        static Animator Animated(GameObject go)
+        {
+            return go.AddComponent<Animator>();
+        }
+
+        PickController Toy(string name, Vector3 position, params TagName[] targets)
+        {
+            return house.Prop(name, position, new Vector2(1f, 1f), targets);
+        }
+
+        static void Swipe(Vector3 from, Vector3 to, int steps)
+        {
+            EngineHost.MovePointerToWorld(from);
+            EngineHost.Press();
+            EngineHost.Step();
+            for (int i = 1; i <= steps; i++)
+            {
+                EngineHost.MovePointerToWorld(Vector3.Lerp(from, to, i / (float)steps));
+                EngineHost.Step();
+            }
+            EngineHost.Release();
+            EngineHost.Step();
+        }
+
+        [Fact]
+        public void AThrownBallFliesTheWayTheFingerWentAndBouncesOnTheFloor()
+        {
+            PickController ball = Toy("Ball", new Vector3(-4f, 4f, 0f));
+            ball.gameObject.AddComponent<Ball>().BounceSound = Clip("bounce");
+            Clip("throw ball");
+            house.Load();
+
+            EngineHost.MovePointerToWorld(ball.transform.position);
+            EngineHost.Press();
+            EngineHost.Step(5);
+            EngineHost.MovePointerToWorld(ball.transform.position + new Vector3(-2f, 1f, 0f));
+            EngineHost.Release();
+            EngineHost.Step();
+            Assert.False(ball.RigidbodyObj.isKinematic);
+            Assert.True(ball.RigidbodyObj.velocity.x < 0f && ball.RigidbodyObj.velocity.y > 0f);
+            Assert.True(Sounds(house.Sound, "throw ball"));
+
+            EngineHost.SendMessage(ball.gameObject, "OnCollisionEnter2D", new Collision2D(house.Floor.GetComponent<Collider2D>(), ball.BoxColliderObj));
+            Assert.True(Sounds(ball, "bounce"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheToyCarPutOnATableDrivesToItsEdge()
+        {
+            GameObject table = House.Child(house.Room, "Table", new Vector3(0f, 2f, 0f));
+            table.layer = LayerMask.NameToLayer("L_FREEZE");
+            table.AddComponent<BoxCollider2D>().size = new Vector2(4f, 1f);
+            PickController car = Toy("Car", new Vector3(-1f, 2.5f, 0f));
+            Car drive = car.gameObject.AddComponent<Car>();
+            drive.targetPoint = House.Child(car.gameObject, "Front", new Vector3(0.5f, -0.5f, 0f)).transform;
+            drive.distance = 10f;
+            house.Load();
+
+            house.Tap(car.transform.position);
+            EngineHost.SendMessage(car.gameObject, "OnTriggerStay2D", table.GetComponent<Collider2D>());
+            EngineHost.Run(2f);
+            Assert.InRange(car.transform.position.x, 1.5f, 1.6f);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheBirdChirpsWhenTouchedUntilPutInItsCage()
+        {
+            PickController bird = Toy("Bird", new Vector3(-4f, 4f, 0f), TagName.BirdCage);
+            BirdAnimation song = bird.gameObject.AddComponent<BirdAnimation>();
+            song.playBird = Animated(House.Child(bird.gameObject, "Look", Vector3.zero));
+            song.chip = new[] { Clip("chip") };
+            Container cage = house.Socket(house.Room, "Cage", new Vector3(-8f, 4f, 0f), TagName.BirdCage, new Vector2(1f, 1f));
+            PickController boat = Toy("Boat", new Vector3(-1f, 1.5f, 0f));
+            boat.gameObject.AddComponent<Boat>().boat = Clip("boat");
+            house.Load();
+
+            house.Tap(boat.transform.position);
+            Assert.True(Sounds(boat, "boat"));
+            house.Tap(bird.transform.position);
+            Assert.Equal("Play", song.playBird.currentState);
+            EngineHost.Run(1.5f);
+            Assert.True(Sounds(bird, "chip"));
+            EngineHost.Run(4f);
+            Assert.Equal("Default", song.playBird.currentState);
+
+            house.Tap(bird.transform.position);
+            house.Drag(bird, cage.transform.position);
+            Assert.Equal("Default", song.playBird.currentState);
+            EngineHost.Run(2f);
+            Assert.False(Sounds(bird, "chip"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheRockingChairRocksWhileACharacterSitsInIt()
+        {
+            GameObject chair = House.Child(house.Room, "RockingChair", new Vector3(-6f, 3.5f, 0f));
+            Animator rocking = Animated(chair);
+            Container seat = house.Socket(chair, "Seat", Vector3.zero, TagName.SittingArea, new Vector2(1.5f, 1f));
+            MovingChair moving = chair.AddComponent<MovingChair>();
+            moving.con = seat;
+            moving.loop = Clip("creak");
+            PickController globe = Toy("Globe", new Vector3(-1f, 1.5f, 0f));
+            GlobeRotation turning = globe.gameObject.AddComponent<GlobeRotation>();
+            turning.rotation = Animated(House.Child(globe.gameObject, "Ball", Vector3.zero));
+            turning.loop = Clip("globe");
+            house.Mom.RightHand.sitOffset = new Vector3(0.7f, 0f, 0f);
+            house.Load();
+
+            EngineHost.MovePointerToWorld(globe.transform.position);
+            EngineHost.Press();
+            EngineHost.Step();
+            Assert.Equal("Rotate", turning.rotation.currentState);
+            Assert.True(Sounds(globe, "globe"));
+            EngineHost.Release();
+            EngineHost.Step();
+            Assert.Equal("Default", turning.rotation.currentState);
+            Assert.False(Sounds(globe, "globe"));
+
+            house.Drag(house.Mom.GetComponent<PickController>(), seat.transform.position);
+            Assert.Same(seat.transform, house.Mom.transform.parent);
+            Assert.Equal(CharController.StanceTypes.SITTING, house.Mom.CurrentStance);
+            Assert.Equal("MovingChair", rocking.currentState);
+            Assert.True(Sounds(house.Room.GetComponent<Transform>(), "creak"));
+            house.Drag(house.Mom.GetComponent<PickController>(), new Vector3(4f, 3.5f, 0f));
+            Assert.Equal("Default", rocking.currentState);
+            Assert.False(rocking.enabled);
+            Assert.False(Sounds(house.Room.transform, "creak"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void DraggedSidewaysTheCurtainOpensAndClosesOverWhatItHides()
+        {
+            PickController curtain = Toy("Curtain", new Vector3(-2f, 5f, 0f));
+            curtain.disableMove = true;
+            CurtainSlide slide = curtain.gameObject.AddComponent<CurtainSlide>();
+            slide.edgeCol = curtain.gameObject.AddComponent<EdgeCollider2D>();
+            Transform window = House.Child(house.Room, "WindowView", new Vector3(-2f, 5f, 0f)).transform;
+            slide.disables = new[] { window };
+            slide.loop = Clip("curtain");
+            house.Load();
+
+            Swipe(curtain.transform.position, curtain.transform.position + Vector3.right * 3f, 20);
+            Assert.Equal(0.2f, curtain.transform.localScale.x, 2);
+            Assert.Equal(new Vector2(3.2f, 0f), slide.edgeCol.points[1]);
+            Swipe(curtain.transform.position, curtain.transform.position + Vector3.left * 3f, 20);
+            Assert.Equal(1f, curtain.transform.localScale.x, 2);
+            Assert.Equal(55f, window.position.y, 2);
+            Swipe(curtain.transform.position, curtain.transform.position + Vector3.right * 3f, 3);
+            Assert.Equal(5f, window.position.y, 2);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheCarouselSlidesToTheNextObjectAndStopsAtTheLast()
+        {
+            GameObject shelf = House.Child(house.Room, "Carousel", Vector3.zero);
+            ObjectScroller scroller = shelf.AddComponent<ObjectScroller>();
+            scroller.rightButton = Toy("Right", new Vector3(-2f, 2f, 0f));
+            scroller.leftButton = Toy("Left", new Vector3(-8f, 2f, 0f));
+            scroller.rightButton.disableMove = scroller.leftButton.disableMove = true;
+            scroller.slideDistance = 3f;
+            scroller.objects = Enumerable.Range(0, 2).Select(i => House.Child(shelf, "Set" + i, new Vector3(-5f, 4f, 0f))).ToList();
+            house.Load();
+
+            house.Tap(scroller.rightButton.transform.position);
+            EngineHost.Run(0.5f);
+            Assert.Equal(1, scroller.activeSet);
+            Assert.True(scroller.objects[1].activeSelf);
+            Assert.False(scroller.objects[0].activeSelf);
+            Assert.Equal(-5f, scroller.objects[1].transform.position.x, 3);
+            house.Tap(scroller.rightButton.transform.position);
+            EngineHost.Run(0.5f);
+            Assert.Equal(1, scroller.activeSet);
+            house.Tap(scroller.leftButton.transform.position);
+            EngineHost.Run(0.5f);
+            Assert.Equal(0, scroller.activeSet);
+            Assert.True(scroller.objects[0].activeSelf);
+            NoErrors();
+        }
+
+        [Fact]
+        public void TheCordIsDrawnFromItsAnchorToThePlugWhereverItIsDragged()
+        {
+            GameObject anchor = House.Child(house.Room, "Socket", new Vector3(-8f, 3f, 0f));
+            RopeController rope = anchor.AddComponent<RopeController>();
+            rope.line = anchor.AddComponent<LineRenderer>();
+            rope.minPoint = -2f;
+            PickController plug = Toy("Plug", new Vector3(-6f, 3f, 0f));
+            rope.end = plug.gameObject;
+            plug.gameObject.AddComponent<example>().rc = rope;
+            house.Load();
+
+            house.Drag(plug, new Vector3(-3f, 4f, 0f));
+            Vector3[] points = rope.line.points;
+            Assert.Equal(Vector3.zero, points[0]);
+            Assert.Equal(plug.transform.position - anchor.transform.position, points[points.Length - 1]);
+            Assert.True(points.Length > 4);
+            Assert.Contains(points, p => p.y <= -1.9f);
+            NoErrors();
+        }
+    }
+}
