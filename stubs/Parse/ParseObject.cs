@@ -24,6 +24,12 @@ namespace Parse
 
         public DateTime? UpdatedAt { get; private set; }
 
+        // The host's part: forgets every stored row, for a fresh server whose rows a test puts in.
+        public static void ClearServer()
+        {
+            server.Clear();
+        }
+
         public static void RegisterSubclass<T>() where T : ParseObject, new()
         {
             subclasses[ClassNameOf(typeof(T))] = typeof(T);

@@ -35,7 +35,11 @@ namespace UnityEngine
         internal static void Clear()
         {
             foreach (GameObject go in Objects.ToArray())
+            {
                 go.destroyed = true;
+                foreach (Component c in go.components)
+                    c.destroyed = true;
+            }
             Objects.Clear();
             invokes.Clear();
             routines.Clear();

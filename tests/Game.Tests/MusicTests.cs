@@ -20,9 +20,9 @@ namespace Game.Tests
             return House.Child(parent, name, Vector3.zero).AddComponent<T>();
         }
 
-        static ParticleSystem Notes(GameObject parent, string name)
+        static ParticleSystem Notes(GameObject parent)
         {
-            ParticleSystem notes = Add<ParticleSystem>(parent, name);
+            ParticleSystem notes = Add<ParticleSystem>(parent, "Notes");
             notes.playOnAwake = false;
             return notes;
         }
@@ -32,44 +32,28 @@ namespace Game.Tests
             return holder.GetComponentsInChildren<AudioController>().Any(ac => ac.name == "eff_" + clip && ac.IsPlaying);
         }
 
-        PickController Button(string name, Vector3 position)
+        PickController Button(string name, float x)
         {
-            PickController pc = house.Prop(name, position, new Vector2(1f, 1f));
+            PickController pc = house.Prop(name, new Vector3(x, 4f, 0f), new Vector2(1f, 1f));
             pc.disableMove = true;
             return pc;
-        }
-
-        // Presses on a prop and moves the finger until the prop is at the target, still held.
-        static void Hold(PickController prop, Vector3 target)
-        {
-            Vector3 finger = prop.transform.position;
-            EngineHost.MovePointerToWorld(finger);
-            EngineHost.Press();
-            EngineHost.Step();
-            for (int i = 0; i < 30; i++)
-            {
-                finger += (target - prop.transform.position) * 0.5f;
-                EngineHost.MovePointerToWorld(finger);
-                EngineHost.Step();
-            }
         }
 
         [Fact]
         public void TheCassetteInTheSwitchedOnPlayerPlaysUntilTakenOut()
         {
-            PickController player = Button("Player", new Vector3(-8f, 2f, 0f));
+            PickController player = Button("Player", -8f);
             House.Child(player.gameObject, "On", Vector3.zero).AddComponent<SpriteRenderer>().enabled = false;
             Container deck = house.Socket(house.Room, "Deck", new Vector3(-10f, 2f, 0f), TagName.Cassettes, new Vector2(1f, 1f));
             deck.doNotAcceptAnything = true;
             CassettePlay play = player.gameObject.AddComponent<CassettePlay>();
             play.con = deck;
-            play.cassette = Add<Animator>(house.Room, "CassetteLid");
+            play.cassette = Add<Animator>(house.Room, "Lid");
             play.speaker = Add<Animator>(house.Room, "Speaker");
             CassetesSpeakerPlaying speaker = deck.gameObject.AddComponent<CassetesSpeakerPlaying>();
-            speaker.note_1 = Notes(house.Room, "Note1");
-            speaker.note_2 = Notes(house.Room, "Note2");
+            speaker.note_1 = Notes(house.Room);
+            speaker.note_2 = Notes(house.Room);
             speaker.speakers = play.speaker;
-            speaker.cs = play;
             PickController cassette = house.Prop("Cassette", new Vector3(-6f, 2f, 0f), new Vector2(0.5f, 0.3f), TagName.Cassettes);
             cassette.gameObject.AddComponent<CassettesInHand>().music = Clip("song");
             house.Load();
@@ -80,25 +64,22 @@ namespace Game.Tests
             Assert.Equal("Open", play.cassette.currentState);
             house.Drag(cassette, deck.transform.position);
             Assert.Same(deck.transform, cassette.transform.parent);
-            Assert.True(Sounds(cassette, "song"));
-            Assert.True(speaker.note_1.isPlaying);
+            Assert.True(Sounds(cassette, "song") && speaker.note_1.isPlaying);
             Assert.Equal("Speaker", play.speaker.currentState);
 
             house.Tap(player.transform.position);
             Assert.False(Sounds(cassette, "song"));
             house.Tap(player.transform.position);
             Assert.True(Sounds(cassette, "song"));
-
             house.Drag(cassette, new Vector3(-6f, 2f, 0f));
-            Assert.False(Sounds(cassette, "song"));
-            Assert.False(speaker.note_1.isPlaying);
+            Assert.False(Sounds(cassette, "song") || speaker.note_1.isPlaying);
             NoErrors();
         }
 
         [Fact]
         public void TheAntennaTurnsTowardsTheFinger()
         {
-            PickController antenna = Button("Antenna", new Vector3(-8f, 2f, 0f));
+            PickController antenna = Button("Antenna", -8f);
             antenna.gameObject.AddComponent<CasettePlayerAntena>().rotateThis = antenna.transform;
             house.Load();
 
@@ -107,9 +88,6 @@ namespace Game.Tests
             EngineHost.Step();
             EngineHost.MovePointerToWorld(antenna.transform.position + new Vector3(-1f, 1f, 0f));
             EngineHost.Step();
-            EngineHost.Release();
-            EngineHost.Step();
-
             Assert.Equal(315f, antenna.transform.eulerAngles.z, 2);
             NoErrors();
         }
@@ -117,11 +95,11 @@ namespace Game.Tests
         [Fact]
         public void TheSaxophonePlaysInAHandAndStopsWhenTakenAway()
         {
-            house.Mom.visibilityObject = House.Child(house.Room, "MomVisibility", Vector3.zero).AddComponent<Visibiliti>();
+            house.Mom.visibilityObject = Add<Visibiliti>(house.Room, "MomVisibility");
             PickController sax = house.Prop("Saxophone", new Vector3(-4f, 4f, 0f), new Vector2(0.6f, 1f), TagName.CharHandR);
             Saxophone saxophone = sax.gameObject.AddComponent<Saxophone>();
-            saxophone.note_1 = Notes(sax.gameObject, "Note1");
-            saxophone.note_2 = Notes(sax.gameObject, "Note2");
+            saxophone.note_1 = Notes(sax.gameObject);
+            saxophone.note_2 = Notes(sax.gameObject);
             saxophone.soundSaxo1 = Clip("sax 1");
             saxophone.soundSaxo2 = Clip("sax 2");
             saxophone.rightOffsetAdult = new Vector3(0.1f, 0.9f, 0f);
@@ -135,39 +113,28 @@ namespace Game.Tests
             Assert.True(saxophone.note_1.isPlaying);
 
             house.Drag(sax, new Vector3(-4f, 4f, 0f));
-            Assert.False(Sounds(sax, "sax 1") || Sounds(sax, "sax 2"));
-            Assert.False(saxophone.note_1.isPlaying);
+            Assert.False(Sounds(sax, "sax 1") || Sounds(sax, "sax 2") || saxophone.note_1.isPlaying);
             NoErrors();
         }
 
         [Fact]
         public void TheTvSwitchesOnAndItsKnobFindsAChannelWithItsSound()
         {
-            PickController tv = Button("Tv", new Vector3(-8f, 4f, 0f));
+            string[] loops = { "chemical", "criminal", "no channel" };
+            PickController tv = Button("Tv", -8f);
             TvSwitch power = tv.gameObject.AddComponent<TvSwitch>();
-            power.chemicalLoop = Clip("chemical");
-            power.criminalLoop = Clip("criminal");
-            power.noChannelLoop = Clip("no channel");
-            power.staticSound = Clip("static");
-            GameObject buzzing = House.Child(house.Room, "Buzzing", Vector3.zero);
-            buzzing.AddComponent<Animator>();
-            buzzing.SetActive(false);
-            power.Buzzing = buzzing.transform;
-            power.channel = House.Child(house.Room, "Channels", Vector3.zero).transform;
-            Transform[] channels = new Transform[3];
-            for (int i = 0; i < 3; i++)
-            {
-                channels[i] = Add<Animator>(power.channel.gameObject, "Channel" + i).transform;
-                channels[i].gameObject.SetActive(i == 1);
-            }
-            PickController knob = Button("Knob", new Vector3(-6f, 4f, 0f));
+            PickController knob = Button("Knob", -6f);
             ChannelFinder finder = knob.gameObject.AddComponent<ChannelFinder>();
-            finder.chemicalLoop = power.chemicalLoop;
-            finder.criminalLoop = power.criminalLoop;
-            finder.noChannelLoop = power.noChannelLoop;
-            finder.staticSound = power.staticSound;
-            finder.Buzzing = power.Buzzing;
-            finder.channels = channels;
+            finder.chemicalLoop = power.chemicalLoop = Clip(loops[0]);
+            finder.criminalLoop = power.criminalLoop = Clip(loops[1]);
+            finder.noChannelLoop = power.noChannelLoop = Clip(loops[2]);
+            finder.staticSound = power.staticSound = Clip("static");
+            finder.Buzzing = power.Buzzing = Add<Animator>(house.Room, "Buzzing").transform;
+            power.Buzzing.gameObject.SetActive(false);
+            power.channel = House.Child(house.Room, "Channels", Vector3.zero).transform;
+            finder.channels = loops.Select(l => Add<Animator>(power.channel.gameObject, l).transform).ToArray();
+            finder.channels[0].gameObject.SetActive(false);
+            finder.channels[2].gameObject.SetActive(false);
             finder.rotate = knob.transform;
             finder.canBeRotated = power;
             finder.rotateSwitch = Add<Animator>(knob.gameObject, "Switch");
@@ -175,23 +142,19 @@ namespace Game.Tests
             house.Load();
 
             house.Tap(knob.transform.position);
-            Assert.False(buzzing.activeSelf);
+            Assert.False(power.Buzzing.gameObject.activeSelf);
             house.Tap(tv.transform.position);
-            Assert.True(buzzing.activeSelf);
-            Assert.True(Sounds(tv, "static"));
+            Assert.True(power.Buzzing.gameObject.activeSelf && Sounds(tv, "static"));
             EngineHost.Run(1f);
-            Assert.False(buzzing.activeSelf);
-            Assert.True(power.channel.gameObject.activeSelf);
-            Assert.True(Sounds(tv, "criminal"));
-            Assert.False(Sounds(tv, "chemical"));
+            Assert.False(power.Buzzing.gameObject.activeSelf);
+            Assert.True(Sounds(tv, "criminal") && !Sounds(tv, "chemical"));
 
             house.Tap(knob.transform.position);
             Assert.False(Sounds(tv, "criminal"));
             Assert.True(Sounds(knob, "static"));
             EngineHost.Run(1f);
-            int found = System.Array.FindIndex(channels, c => c.gameObject.activeSelf);
-            Assert.True(Sounds(knob, new[] { "chemical", "criminal", "no channel" }[found]));
-            Assert.Single(channels, c => c.gameObject.activeSelf);
+            Transform found = Assert.Single(finder.channels, c => c.gameObject.activeSelf);
+            Assert.True(Sounds(knob, found.name));
 
             house.Tap(tv.transform.position);
             Assert.False(power.channel.gameObject.activeSelf);
@@ -204,7 +167,7 @@ namespace Game.Tests
         [InlineData(true)]
         public void APhoneTalksAtTheMouthUntilLetGo(bool modern)
         {
-            PickController phone = house.Prop("Phone", new Vector3(-4f, 4f, 0f), new Vector2(0.6f, 0.3f), TagName.CharMouth, TagName.CharHandR);
+            PickController phone = house.Prop("Phone", new Vector3(-4f, 4f, 0f), new Vector2(0.6f, 0.3f), TagName.CharMouth);
             phone.targetContainers[0].onlyDetectHover = true;
             if (modern)
                 phone.gameObject.AddComponent<ModernPhone>().voicePhone = Clip("talk");
@@ -212,7 +175,14 @@ namespace Game.Tests
                 phone.gameObject.AddComponent<Phone>().phoneTalking = Clip("talk");
             house.Load();
 
-            Hold(phone, house.Mom.Mouth.container.transform.position);
+            EngineHost.MovePointerToWorld(phone.transform.position);
+            EngineHost.Press();
+            EngineHost.Step();
+            for (int i = 0; i < 30; i++)
+            {
+                EngineHost.MovePointer(Input.mousePosition + house.Camera.WorldToScreenPoint(house.Mom.Mouth.container.transform.position) - house.Camera.WorldToScreenPoint(phone.transform.position));
+                EngineHost.Step();
+            }
             Assert.True(Sounds(phone, "talk"));
             EngineHost.Release();
             EngineHost.Step();

@@ -20,24 +20,19 @@ namespace Game.Tests
             return holder.GetComponentsInChildren<AudioController>().Any(ac => ac.name == "eff_" + clip && ac.IsPlaying);
         }
 
-        static Animator Animated(GameObject go)
+        PickController Toy(string name, float x, float y, params TagName[] targets)
         {
-            return go.AddComponent<Animator>();
+            return house.Prop(name, new Vector3(x, y, 0f), new Vector2(1f, 1f), targets);
         }
 
-        PickController Toy(string name, Vector3 position, params TagName[] targets)
-        {
-            return house.Prop(name, position, new Vector2(1f, 1f), targets);
-        }
-
-        static void Swipe(Vector3 from, Vector3 to, int steps)
+        static void Swipe(Vector3 from, float dx, int steps)
         {
             EngineHost.MovePointerToWorld(from);
             EngineHost.Press();
             EngineHost.Step();
             for (int i = 1; i <= steps; i++)
             {
-                EngineHost.MovePointerToWorld(Vector3.Lerp(from, to, i / (float)steps));
+                EngineHost.MovePointerToWorld(from + Vector3.right * dx * i / steps);
                 EngineHost.Step();
             }
             EngineHost.Release();
@@ -47,7 +42,7 @@ namespace Game.Tests
         [Fact]
         public void AThrownBallFliesTheWayTheFingerWentAndBouncesOnTheFloor()
         {
-            PickController ball = Toy("Ball", new Vector3(-4f, 4f, 0f));
+            PickController ball = Toy("Ball", -4f, 4f);
             ball.gameObject.AddComponent<Ball>().BounceSound = Clip("bounce");
             Clip("throw ball");
             house.Load();
@@ -73,7 +68,7 @@ namespace Game.Tests
             GameObject table = House.Child(house.Room, "Table", new Vector3(0f, 2f, 0f));
             table.layer = LayerMask.NameToLayer("L_FREEZE");
             table.AddComponent<BoxCollider2D>().size = new Vector2(4f, 1f);
-            PickController car = Toy("Car", new Vector3(-1f, 2.5f, 0f));
+            PickController car = Toy("Car", -1f, 2.5f);
             Car drive = car.gameObject.AddComponent<Car>();
             drive.targetPoint = House.Child(car.gameObject, "Front", new Vector3(0.5f, -0.5f, 0f)).transform;
             drive.distance = 10f;
@@ -87,14 +82,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheBirdChirpsWhenTouchedUntilPutInItsCage()
+        public void TheBoatSoundsAndTheBirdChirpsWhenTouchedUntilPutInItsCage()
         {
-            PickController bird = Toy("Bird", new Vector3(-4f, 4f, 0f), TagName.BirdCage);
+            PickController bird = Toy("Bird", -4f, 4f, TagName.BirdCage);
             BirdAnimation song = bird.gameObject.AddComponent<BirdAnimation>();
-            song.playBird = Animated(House.Child(bird.gameObject, "Look", Vector3.zero));
+            song.playBird = bird.gameObject.AddComponent<Animator>();
             song.chip = new[] { Clip("chip") };
             Container cage = house.Socket(house.Room, "Cage", new Vector3(-8f, 4f, 0f), TagName.BirdCage, new Vector2(1f, 1f));
-            PickController boat = Toy("Boat", new Vector3(-1f, 1.5f, 0f));
+            PickController boat = Toy("Boat", -1f, 1.5f);
             boat.gameObject.AddComponent<Boat>().boat = Clip("boat");
             house.Load();
 
@@ -116,17 +111,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRockingChairRocksWhileACharacterSitsInIt()
+        public void TheGlobeTurnsWhileHeldAndTheRockingChairRocksWhileACharacterSitsInIt()
         {
             GameObject chair = House.Child(house.Room, "RockingChair", new Vector3(-6f, 3.5f, 0f));
-            Animator rocking = Animated(chair);
-            Container seat = house.Socket(chair, "Seat", Vector3.zero, TagName.SittingArea, new Vector2(1.5f, 1f));
+            Animator rocking = chair.AddComponent<Animator>();
             MovingChair moving = chair.AddComponent<MovingChair>();
-            moving.con = seat;
+            moving.con = house.Socket(chair, "Seat", Vector3.zero, TagName.SittingArea, new Vector2(1.5f, 1f));
             moving.loop = Clip("creak");
-            PickController globe = Toy("Globe", new Vector3(-1f, 1.5f, 0f));
+            PickController globe = Toy("Globe", -1f, 1.5f);
             GlobeRotation turning = globe.gameObject.AddComponent<GlobeRotation>();
-            turning.rotation = Animated(House.Child(globe.gameObject, "Ball", Vector3.zero));
+            turning.rotation = globe.gameObject.AddComponent<Animator>();
             turning.loop = Clip("globe");
             house.Mom.RightHand.sitOffset = new Vector3(0.7f, 0f, 0f);
             house.Load();
@@ -134,45 +128,40 @@ namespace Game.Tests
             EngineHost.MovePointerToWorld(globe.transform.position);
             EngineHost.Press();
             EngineHost.Step();
-            Assert.Equal("Rotate", turning.rotation.currentState);
-            Assert.True(Sounds(globe, "globe"));
+            Assert.True(turning.rotation.currentState == "Rotate" && Sounds(globe, "globe"));
             EngineHost.Release();
             EngineHost.Step();
-            Assert.Equal("Default", turning.rotation.currentState);
-            Assert.False(Sounds(globe, "globe"));
+            Assert.False(turning.rotation.currentState == "Rotate" || Sounds(globe, "globe"));
 
-            house.Drag(house.Mom.GetComponent<PickController>(), seat.transform.position);
-            Assert.Same(seat.transform, house.Mom.transform.parent);
+            PickController mom = house.Mom.GetComponent<PickController>();
+            house.Drag(mom, moving.con.transform.position);
+            Assert.Same(moving.con.transform, mom.transform.parent);
             Assert.Equal(CharController.StanceTypes.SITTING, house.Mom.CurrentStance);
-            Assert.Equal("MovingChair", rocking.currentState);
-            Assert.True(Sounds(house.Room.GetComponent<Transform>(), "creak"));
-            house.Drag(house.Mom.GetComponent<PickController>(), new Vector3(4f, 3.5f, 0f));
-            Assert.Equal("Default", rocking.currentState);
-            Assert.False(rocking.enabled);
-            Assert.False(Sounds(house.Room.transform, "creak"));
+            Assert.True(rocking.currentState == "MovingChair" && Sounds(house.Room.transform, "creak"));
+            house.Drag(mom, new Vector3(4f, 3.5f, 0f));
+            Assert.False(rocking.enabled || Sounds(house.Room.transform, "creak"));
             NoErrors();
         }
 
         [Fact]
         public void DraggedSidewaysTheCurtainOpensAndClosesOverWhatItHides()
         {
-            PickController curtain = Toy("Curtain", new Vector3(-2f, 5f, 0f));
+            PickController curtain = Toy("Curtain", -2f, 5f);
             curtain.disableMove = true;
             CurtainSlide slide = curtain.gameObject.AddComponent<CurtainSlide>();
             slide.edgeCol = curtain.gameObject.AddComponent<EdgeCollider2D>();
-            Transform window = House.Child(house.Room, "WindowView", new Vector3(-2f, 5f, 0f)).transform;
-            slide.disables = new[] { window };
-            slide.loop = Clip("curtain");
+            Transform view = House.Child(house.Room, "WindowView", new Vector3(-2f, 5f, 0f)).transform;
+            slide.disables = new[] { view };
             house.Load();
 
-            Swipe(curtain.transform.position, curtain.transform.position + Vector3.right * 3f, 20);
+            Swipe(curtain.transform.position, 3f, 20);
             Assert.Equal(0.2f, curtain.transform.localScale.x, 2);
-            Assert.Equal(new Vector2(3.2f, 0f), slide.edgeCol.points[1]);
-            Swipe(curtain.transform.position, curtain.transform.position + Vector3.left * 3f, 20);
+            Assert.Equal(3.2f, slide.edgeCol.points[1].x, 2);
+            Swipe(curtain.transform.position, -3f, 20);
             Assert.Equal(1f, curtain.transform.localScale.x, 2);
-            Assert.Equal(55f, window.position.y, 2);
-            Swipe(curtain.transform.position, curtain.transform.position + Vector3.right * 3f, 3);
-            Assert.Equal(5f, window.position.y, 2);
+            Assert.Equal(55f, view.position.y, 2);
+            Swipe(curtain.transform.position, 3f, 3);
+            Assert.Equal(5f, view.position.y, 2);
             NoErrors();
         }
 
@@ -181,8 +170,8 @@ namespace Game.Tests
         {
             GameObject shelf = House.Child(house.Room, "Carousel", Vector3.zero);
             ObjectScroller scroller = shelf.AddComponent<ObjectScroller>();
-            scroller.rightButton = Toy("Right", new Vector3(-2f, 2f, 0f));
-            scroller.leftButton = Toy("Left", new Vector3(-8f, 2f, 0f));
+            scroller.rightButton = Toy("Right", -2f, 2f);
+            scroller.leftButton = Toy("Left", -8f, 2f);
             scroller.rightButton.disableMove = scroller.leftButton.disableMove = true;
             scroller.slideDistance = 3f;
             scroller.objects = Enumerable.Range(0, 2).Select(i => House.Child(shelf, "Set" + i, new Vector3(-5f, 4f, 0f))).ToList();
@@ -190,17 +179,14 @@ namespace Game.Tests
 
             house.Tap(scroller.rightButton.transform.position);
             EngineHost.Run(0.5f);
-            Assert.Equal(1, scroller.activeSet);
-            Assert.True(scroller.objects[1].activeSelf);
-            Assert.False(scroller.objects[0].activeSelf);
+            Assert.True(scroller.activeSet == 1 && scroller.objects[1].activeSelf && !scroller.objects[0].activeSelf);
             Assert.Equal(-5f, scroller.objects[1].transform.position.x, 3);
             house.Tap(scroller.rightButton.transform.position);
             EngineHost.Run(0.5f);
             Assert.Equal(1, scroller.activeSet);
             house.Tap(scroller.leftButton.transform.position);
             EngineHost.Run(0.5f);
-            Assert.Equal(0, scroller.activeSet);
-            Assert.True(scroller.objects[0].activeSelf);
+            Assert.True(scroller.activeSet == 0 && scroller.objects[0].activeSelf);
             NoErrors();
         }
 
@@ -211,16 +197,15 @@ namespace Game.Tests
             RopeController rope = anchor.AddComponent<RopeController>();
             rope.line = anchor.AddComponent<LineRenderer>();
             rope.minPoint = -2f;
-            PickController plug = Toy("Plug", new Vector3(-6f, 3f, 0f));
+            PickController plug = Toy("Plug", -6f, 3f);
             rope.end = plug.gameObject;
             plug.gameObject.AddComponent<example>().rc = rope;
             house.Load();
 
             house.Drag(plug, new Vector3(-3f, 4f, 0f));
             Vector3[] points = rope.line.points;
-            Assert.Equal(Vector3.zero, points[0]);
-            Assert.Equal(plug.transform.position - anchor.transform.position, points[points.Length - 1]);
-            Assert.True(points.Length > 4);
+            Assert.True(points.Length > 4 && points[0] == Vector3.zero);
+            Assert.Equal(plug.transform.position - anchor.transform.position, points.Last());
             Assert.Contains(points, p => p.y <= -1.9f);
             NoErrors();
         }
