@@ -33,6 +33,8 @@ namespace Example
         {
             EngineHost.Reset();
             EngineHost.SetScreen(ScreenWidth, ScreenHeight);
+            CharController.CharCount = 0;
+            CharController.HoldingCharacter = false;
             assets = new GameObject("Assets");
             assets.SetActive(false);
 
@@ -222,7 +224,8 @@ namespace Example
 
         CharController.CharContainer Slot(GameObject body, string name, Vector3 position, TagName tag)
         {
-            return new CharController.CharContainer { container = Socket(body, name, position, tag, new Vector2(0.6f, 0.6f)) };
+            Container socket = Socket(body, name, position, tag, new Vector2(0.6f, 0.6f));
+            return new CharController.CharContainer { container = socket, sitOffset = position, sleepOffset = position };
         }
 
         public Container Socket(GameObject parent, string name, Vector3 localPosition, TagName tag, Vector2 size)

@@ -95,7 +95,6 @@ namespace Game.Tests
         [Fact]
         public void TheSaxophonePlaysInAHandAndStopsWhenTakenAway()
         {
-            house.Mom.visibilityObject = Add<Visibiliti>(house.Room, "MomVisibility");
             PickController sax = house.Prop("Saxophone", new Vector3(-4f, 4f, 0f), new Vector2(0.6f, 1f), TagName.CharHandR);
             Saxophone saxophone = sax.gameObject.AddComponent<Saxophone>();
             saxophone.note_1 = Notes(sax.gameObject);

@@ -122,7 +122,6 @@ namespace Game.Tests
             GlobeRotation turning = globe.gameObject.AddComponent<GlobeRotation>();
             turning.rotation = globe.gameObject.AddComponent<Animator>();
             turning.loop = Clip("globe");
-            house.Mom.RightHand.sitOffset = new Vector3(0.7f, 0f, 0f);
             house.Load();
 
             EngineHost.MovePointerToWorld(globe.transform.position);
