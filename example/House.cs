@@ -320,5 +320,28 @@ namespace Example
             EngineHost.Release();
             EngineHost.Step();
         }
+
+        // A player's drag without letting go: press on the prop (unless the finger is already down on
+        // it) and move the finger until the prop is at the target; EngineHost.Release ends it.
+        public void Hold(PickController prop, Vector3 target)
+        {
+            if (!UnityEngine.Input.GetMouseButton(0))
+            {
+                EngineHost.MovePointerToWorld(prop.transform.position);
+                EngineHost.Press();
+                EngineHost.Step();
+            }
+            Vector3 finger = Camera.ScreenToWorldPoint(UnityEngine.Input.mousePosition);
+            for (int i = 0; i < 40; i++)
+            {
+                Vector3 miss = target - prop.transform.position;
+                miss.z = 0f;
+                if (i > 10 && miss.magnitude < 0.01f)
+                    break;
+                finger += miss * 0.5f;
+                EngineHost.MovePointerToWorld(finger);
+                EngineHost.Step();
+            }
+        }
     }
 }
