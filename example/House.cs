@@ -343,5 +343,29 @@ namespace Example
                 EngineHost.Step();
             }
         }
+
+        // Missing sound of a scene part: a blank effect clip, added where the SoundManager finds it.
+        public AudioClip Effect(string name)
+        {
+            AudioClip clip = Clips(name)[0];
+            Sound.audioEffs = new List<AudioClip>(Sound.audioEffs) { clip }.ToArray();
+            return clip;
+        }
+
+        // A scene part's particles, stopped until the game plays them.
+        public static ParticleSystem Particles(Component parent)
+        {
+            ParticleSystem ps = Child(parent.gameObject, "Particles", Vector3.zero).AddComponent<ParticleSystem>();
+            ps.playOnAwake = false;
+            return ps;
+        }
+
+        // A scene part's second look, hidden until the game shows it.
+        public static SpriteRenderer Hidden(Component parent, string name)
+        {
+            SpriteRenderer sprite = Child(parent.gameObject, name, Vector3.zero).AddComponent<SpriteRenderer>();
+            sprite.enabled = false;
+            return sprite;
+        }
     }
 }

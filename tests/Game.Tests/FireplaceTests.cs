@@ -18,12 +18,11 @@ namespace Game.Tests
         // stove whose socket takes a stack of logs.
         public FireplaceTests()
         {
-            house.Sound.audioEffs = house.Sound.audioEffs.Concat(House.Clips("fire", "foam", "crackle")).ToArray();
             fire = House.Child(house.Room, "Fire", new Vector3(-5f, 5f, 0f)).AddComponent<FireIsOn>();
             fire.gameObject.layer = LayerMask.NameToLayer("Fire");
             fire.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
-            fire.flames = new[] { Sprite(fire.gameObject), Sprite(fire.gameObject) };
-            fire.loop = house.Sound.audioEffs.First(c => c.name == "fire");
+            fire.flames = new[] { House.Hidden(fire, "Flame"), House.Hidden(fire, "Flame") };
+            fire.loop = house.Effect("fire");
             fireplace = house.Socket(house.Room, "Fireplace", new Vector3(-5f, 4f, 0f), TagName.FirePlaceFire, new Vector2(2f, 1f));
             FireSocket socket = fireplace.gameObject.AddComponent<FireSocket>();
             socket.fire = fire.transform;
@@ -40,30 +39,22 @@ namespace Game.Tests
             extinguisher = house.Prop("Extinguisher", new Vector3(5f, 6f, 0f), new Vector2(0.6f, 1.2f));
             Extinguisher spraying = extinguisher.gameObject.AddComponent<Extinguisher>();
             spraying.targetPoint = House.Child(extinguisher.gameObject, "Nozzle", new Vector3(-1f, 0f, 0f)).transform;
-            spraying.ps = extinguisher.gameObject.AddComponent<ParticleSystem>();
-            spraying.ps.playOnAwake = false;
-            spraying.loop = house.Sound.audioEffs.First(c => c.name == "foam");
+            spraying.ps = House.Particles(extinguisher);
+            spraying.loop = house.Effect("foam");
 
             stove = house.Socket(house.Room, "Stove", new Vector3(5f, 10f, 0f), TagName.LogContainer, new Vector2(2f, 1f));
             stove.AcceptMultipleObj = true;
             MakingFire making = stove.gameObject.AddComponent<MakingFire>();
-            making.fire = new[] { Sprite(stove.gameObject), Sprite(stove.gameObject) };
-            making.loop = house.Sound.audioEffs.First(c => c.name == "crackle");
+            making.fire = new[] { House.Hidden(stove, "Flame"), House.Hidden(stove, "Flame") };
+            making.loop = house.Effect("crackle");
             house.Load();
-        }
-
-        static SpriteRenderer Sprite(GameObject parent)
-        {
-            SpriteRenderer sprite = House.Child(parent, "Sprite", Vector3.zero).AddComponent<SpriteRenderer>();
-            sprite.enabled = false;
-            return sprite;
         }
 
         PickController Log(float x)
         {
             PickController log = house.Prop("Log", new Vector3(x, 3f, 0f), new Vector2(1f, 0.4f), TagName.FirePlaceFire, TagName.LogContainer);
             FireLog burning = log.gameObject.AddComponent<FireLog>();
-            burning.inFire = Sprite(log.gameObject);
+            burning.inFire = House.Hidden(log, "Burning");
             burning.notInFire = log.MainSprite;
             EngineHost.Step();
             return log;

@@ -20,7 +20,6 @@ namespace Game.Tests
         // with arrows, two flower holes, a tap with a place for the watering can and a hose plug.
         public GardenTests()
         {
-            house.Sound.audioEffs = house.Sound.audioEffs.Concat(House.Clips("water", "hose", "watering", "rain", "birds")).ToArray();
             for (int i = 0; i < seeds.Length; i++)
             {
                 seeds[i] = house.Prop("Seed" + i, new Vector3(0f, -50f, 0f), new Vector2(0.5f, 0.5f), TagName.Flowers);
@@ -52,13 +51,13 @@ namespace Game.Tests
             }
 
             tap = Button("GardenTap", new Vector3(4f, 11f, 0f)).gameObject.AddComponent<WaterTapping>();
-            tap.waterSound = Clip("water");
-            tap.waterSoundPipe = Clip("hose");
-            tap.onTap = Sprite(tap.gameObject, "On");
-            tap.offTap = Sprite(tap.gameObject, "Off");
-            tap.tap_mask = Sprite(tap.gameObject, "Mask");
-            tap.ps_water = Particles(tap.gameObject);
-            tap.ps_hose = Particles(tap.gameObject);
+            tap.waterSound = house.Effect("water");
+            tap.waterSoundPipe = house.Effect("hose");
+            tap.onTap = House.Hidden(tap, "On");
+            tap.offTap = House.Hidden(tap, "Off");
+            tap.tap_mask = House.Hidden(tap, "Mask");
+            tap.ps_water = House.Particles(tap);
+            tap.ps_hose = House.Particles(tap);
             tap.wateringCanContainer = house.Socket(house.Room, "CanPlace", new Vector3(4f, 8f, 0f), TagName.TapContainer, new Vector2(1.5f, 1.5f));
             tap.plugged = tap.wateringHoseContainer = house.Socket(house.Room, "HosePlug", new Vector3(7f, 11f, 0f), TagName.HoseSocket, new Vector2(1f, 1f));
             TapContainer plug = tap.plugged.gameObject.AddComponent<TapContainer>();
@@ -69,17 +68,12 @@ namespace Game.Tests
             PickController canProp = house.Prop("Can", new Vector3(0f, 6f, 0f), new Vector2(1f, 1f), TagName.TapContainer, TagName.Flowers);
             can = canProp.gameObject.AddComponent<WateringCan>();
             can.tap = tap;
-            can.wateringSound = Clip("watering");
+            can.wateringSound = house.Effect("watering");
             House.Child(canProp.gameObject, "Body", Vector3.zero);
             can.rayPoint = House.Child(canProp.gameObject, "Spout", new Vector3(-3.3f, -2.4f, 0f)).transform;
             can.rotatePoint = House.Child(canProp.gameObject, "Tilt", Vector3.zero).transform;
-            can.ps = Particles(canProp.gameObject);
-            can.level = Enumerable.Range(0, 4).Select(i => Sprite(canProp.gameObject, "Level" + i)).ToArray();
-        }
-
-        AudioClip Clip(string name)
-        {
-            return house.Sound.audioEffs.First(c => c.name == name);
+            can.ps = House.Particles(can);
+            can.level = Enumerable.Range(0, 4).Select(i => House.Hidden(can, "Level" + i)).ToArray();
         }
 
         PickController Button(string name, Vector3 position)
@@ -87,20 +81,6 @@ namespace Game.Tests
             PickController button = house.Prop(name, position, new Vector2(1f, 1f));
             button.disableMove = true;
             return button;
-        }
-
-        static SpriteRenderer Sprite(GameObject parent, string name)
-        {
-            SpriteRenderer sprite = House.Child(parent, name, Vector3.zero).AddComponent<SpriteRenderer>();
-            sprite.enabled = false;
-            return sprite;
-        }
-
-        static ParticleSystem Particles(GameObject parent)
-        {
-            ParticleSystem ps = House.Child(parent, "Particles", Vector3.zero).AddComponent<ParticleSystem>();
-            ps.playOnAwake = false;
-            return ps;
         }
 
         static Sprite Shown(Component spawner)
@@ -117,22 +97,20 @@ namespace Game.Tests
             EngineHost.Step();
             PickController seed = rack[1].spawnedObj.GetComponent<PickController>();
             house.Hold(seed, holes[0].transform.position + new Vector3(0f, 0.5f, 0f));
-            Assert.False(holes[0].plant.activeSelf);
-            Assert.True(holes[1].plant.activeSelf);
+            Assert.True(!holes[0].plant.activeSelf && holes[1].plant.activeSelf);
             Assert.Same(holes[1].flowers[2], holes[1].plant.GetComponent<SpriteRenderer>().sprite);
             EngineHost.Release();
             EngineHost.Step();
             Assert.Same(holes[0].transform, seed.transform.parent);
             Assert.False(holes[1].plant.activeSelf);
 
-            house.Drag(can.GetComponent<PickController>(), tap.wateringCanContainer.transform.position);
+            PickController canProp = can.GetComponent<PickController>();
+            house.Drag(canProp, tap.wateringCanContainer.transform.position);
             house.Tap(tap.transform.position);
             Assert.True(tap.isOn && tap.ps_water.isPlaying);
             EngineHost.Run(1.5f);
             Assert.False(tap.isOn);
             Assert.True(can.level.Skip(1).All(l => l.enabled));
-
-            PickController canProp = can.GetComponent<PickController>();
             house.Hold(canProp, holes[0].transform.position + new Vector3(3.32f, 4.39f, 0f));
             house.Hold(canProp, holes[0].transform.position + new Vector3(3.32f, 2.39f, 0f));
             EngineHost.Run(3.5f);
@@ -163,15 +141,13 @@ namespace Game.Tests
             house.Drag(can.GetComponent<PickController>(), tap.wateringCanContainer.transform.position);
             house.Tap(tap.transform.position);
             house.Drag(hose, tap.plugged.transform.position);
-            Assert.True(tap.ps_hose.isPlaying);
-            Assert.False(tap.ps_water.isPlaying);
+            Assert.True(tap.ps_hose.isPlaying && !tap.ps_water.isPlaying);
             EngineHost.Run(1.5f);
             Assert.False(can.level[3].enabled);
 
             house.Drag(hose, new Vector3(8f, 6f, 0f));
             EngineHost.Run(1.5f);
-            Assert.True(can.level[3].enabled);
-            Assert.False(tap.isOn);
+            Assert.True(can.level[3].enabled && !tap.isOn);
             NoErrors();
         }
 
@@ -191,9 +167,9 @@ namespace Game.Tests
             Weather weather = House.Child(house.Room, "Sky", new Vector3(-55f, 10f, 0f)).AddComponent<Weather>();
             weather.rgb = new[] { Color.white, Color.black };
             weather.sprite = new[] { weather.gameObject.AddComponent<SpriteRenderer>() };
-            weather.ps = Particles(weather.gameObject);
-            weather.rain = Clip("rain");
-            weather.birds = Clip("birds");
+            weather.ps = House.Particles(weather);
+            weather.rain = house.Effect("rain");
+            weather.birds = house.Effect("birds");
             house.Load();
 
             Random.InitState(3);
@@ -206,7 +182,7 @@ namespace Game.Tests
                 Assert.Contains(sky, weather.rgb);
                 Assert.Equal(sky.Equals(Color.black), weather.raining);
                 Assert.Equal(weather.raining, weather.ps.isPlaying);
-                Assert.Equal(new[] { weather.raining, !weather.raining }, new[] { "rain", "birds" }.Select(c => weather.GetComponentsInChildren<AudioController>().Any(a => a.IsPlaying && a.name == "eff_" + c)));
+                Assert.Equal(weather.raining, CleaningTests.Sounding(weather, "rain") && !CleaningTests.Sounding(weather, "birds"));
                 seen[weather.raining ? 1 : 0] = true;
                 house.Tap(new Vector3(-46f, 13f, 0f));
                 Assert.Equal(sky, weather.sprite[0].color);
