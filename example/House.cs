@@ -339,5 +339,52 @@ namespace Example
             EngineHost.Release();
             EngineHost.Step();
         }
+
+        // A player's drag without letting go: press on the prop (unless the finger is already down on
+        // it) and move the finger until the prop is at the target; EngineHost.Release ends it.
+        public void Hold(PickController prop, Vector3 target)
+        {
+            if (!UnityEngine.Input.GetMouseButton(0))
+            {
+                EngineHost.MovePointerToWorld(prop.transform.position);
+                EngineHost.Press();
+                EngineHost.Step();
+            }
+            Vector3 finger = Camera.ScreenToWorldPoint(UnityEngine.Input.mousePosition);
+            for (int i = 0; i < 40; i++)
+            {
+                Vector3 miss = target - prop.transform.position;
+                miss.z = 0f;
+                if (i > 10 && miss.magnitude < 0.01f)
+                    break;
+                finger += miss * 0.5f;
+                EngineHost.MovePointerToWorld(finger);
+                EngineHost.Step();
+            }
+        }
+
+        // Missing sound of a scene part: a blank effect clip, added where the SoundManager finds it.
+        public AudioClip Effect(string name)
+        {
+            AudioClip clip = Clips(name)[0];
+            Sound.audioEffs = new List<AudioClip>(Sound.audioEffs) { clip }.ToArray();
+            return clip;
+        }
+
+        // A scene part's particles, stopped until the game plays them.
+        public static ParticleSystem Particles(Component parent)
+        {
+            ParticleSystem ps = Child(parent.gameObject, "Particles", Vector3.zero).AddComponent<ParticleSystem>();
+            ps.playOnAwake = false;
+            return ps;
+        }
+
+        // A scene part's second look, hidden until the game shows it.
+        public static SpriteRenderer Hidden(Component parent, string name)
+        {
+            SpriteRenderer sprite = Child(parent.gameObject, name, Vector3.zero).AddComponent<SpriteRenderer>();
+            sprite.enabled = false;
+            return sprite;
+        }
     }
 }
