@@ -319,27 +319,6 @@ namespace Example
             EngineHost.Step();
         }
 
-        // A player's drag: press on the prop, move the finger until the prop is at the target, let go.
-        public void Drag(PickController prop, Vector3 target)
-        {
-            Vector3 finger = prop.transform.position;
-            EngineHost.MovePointerToWorld(finger);
-            EngineHost.Press();
-            EngineHost.Step();
-            for (int i = 0; i < 40; i++)
-            {
-                Vector3 miss = target - prop.transform.position;
-                miss.z = 0f;
-                if (i > 10 && miss.magnitude < 0.01f)
-                    break;
-                finger += miss * 0.5f;
-                EngineHost.MovePointerToWorld(finger);
-                EngineHost.Step();
-            }
-            EngineHost.Release();
-            EngineHost.Step();
-        }
-
         // A player's drag without letting go: press on the prop (unless the finger is already down on
         // it) and move the finger until the prop is at the target; EngineHost.Release ends it.
         public void Hold(PickController prop, Vector3 target)
@@ -361,6 +340,14 @@ namespace Example
                 EngineHost.MovePointerToWorld(finger);
                 EngineHost.Step();
             }
+        }
+
+        // A player's drag: the prop held to the target, then let go.
+        public void Drag(PickController prop, Vector3 target)
+        {
+            Hold(prop, target);
+            EngineHost.Release();
+            EngineHost.Step();
         }
 
         // Missing sound of a scene part: a blank effect clip, added where the SoundManager finds it.
