@@ -320,5 +320,30 @@ namespace Example
             EngineHost.Release();
             EngineHost.Step();
         }
+
+        // A player's drag that does not let go: the finger (pressing on the prop unless it already holds it) brings the
+        // prop to the target and keeps it there for some seconds.
+        public void Hold(PickController prop, Vector3 target, float seconds)
+        {
+            Vector3 finger = Camera.ScreenToWorldPoint(UnityEngine.Input.mousePosition);
+            if (Input.TopMost != prop)
+            {
+                finger = prop.transform.position;
+                EngineHost.MovePointerToWorld(finger);
+                EngineHost.Press();
+                EngineHost.Step();
+            }
+            for (int i = 0; i < 40; i++)
+            {
+                Vector3 miss = target - prop.transform.position;
+                miss.z = 0f;
+                if (i > 10 && miss.magnitude < 0.01f)
+                    break;
+                finger += miss * 0.5f;
+                EngineHost.MovePointerToWorld(finger);
+                EngineHost.Step();
+            }
+            EngineHost.Run(seconds);
+        }
     }
 }

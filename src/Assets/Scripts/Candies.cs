@@ -120,7 +120,7 @@ namespace Zalmera
 				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.BOY ||
 				   pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.GIRL) {
 					pc.transform.localPosition = offsetRightKidStanding;
-					pc.transform.localEulerAngles = angleRightTeenStanding;
+					pc.transform.localEulerAngles = angleRightKidStanding;
 				}
 			}
 			if (pc.GetComponentInParent<Container> ().tagName == TagName.CharHandL) {
@@ -141,7 +141,7 @@ namespace Zalmera
 				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.BOY ||
 				   pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.GIRL) {
 					pc.transform.localPosition = offsetLeftKidStanding;
-					pc.transform.localEulerAngles = angleLeftTeenStanding;
+					pc.transform.localEulerAngles = angleLeftKidStanding;
 				}
 			}
 		}
@@ -174,7 +174,7 @@ namespace Zalmera
 				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.BOY ||
 				   pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.GIRL) {
 					pc.transform.localPosition = offsetRightKidSitting;
-					pc.transform.localEulerAngles = angleRightTeenSitting;
+					pc.transform.localEulerAngles = angleRightKidSitting;
 				}
 			}
 			if (pc.GetComponentInParent<Container> ().tagName == TagName.CharHandL) {
@@ -195,7 +195,7 @@ namespace Zalmera
 				if (pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.BOY ||
 				   pc.GetComponentInParent<CharController> ().CharType == CharController.CharacterType.GIRL) {
 					pc.transform.localPosition = offsetLeftKidStanding;
-					pc.transform.localEulerAngles = angleLeftTeenStanding;
+					pc.transform.localEulerAngles = angleLeftKidStanding;
 				}
 			}
 		}
