@@ -65,12 +65,13 @@ namespace Example
             Cup.DropSound = Sound.audioEffs[1];
         }
 
-        // Activates every part of the scene, managers first, as a scene load does.
+        // Activates every part of the scene, managers first, as a scene load does, and lets it settle
+        // (the characters' start-up takes some frames) before a player's first touch.
         public House Load()
         {
             foreach (GameObject root in roots)
                 root.SetActive(true);
-            EngineHost.Step();
+            EngineHost.Run(0.5f);
             return this;
         }
 
@@ -372,6 +373,13 @@ namespace Example
             SpriteRenderer sprite = Child(parent.gameObject, name, Vector3.zero).AddComponent<SpriteRenderer>();
             sprite.enabled = false;
             return sprite;
+        }
+
+        // A held drag kept at the target for some seconds.
+        public void Hold(PickController prop, Vector3 target, float seconds)
+        {
+            Hold(prop, target);
+            EngineHost.Run(seconds);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
 
         public Transform transform { get { return _gameObject.transform; } }
 
-        public new string name
+        public override string name
         {
             get { return _gameObject.name; }
             set { _gameObject.name = value; }

@@ -14,7 +14,7 @@ namespace UnityEngine
         internal bool destroyed;
         internal bool destroyPending;
 
-        public string name
+        public virtual string name
         {
             get { return _name; }
             set { _name = value; }
