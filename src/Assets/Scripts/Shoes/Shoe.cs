@@ -123,7 +123,7 @@ namespace Zalmera {
                 rightShoeOn.transform.localPosition = new Vector3(shoeSleepPositionRight.x, shoeSleepPositionRight.y, rightShoeOn.transform.localPosition.z);
 
             }
-            currentCharacter.GetComponentInChildren<ClothSetup>().setShoeZPosition();
+            currentCharacter.GetComponentInChildren<ClothSetup>(true).setShoeZPosition();
         }
 
         int calculateOffset(CharController thisChar) {
