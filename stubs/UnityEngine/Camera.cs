@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Camera (the engine is not available here): an orthographic
 // camera looking along +z; conversions are computed from its position, orthographicSize and the
-// screen size. It renders nothing.
+// screen size (its aspect is its target texture's when it renders into one). It renders nothing.
 using System.Linq;
 
 namespace UnityEngine
@@ -20,7 +20,7 @@ namespace UnityEngine
             }
         }
 
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        public float aspect { get { return targetTexture != null ? (float)targetTexture.width / targetTexture.height : (float)Screen.width / Screen.height; } }
 
         public int pixelWidth { get { return Screen.width; } }
 

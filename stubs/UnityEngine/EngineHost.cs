@@ -136,26 +136,31 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity, a renderer is visible when any enabled camera sees it (a menu camera too).
         static void SendVisibility()
         {
-            Camera cam = Camera.main;
-            if (cam == null)
+            Camera[] cams = Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
+            if (cams.Length == 0)
                 return;
-            Vector3 min = cam.ViewportToWorldPoint(Vector3.zero), max = cam.ViewportToWorldPoint(Vector3.one);
             foreach (Renderer r in Engine.Objects.ToArray().SelectMany(go => go.GetComponents<Renderer>()).ToArray())
             {
                 if (r.destroyed)
                     continue;
                 SpriteRenderer sr = r as SpriteRenderer;
                 Bounds b = r.bounds;
-                bool visible = r.enabled && r.gameObject.activeInHierarchy && (sr == null || sr.sprite != null) &&
-                    b.max.x >= min.x && b.min.x <= max.x && b.max.y >= min.y && b.min.y <= max.y;
+                bool visible = r.enabled && r.gameObject.activeInHierarchy && (sr == null || sr.sprite != null) && cams.Any(cam => Sees(cam, b));
                 if (visible != r.wasVisible)
                 {
                     r.wasVisible = visible;
                     Engine.SendToObject(r.gameObject, visible ? "OnBecameVisible" : "OnBecameInvisible");
                 }
             }
+        }
+
+        static bool Sees(Camera cam, Bounds b)
+        {
+            Vector3 min = cam.ViewportToWorldPoint(Vector3.zero), max = cam.ViewportToWorldPoint(Vector3.one);
+            return b.max.x >= min.x && b.min.x <= max.x && b.max.y >= min.y && b.min.y <= max.y;
         }
     }
 }
