@@ -33,15 +33,15 @@ namespace Zalmera {
                 {
                     pc.GetComponent<CharController>().Hat.container.GetComponentInChildren<PickController>().transform.localEulerAngles = new Vector3(0, 0, -90);
                 }
-                if (pc.GetComponent<CharController>().LeftHand.container.GetComponentInChildren<PickController>() != null)
+                if (pc.GetComponent<CharController>().LeftHand.container.GetComponentInChildren<PickController>(true) != null)
                 {
-                    pc.GetComponent<CharController>().LeftHand.container.GetComponentInChildren<PickController>().transform.localScale = Vector3.one;
-                    pc.GetComponent<CharController>().LeftHand.container.GetComponentInChildren<PickController>().transform.localEulerAngles = new Vector3(0, 0, -90);
+                    pc.GetComponent<CharController>().LeftHand.container.GetComponentInChildren<PickController>(true).transform.localScale = Vector3.one;
+                    pc.GetComponent<CharController>().LeftHand.container.GetComponentInChildren<PickController>(true).transform.localEulerAngles = new Vector3(0, 0, -90);
                 }
-                if (pc.GetComponent<CharController>().RightHand.container.GetComponentInChildren<PickController>() != null)
+                if (pc.GetComponent<CharController>().RightHand.container.GetComponentInChildren<PickController>(true) != null)
                 {
-                    pc.GetComponent<CharController>().RightHand.container.GetComponentInChildren<PickController>().transform.localScale = Vector3.one;
-                    pc.GetComponent<CharController>().RightHand.container.GetComponentInChildren<PickController>().transform.localEulerAngles = new Vector3(0, 0, -90);
+                    pc.GetComponent<CharController>().RightHand.container.GetComponentInChildren<PickController>(true).transform.localScale = Vector3.one;
+                    pc.GetComponent<CharController>().RightHand.container.GetComponentInChildren<PickController>(true).transform.localEulerAngles = new Vector3(0, 0, -90);
                 }
                 if (pc.GetComponent<CharController>().Glasess.container.GetComponentInChildren<PickController>() != null)
                 {
@@ -69,8 +69,8 @@ namespace Zalmera {
                 }
 
                  pc.GetComponent<CharController>().Hat.container.Discard(pc.GetComponent<CharController>().Hat.container.GetComponentInChildren<PickController>());
-                 pc.GetComponent<CharController>().LeftHand.container.Discard(pc.GetComponent<CharController>().LeftHand.container.GetComponentInChildren<PickController>());
-                 pc.GetComponent<CharController>().RightHand.container.Discard(pc.GetComponent<CharController>().RightHand.container.GetComponentInChildren<PickController>());
+                 pc.GetComponent<CharController>().LeftHand.container.Discard(pc.GetComponent<CharController>().LeftHand.container.GetComponentInChildren<PickController>(true));
+                 pc.GetComponent<CharController>().RightHand.container.Discard(pc.GetComponent<CharController>().RightHand.container.GetComponentInChildren<PickController>(true));
                  pc.GetComponent<CharController>().Glasess.container.Discard(pc.GetComponent<CharController>().Glasess.container.GetComponentInChildren<PickController>());
                  pc.GetComponent<CharController>().Neck.container.Discard(pc.GetComponent<CharController>().Neck.container.GetComponentInChildren<PickController>());
                  pc.GetComponent<CharController>().GetComponentInChildren<MaskOnChar>().GetComponent<Container>().Discard(pc.GetComponent<CharController>().GetComponentInChildren<MaskOnChar>().GetComponent<Container>().GetComponentInChildren<PickController>());
