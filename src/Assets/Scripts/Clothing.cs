@@ -91,7 +91,7 @@ namespace Zalmera {
                         break;
                     }
                 } else {
-                    currentClothPosition = current_outfit.transform.position;
+                    currentClothPosition = clothSetupFromContainer.transform.position;
                     container.Discard(obj);
                     clothSetupFromContainer.FoldedSetup(ren.sortingOrder);
                     if (removeAnim) StartCoroutine(drop(obj.GetComponent<ClothSetup>()));

@@ -12,12 +12,12 @@ namespace Zalmera {
             SnapToSupport.supports.Add(this);
         }
 
-        //! distance from point to the segment start-end (in x and y); closest: the nearest point on it, at point's z
+        //! distance from point to the segment start-end (in x and y); closest: the nearest point on the segment
         public float FindDistanceToSegment(Vector3 point, out Vector3 closest) {
             Vector2 a = start.position;
             Vector2 ab = (Vector2)end.position - a;
             float t = Mathf.Clamp01(Vector2.Dot((Vector2)point - a, ab) / ab.sqrMagnitude);
-            closest = new Vector3(a.x + ab.x * t, a.y + ab.y * t, point.z);
+            closest = Vector3.Lerp(start.position, end.position, t);
             return Vector2.Distance(point, closest);
         }
 
