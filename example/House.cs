@@ -52,10 +52,10 @@ namespace Example
             Root("GoogleAnalytics").AddComponent<GoogleAnalyticsV4>();
 
             Room = Root("FirstFloor");
-            Floor = Child(Room, "Floor", new Vector3(0f, 2.5f, 0f));
+            Floor = Child(Room, "Floor", new Vector3(20f, 2.5f, 0f));
             Floor.tag = "Collider";
             Floor.layer = LayerMask.NameToLayer("GroundColliders");
-            Floor.AddComponent<BoxCollider2D>().size = new Vector2(200f, 5f);
+            Floor.AddComponent<BoxCollider2D>().size = new Vector2(80f, 5f);
 
             BuildMenu();
             BuildCamera();

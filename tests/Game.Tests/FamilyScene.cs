@@ -6,7 +6,7 @@ using Zalmera;
 namespace Game.Tests
 {
     // The family's part of the scene that House leaves out. Prefabs sit active under an inactive
-    // holder, as assets do; a fresh start also clears what the game keeps in statics.
+    // holder, as assets do; a fresh start also clears the hangers' rails the game keeps in a static.
     public static class FamilyScene
     {
         static GameObject prefabs;
@@ -17,23 +17,15 @@ namespace Game.Tests
                 return prefabs;
             prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
-            foreach (MenuLayout layout in house.Layouts)
-            {
-                layout.itemPrefab.transform.SetParent(prefabs.transform, false);
-                layout.itemPrefab.SetActive(true);
-            }
-            CharController.CharCount = 0;
             SnapToSupport.supports.Clear();
             return prefabs;
         }
 
-        // The character prefab's other parts: visibility marker, closed eyes, hair, mask, second
+        // The character prefab's other parts: closed eyes, hair, mask, second
         // accessory and wig sockets, undressing in bed, stance offsets, outfit and feet that swap.
         public static CharController Complete(House house, CharController cc)
         {
-            GameObject marker = House.Child(Prefabs(house), "Visibility", Vector3.zero);
-            marker.AddComponent<SpriteRenderer>().sprite = House.Blank(1f, 1f);
-            cc.visibilityPrefab = marker.AddComponent<Visibiliti>().gameObject;
+            Prefabs(house);
             cc.gameObject.AddComponent<SpriteRenderer>();
             Look(cc.transform.GetChild(0), "EyesClosed").gameObject.AddComponent<EyeBlinking>();
             Look(cc.Hair.container, "HairLook");
