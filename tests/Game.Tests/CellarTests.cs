@@ -43,11 +43,6 @@ namespace Game.Tests
             return house.Sound.audioEffs.First(c => c.name == name);
         }
 
-        static bool Playing(string clip)
-        {
-            return Object.FindObjectsOfType<AudioController>().Any(a => a.name == "eff_" + clip && a.IsPlaying);
-        }
-
         [Fact]
         public void TheWireBreaksAndMendingItFlickersTheLightAndBringsTheGhost()
         {

@@ -11,8 +11,6 @@ namespace Game.Tests
         PickController pan, egg, stoveKnob;
         Container burner;
 
-        static Vector3 V(float x, float y) { return new Vector3(x, y, 0f); }
-
         PickController Button(string name, Vector3 pos)
         {
             PickController pc = house.Prop(name, pos, V(0.6f, 0.6f));

@@ -8,8 +8,6 @@ namespace Game.Tests
 {
     public class DispenserTests : HouseTest
     {
-        static Vector3 V(float x, float y) { return new Vector3(x, y, 0f); }
-
         // A dispenser that hands a copy of its prefab to the finger, a few times.
         ObjectSpawner Dispenser(string name, Vector3 pos, int count, TagName target, System.Type before = null)
         {

@@ -8,11 +8,6 @@ namespace Game.Tests
 {
     public class DragAndDropTests : HouseTest
     {
-        static bool Played(string name)
-        {
-            return SoundManager.Instance.GetComponentsInChildren<AudioController>().Any(a => a.name == name && a.IsPlaying);
-        }
-
         [Fact]
         public void APropDraggedIntoAHandIsReceivedThere()
         {
@@ -26,7 +21,7 @@ namespace Game.Tests
             EngineHost.MovePointerToWorld(house.Cup.transform.position);
             EngineHost.Press();
             EngineHost.Step();
-            Assert.True(Played("eff_pick up"));
+            Assert.True(Playing("pick up"));
             Assert.Equal("S_DRAG", house.Cup.MainSprite.sortingLayerName);
             house.Drag(house.Cup, hand.transform.position);
 
@@ -34,7 +29,7 @@ namespace Game.Tests
             Assert.Same(house.Cup, received);
             Assert.True(house.Cup.transform.localPosition.magnitude < 0.05f);
             Assert.Equal("S_PICK", house.Cup.MainSprite.sortingLayerName);
-            Assert.True(Played("eff_drop"));
+            Assert.True(Playing("drop"));
 
             house.Drag(house.Cup, new Vector3(0f, 6f, 0f));
             Assert.Same(house.Cup, removed);
@@ -69,7 +64,7 @@ namespace Game.Tests
 
             Assert.True(house.Cup.RigidbodyObj.isKinematic);
             Assert.Same(contact, landed);
-            Assert.True(Played("eff_drop"));
+            Assert.True(Playing("drop"));
         }
 
         [Fact]
@@ -154,7 +149,7 @@ namespace Game.Tests
 
             EngineHost.SendMessage(house.Cup.gameObject, "OnCollisionEnter2D", new Collision2D(house.Floor.GetComponent<Collider2D>(), house.Cup.PolyColliderObj));
 
-            Assert.True(Played("eff_" + sound));
+            Assert.True(Playing(sound));
         }
 
         [Fact]

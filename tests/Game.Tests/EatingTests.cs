@@ -10,13 +10,6 @@ namespace Game.Tests
     {
         Vector3 Mouth { get { return house.Mom.Mouth.container.transform.position; } }
 
-        static Vector3 V(float x, float y) { return new Vector3(x, y, 0f); }
-
-        static bool Playing(string clip)
-        {
-            return Object.FindObjectsOfType<AudioController>().Any(a => a.name == "eff_" + clip && a.IsPlaying);
-        }
-
         static Sprite[] Sprites(int n)
         {
             return Enumerable.Range(0, n).Select(i => House.Blank(0.5f, 0.5f)).ToArray();

@@ -87,11 +87,6 @@ namespace Game.Tests
             return look;
         }
 
-        public static bool Playing(string clip)
-        {
-            return Object.FindObjectsOfType<AudioController>().Any(a => a.IsPlaying && a.SoundClip.name == clip);
-        }
-
         // A finger moved across the screen, in pixels.
         public static void Swipe(Vector2 from, Vector2 to)
         {

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
+using Zalmera;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -22,6 +24,17 @@ namespace Game.Tests
         protected static void NoErrors()
         {
             Assert.Empty(EngineHost.Errors);
+        }
+
+        protected static Vector3 V(float x, float y)
+        {
+            return new Vector3(x, y, 0f);
+        }
+
+        // Whether a sound of that clip plays now.
+        protected static bool Playing(string clip)
+        {
+            return UnityEngine.Object.FindObjectsOfType<AudioController>().Any(a => a.IsPlaying && a.SoundClip.name == clip);
         }
     }
 }

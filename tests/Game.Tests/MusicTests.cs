@@ -8,13 +8,6 @@ namespace Game.Tests
 {
     public class MusicTests : HouseTest
     {
-        AudioClip Clip(string name)
-        {
-            AudioClip clip = House.Clips(name)[0];
-            house.Sound.audioEffs = house.Sound.audioEffs.Append(clip).ToArray();
-            return clip;
-        }
-
         static T Add<T>(GameObject parent, string name) where T : Component
         {
             return House.Child(parent, name, Vector3.zero).AddComponent<T>();
@@ -55,7 +48,7 @@ namespace Game.Tests
             speaker.note_2 = Notes(house.Room);
             speaker.speakers = play.speaker;
             PickController cassette = house.Prop("Cassette", new Vector3(-6f, 2f, 0f), new Vector2(0.5f, 0.3f), TagName.Cassettes);
-            cassette.gameObject.AddComponent<CassettesInHand>().music = Clip("song");
+            cassette.gameObject.AddComponent<CassettesInHand>().music = house.Effect("song");
             house.Load();
 
             house.Drag(cassette, deck.transform.position);
@@ -99,8 +92,8 @@ namespace Game.Tests
             Saxophone saxophone = sax.gameObject.AddComponent<Saxophone>();
             saxophone.note_1 = Notes(sax.gameObject);
             saxophone.note_2 = Notes(sax.gameObject);
-            saxophone.soundSaxo1 = Clip("sax 1");
-            saxophone.soundSaxo2 = Clip("sax 2");
+            saxophone.soundSaxo1 = house.Effect("sax 1");
+            saxophone.soundSaxo2 = house.Effect("sax 2");
             saxophone.rightOffsetAdult = new Vector3(0.1f, 0.9f, 0f);
             saxophone.rightScale = Vector3.one;
             house.Load();
@@ -124,10 +117,10 @@ namespace Game.Tests
             TvSwitch power = tv.gameObject.AddComponent<TvSwitch>();
             PickController knob = Button("Knob", -6f);
             ChannelFinder finder = knob.gameObject.AddComponent<ChannelFinder>();
-            finder.chemicalLoop = power.chemicalLoop = Clip(loops[0]);
-            finder.criminalLoop = power.criminalLoop = Clip(loops[1]);
-            finder.noChannelLoop = power.noChannelLoop = Clip(loops[2]);
-            finder.staticSound = power.staticSound = Clip("static");
+            finder.chemicalLoop = power.chemicalLoop = house.Effect(loops[0]);
+            finder.criminalLoop = power.criminalLoop = house.Effect(loops[1]);
+            finder.noChannelLoop = power.noChannelLoop = house.Effect(loops[2]);
+            finder.staticSound = power.staticSound = house.Effect("static");
             finder.Buzzing = power.Buzzing = Add<Animator>(house.Room, "Buzzing").transform;
             power.Buzzing.gameObject.SetActive(false);
             power.channel = House.Child(house.Room, "Channels", Vector3.zero).transform;
@@ -169,9 +162,9 @@ namespace Game.Tests
             PickController phone = house.Prop("Phone", new Vector3(-4f, 4f, 0f), new Vector2(0.6f, 0.3f), TagName.CharMouth);
             phone.targetContainers[0].onlyDetectHover = true;
             if (modern)
-                phone.gameObject.AddComponent<ModernPhone>().voicePhone = Clip("talk");
+                phone.gameObject.AddComponent<ModernPhone>().voicePhone = house.Effect("talk");
             else
-                phone.gameObject.AddComponent<Phone>().phoneTalking = Clip("talk");
+                phone.gameObject.AddComponent<Phone>().phoneTalking = house.Effect("talk");
             house.Load();
 
             EngineHost.MovePointerToWorld(phone.transform.position);

@@ -18,11 +18,6 @@ namespace Game.Tests
             return pc;
         }
 
-        static bool Playing(string clip)
-        {
-            return Object.FindObjectsOfType<AudioController>().Any(a => a.name == "eff_" + clip && a.IsPlaying);
-        }
-
         [Fact]
         public void ThreeKeypadTapsOpenTheSafeBehindThePicture()
         {

@@ -32,11 +32,6 @@ namespace Game.Tests
             return sr;
         }
 
-        static bool Playing(string clip)
-        {
-            return Object.FindObjectsOfType<AudioController>().Any(a => a.name == "eff_" + clip && a.IsPlaying);
-        }
-
         static string State(Component c)
         {
             return c.GetComponent<Animator>().currentState;

@@ -8,9 +8,9 @@ namespace Game.Tests
 {
     public class ToiletTests : HouseTest
     {
-        static bool Playing(string clip)
+        static bool Farting()
         {
-            return Object.FindObjectsOfType<AudioController>().Any(a => a.name.StartsWith("eff_" + clip) && a.IsPlaying);
+            return Playing("fart1") || Playing("fart2");
         }
 
         [Fact]
@@ -40,10 +40,10 @@ namespace Game.Tests
             house.Drag(mom, occupied.toilet.transform.position);
             Assert.Same(occupied.toilet.transform, mom.transform.parent);
             EngineHost.Run(6.9f);
-            Assert.False(Playing("fart"));
+            Assert.False(Farting());
             bool farted = false;
             for (int i = 0; i < 100; i++, EngineHost.Step())
-                farted |= Playing("fart");
+                farted |= Farting();
             Assert.True(farted);
             house.Tap(lid.transform.position);
             Assert.Equal("Open", lid.GetComponent<Animator>().currentState);
@@ -55,7 +55,7 @@ namespace Game.Tests
             Assert.Equal("Handle", handle.GetComponent<Animator>().currentState);
             Assert.True(Playing("flush"));
             EngineHost.Run(15f);
-            Assert.False(Playing("fart"));
+            Assert.False(Farting());
             NoErrors();
         }
     }

@@ -8,13 +8,6 @@ namespace Game.Tests
 {
     public class ToysTests : HouseTest
     {
-        AudioClip Clip(string name)
-        {
-            AudioClip clip = House.Clips(name)[0];
-            house.Sound.audioEffs = house.Sound.audioEffs.Append(clip).ToArray();
-            return clip;
-        }
-
         static bool Sounds(Component holder, string clip)
         {
             return holder.GetComponentsInChildren<AudioController>().Any(ac => ac.name == "eff_" + clip && ac.IsPlaying);
@@ -43,8 +36,8 @@ namespace Game.Tests
         public void AThrownBallFliesTheWayTheFingerWentAndBouncesOnTheFloor()
         {
             PickController ball = Toy("Ball", -4f, 4f);
-            ball.gameObject.AddComponent<Ball>().BounceSound = Clip("bounce");
-            Clip("throw ball");
+            ball.gameObject.AddComponent<Ball>().BounceSound = house.Effect("bounce");
+            house.Effect("throw ball");
             house.Load();
 
             EngineHost.MovePointerToWorld(ball.transform.position);
@@ -87,10 +80,10 @@ namespace Game.Tests
             PickController bird = Toy("Bird", -4f, 4f, TagName.BirdCage);
             BirdAnimation song = bird.gameObject.AddComponent<BirdAnimation>();
             song.playBird = bird.gameObject.AddComponent<Animator>();
-            song.chip = new[] { Clip("chip") };
+            song.chip = new[] { house.Effect("chip") };
             Container cage = house.Socket(house.Room, "Cage", new Vector3(-8f, 4f, 0f), TagName.BirdCage, new Vector2(1f, 1f));
             PickController boat = Toy("Boat", -1f, 1.5f);
-            boat.gameObject.AddComponent<Boat>().boat = Clip("boat");
+            boat.gameObject.AddComponent<Boat>().boat = house.Effect("boat");
             house.Load();
 
             house.Tap(boat.transform.position);
@@ -117,11 +110,11 @@ namespace Game.Tests
             Animator rocking = chair.AddComponent<Animator>();
             MovingChair moving = chair.AddComponent<MovingChair>();
             moving.con = house.Socket(chair, "Seat", Vector3.zero, TagName.SittingArea, new Vector2(1.5f, 1f));
-            moving.loop = Clip("creak");
+            moving.loop = house.Effect("creak");
             PickController globe = Toy("Globe", -1f, 1.5f);
             GlobeRotation turning = globe.gameObject.AddComponent<GlobeRotation>();
             turning.rotation = globe.gameObject.AddComponent<Animator>();
-            turning.loop = Clip("globe");
+            turning.loop = house.Effect("globe");
             house.Load();
 
             EngineHost.MovePointerToWorld(globe.transform.position);
