@@ -12,8 +12,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public float spatialBlend;
-        public float minDistance = 1f;
-        public float maxDistance = 500f;
         bool playing;
         bool paused;
         float pausedAt;
@@ -51,10 +49,6 @@ namespace UnityEngine
             paused = false;
             startedAt = Time.time;
             this.delay = delay;
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
         }
 
         public void Stop()

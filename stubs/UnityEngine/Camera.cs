@@ -22,10 +22,6 @@ namespace UnityEngine
 
         public float aspect { get { return targetTexture != null ? (float)targetTexture.width / targetTexture.height : (float)Screen.width / Screen.height; } }
 
-        public int pixelWidth { get { return Screen.width; } }
-
-        public int pixelHeight { get { return Screen.height; } }
-
         float HalfWidth { get { return orthographicSize * aspect; } }
 
         public Vector3 WorldToViewportPoint(Vector3 position)
@@ -58,10 +54,6 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             return ViewportToScreenPoint(WorldToViewportPoint(position));
-        }
-
-        public void Render()
-        {
         }
     }
 }

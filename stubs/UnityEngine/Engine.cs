@@ -55,11 +55,6 @@ namespace UnityEngine
                     yield return go;
         }
 
-        internal static void Activate(GameObject root)
-        {
-            Refresh(root);
-        }
-
         // Brings the messages of a subtree in line with its state: Awake once when first active,
         // OnEnable when active and enabled, OnDisable when no longer so.
         internal static void Refresh(GameObject root)
@@ -291,9 +286,6 @@ namespace UnityEngine
             Coroutine other = wait as Coroutine;
             if (other != null)
                 return other.done;
-            CustomYieldInstruction custom = wait as CustomYieldInstruction;
-            if (custom != null)
-                return !custom.keepWaiting;
             return Time.frameCount >= co.resumeFrame;
         }
 

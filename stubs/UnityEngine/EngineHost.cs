@@ -21,7 +21,6 @@ namespace UnityEngine
         {
             Engine.Clear();
             EventSystem.Forget();
-            Physics2D.ignored.Clear();
             Application.OpenedUrls.Clear();
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Time.time = 0;

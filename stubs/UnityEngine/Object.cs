@@ -69,12 +69,6 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj != null)
-                Engine.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
         }
@@ -155,7 +149,7 @@ namespace UnityEngine
             copy.transform.localScale = source.transform.localScale;
             if (parent == null)
                 copy.transform.position = source.transform.position;
-            Engine.Activate(copy);
+            Engine.Refresh(copy);
             return original is GameObject ? copy : map[original];
         }
 

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public bool isPlaying { get { return playing && !paused; } }
 
-        public bool isPaused { get { return paused; } }
-
         public void Play()
         {
             playing = true;

@@ -9,8 +9,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        internal static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> ignored = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
-
         static IEnumerable<Collider2D> Colliders(int layerMask)
         {
             return Engine.Objects.Where(go => go.activeInHierarchy && (layerMask & (1 << go.layer)) != 0)
@@ -51,18 +49,9 @@ namespace UnityEngine
             return Raycast(point, Vector2.zero, 0f, layerMask).collider;
         }
 
+        // Contacts are not simulated (the host sends them), so there is nothing to ignore.
         public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
         {
-            var pair = new KeyValuePair<Collider2D, Collider2D>(a, b);
-            if (ignore)
-                ignored.Add(pair);
-            else
-                ignored.Remove(pair);
-        }
-
-        public static bool GetIgnoreCollision(Collider2D a, Collider2D b)
-        {
-            return ignored.Contains(new KeyValuePair<Collider2D, Collider2D>(a, b)) || ignored.Contains(new KeyValuePair<Collider2D, Collider2D>(b, a));
         }
     }
 }

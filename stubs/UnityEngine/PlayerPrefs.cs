@@ -69,12 +69,6 @@ namespace UnityEngine
                 Save();
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, value);

@@ -22,12 +22,6 @@ namespace UnityEngine
             return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         }
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < width && y < height)
-                pixels[y * width + x] = color;
-        }
-
         public Color[] GetPixels()
         {
             return (Color[])pixels.Clone();
@@ -62,10 +56,6 @@ namespace UnityEngine
             width = w;
             height = h;
             return true;
-        }
-
-        public void ReadPixels(Rect source, int destX, int destY)
-        {
         }
     }
 }

@@ -8,6 +8,5 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
-        public static float realtimeSinceStartup { get { return time; } }
     }
 }

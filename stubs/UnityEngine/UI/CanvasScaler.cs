@@ -13,6 +13,5 @@ namespace UnityEngine.UI
 
         public ScaleMode uiScaleMode;
         public Vector2 referenceResolution = new Vector2(800, 600);
-        public float matchWidthOrHeight;
     }
 }

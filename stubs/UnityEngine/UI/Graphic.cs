@@ -6,7 +6,5 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
-
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 }
