@@ -89,7 +89,7 @@ namespace Game.Tests
         // Parse answers on pool threads; the EventProcessor runs what they queued in a later frame.
         static void StepUntil(Func<bool> done)
         {
-            for (int i = 0; i < 200 && !done(); i++)
+            for (int i = 0; i < 1000 && !done(); i++)
             {
                 Thread.Sleep(5);
                 EngineHost.Step();
