@@ -115,6 +115,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACharacterInViewAtTheStartStaysInTheRoomWhenMovedAndTheRoomScrolled()
+        {
+            house.Mom.transform.position = new Vector3(8f, 3.5f, 0f);
+            house.Load();
+            EngineHost.Run(1f);
+            house.Drag(house.Mom.GetComponent<PickController>(), new Vector3(2f, 3.5f, 0f));
+            Swipe(new Vector2(200f, 600f), new Vector2(1000f, 600f));
+            EngineHost.Run(2f);
+
+            Assert.Equal(-4.75f, house.Camera.transform.position.x, 2);
+            Assert.True(house.Mom.gameObject.activeSelf);
+            Assert.Empty(house.Layouts[0].layoutItems);
+            NoErrors();
+        }
+
+        [Fact]
         public void EyesBlinkAHatHidesTheHairAndATubHidesTheFeet()
         {
             CharController mom = Complete(house, house.Mom);

@@ -95,6 +95,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnEggTakenOutStopsCookingAndCooksWhenPutIntoThePanOnTheLitStove()
+        {
+            Egg e = Kitchen();
+
+            EngineHost.Run(3f);
+            house.Drag(egg, V(-2f, 1.5f));
+            EngineHost.Run(6f);
+            Assert.False(e.cooked || e.ps.isPlaying);
+            house.Drag(egg, pan.transform.position + V(0f, 0.2f));
+            EngineHost.Run(5.5f);
+            Assert.True(e.cooked);
+            NoErrors();
+        }
+
+        [Fact]
         public void WithBothOvenKnobsOnAndTheDoorShutTheChickenRoasts()
         {
             house.Sound.audioEffs = house.Sound.audioEffs.Concat(House.Clips("beep")).ToArray();

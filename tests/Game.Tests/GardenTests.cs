@@ -128,6 +128,9 @@ namespace Game.Tests
             Assert.Same(seeds[2], rack[1].prefabToSpawn[0]);
             house.Tap(dispencer.rightArrow.transform.position);
             Assert.Equal(new[] { Shown(seeds[3]), Shown(seeds[0]) }, rack.Select(Shown));
+            house.Tap(dispencer.leftArrow.transform.position);
+            Assert.Equal(new[] { Shown(seeds[0]), Shown(seeds[2]) }, rack.Select(Shown));
+            house.Tap(dispencer.rightArrow.transform.position);
             seeds[1].GetComponent<GarageSeeds>().isLocked = false;
             house.Tap(dispencer.rightArrow.transform.position);
             Assert.Equal(new[] { Shown(seeds[1]), Shown(seeds[2]) }, rack.Select(Shown));

@@ -268,8 +268,13 @@ namespace Game.Tests
             house.Tap(box.transform.position);
             house.Drag(box.jewelspc, house.Mom.Neck.container.transform.position);
             Assert.Same(house.Mom.Neck.container.transform, box.jewelspc.transform.parent);
+            PickController bangle = house.Prop("Bangle", new Vector3(-6f, 1.5f, 0f), new Vector2(0.4f, 0.3f), TagName.Jewel);
+            house.Drag(bangle, box.jewelSocket.transform.position);
             house.Tap(box.transform.position);
-            Assert.True(necklace.enabled && box.jewelspc.BoxColliderObj.enabled);
+            Assert.True(necklace.enabled && necklace.GetComponentInParent<PickController>().BoxColliderObj.enabled);
+            Assert.False(bangle.MainSprite.enabled || bangle.BoxColliderObj.enabled);
+            house.Tap(box.transform.position);
+            Assert.True(bangle.MainSprite.enabled && bangle.BoxColliderObj.enabled);
             NoErrors();
         }
 

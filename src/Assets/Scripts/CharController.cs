@@ -229,7 +229,7 @@ namespace Zalmera
             }
 
             yield return new WaitForEndOfFrame();
-            VisChanged(false);
+            if (!visibilityObject.isVisible) VisChanged(false);
         }
 
         public void ResetVis()

@@ -21,7 +21,29 @@ namespace Zalmera
 			sr = GetComponentInChildren<SpriteRenderer>();
 			anim = GetComponent<Animator>();
 
+			GetComponent<PickController>().OnWasAccepted += HandleAccepted;
+			GetComponent<PickController>().OnWasRemoved += HandleRemoved;
+
 			ac = SoundManager.Instance.Init(SoundManager.SoundType.Effect, cookSound ? cookSound.name : "no sound", 1f, true, transform, true);
+		}
+
+		//--- put into a pan that is on a burning stove: it cooks; taken out: it stops
+		void HandleAccepted (Container con)
+		{
+			StowContainer stove = con.GetComponentInParent<StowContainer>();
+			if(con.tagName == TagName.EggPan && stove != null && stove.isOn)
+			{
+				CallCooking();
+			}
+		}
+
+		void HandleRemoved (Container con)
+		{
+			if(con.tagName == TagName.EggPan)
+			{
+				StopCooking();
+				StopOverCooking();
+			}
 		}
 
 		//--- the pan is on a burning stove: it cooks, then burns if left there

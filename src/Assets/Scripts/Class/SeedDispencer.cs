@@ -59,7 +59,12 @@ namespace Zalmera
 
         private void leftArrowHandleMouseDown()
         {
-            ShowSeedsFrom(currentSeed--);
+            for (int back = seedPositions.Length * 2; back > 0;)
+            {
+                currentSeed = currentSeed > 0 ? currentSeed - 1 : seedPrefabs.Length - 1;
+                if (!seedPrefabs[currentSeed].GetComponent<GarageSeeds>().isLocked) back--;
+            }
+            ShowSeedsFrom(currentSeed);
         }
 
         private void rightArrowHandleMouseDown()

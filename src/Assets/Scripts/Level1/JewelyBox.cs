@@ -37,6 +37,7 @@ namespace Zalmera
                
                 if (!jewelSocket.IsEmpty)
                 {
+                    jewelspc = jewelSocket.GetComponentInChildren<PickController>();
                     jewelspc.GetComponentInChildren<SpriteRenderer>().enabled = true;
                     jewelspc.EnablePick();
                 }
@@ -63,6 +64,7 @@ namespace Zalmera
                 jewelSocket.doNotAcceptAnything = true;
                 if (!jewelSocket.IsEmpty)
                 {
+                    jewelspc = jewelSocket.GetComponentInChildren<PickController>();
                     jewelspc.GetComponentInChildren<SpriteRenderer>().enabled = false;
                     jewelspc.DisablePick();
                 }
