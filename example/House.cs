@@ -60,6 +60,7 @@ namespace Example
             BuildMenu();
             BuildCamera();
             Mom = Character("Mom", CharController.CharacterType.MOM, new Vector3(4f, 3.5f, 0f));
+            Mom.GetComponent<MenuLockItem>().id = 1;
             Cup = Prop("Cup", new Vector3(-4f, 2f, 0f), new Vector2(0.6f, 0.6f), TagName.CharHandR, TagName.CharHandL);
             Cup.PickupSound = Sound.audioEffs[0];
             Cup.DropSound = Sound.audioEffs[1];

@@ -19,10 +19,8 @@ namespace Game.Tests
         // the unlocker window with its Buy button and the parental gate with its three answers.
         public UnlockTests()
         {
-            grandpa = house.Character("Grandpa", CharController.CharacterType.DAD, new Vector3(45f, 3.5f, 0f));
-            lockItem = grandpa.GetComponent<MenuLockItem>();
-            lockItem.IsLocked = true;
-            lockItem.Price = 3;
+            lockItem = Grandpa(house);
+            grandpa = lockItem.GetComponent<CharController>();
 
             GameObject window = House.Ui(house.Menu.gameObject, "CharacterUnlocker", Vector2.zero, new Vector2(600f, 400f));
             unlocker = window.AddComponent<CharacterUnlocker>();
@@ -40,6 +38,24 @@ namespace Game.Tests
             gate.text_A = a.GetComponent<Text>();
             gate.text_B = b.GetComponent<Text>();
             gate.text_C = c.GetComponent<Text>();
+        }
+
+        static MenuLockItem Grandpa(House start)
+        {
+            MenuLockItem item = start.Character("Grandpa", CharController.CharacterType.DAD, new Vector3(45f, 3.5f, 0f)).GetComponent<MenuLockItem>();
+            item.IsLocked = true;
+            item.Price = 3;
+            item.id = 7;
+            return item;
+        }
+
+        // A new start on the same save, the scene with its locked Grandpa built again.
+        static MenuLockItem NextStart()
+        {
+            House next = new House();
+            MenuLockItem item = Grandpa(next);
+            next.Load();
+            return item;
         }
 
         static Button Answer(GameObject parent, string name, Vector2 position)
@@ -122,6 +138,20 @@ namespace Game.Tests
             house.Game.IAPCollected = 5;
             house.Save.LoadGame();
             Assert.Equal(bought ? 1 : 0, house.Game.IAPCollected);
+            house.Game.Reset();
+            Assert.Equal(!bought, NextStart().IsLocked);
+            NoErrors();
+        }
+
+        [Fact]
+        public void ACharacterBoughtWithStarsStaysUnlockedAtTheNextStartUntilAReset()
+        {
+            house.Game.StarsColected = 3;
+            OpenTray().TryToUnlock();
+
+            Assert.False(NextStart().IsLocked);
+            GameManager.Instance.Reset();
+            Assert.True(NextStart().IsLocked);
             NoErrors();
         }
     }

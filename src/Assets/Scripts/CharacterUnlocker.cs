@@ -48,6 +48,7 @@ namespace Zalmera
             if (passed && InAppBilling.Purchase(locked.name))
             {
                 GameManager.Instance.IAPCollected++;
+                GameManager.Instance.BoughtItemsID.Add(locked.GetComponent<MenuLockItem>().id);
                 UnlockLastItem();
                 SaveManager.Instance.SaveGame();
             }

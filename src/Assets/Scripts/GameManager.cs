@@ -23,6 +23,7 @@ namespace Zalmera
         public int LastDay;
         public int LastRecivied;
         public List<int> UnlockedItemsID = new List<int>();
+        public List<int> BoughtItemsID = new List<int>();
 
         void Awake()
         {

@@ -38,6 +38,7 @@ public sealed class Save {
 			KEY_DAY,
 			KEY_LASTDAY,
 			KEY_LASTRECV,
+			KEY_BOUGHT_ITEMS,
 		}
 	
 	
@@ -77,6 +78,7 @@ public sealed class Save {
 			Set(LocalSaveSlot, SaveKeys.KEY_DAY, GameManager.Instance.CurrentDay);
 			Set(LocalSaveSlot, SaveKeys.KEY_LASTDAY, GameManager.Instance.LastDay);
 			Set(LocalSaveSlot, SaveKeys.KEY_LASTRECV, GameManager.Instance.LastRecivied);
+			Set(LocalSaveSlot, SaveKeys.KEY_BOUGHT_ITEMS, Utils.ConvertIntListToString(GameManager.Instance.BoughtItemsID));
 
 			string slot = Utils.Serialize(LocalSaveSlot);
 		
@@ -100,6 +102,11 @@ public sealed class Save {
 			GameManager.Instance.LastDay = GetInt(load, SaveKeys.KEY_LASTDAY, 0);
 			GameManager.Instance.LastRecivied = GetInt(load, SaveKeys.KEY_LASTRECV, 0);
 			GameManager.Instance.UnlockedItemsID =Utils.ConvertStringToIntList(GetString(load, SaveKeys.KEY_UNLOCKED_ITEMS, string.Empty));
+			GameManager.Instance.BoughtItemsID = Utils.ConvertStringToIntList(GetString(load, SaveKeys.KEY_BOUGHT_ITEMS, string.Empty));
+			foreach(MenuLockItem item in GameManager.Instance.lockedItems)
+			{
+				item.ApplySavedState();
+			}
 		}
 	
 	

@@ -14,15 +14,29 @@ namespace Zalmera
         public CurrencyType currency;
         public int Price;
         public float SecondaryPrice;
+        public int id;
 
         void Start()
         {
             GameManager.Instance.lockedItems.Add(this);
+            ApplySavedState();
+        }
+
+        // An unlock kept in the save (with stars, as a reward or with money) holds at the next start.
+        public void ApplySavedState()
+        {
+            if (GameManager.Instance.UnlockedItemsID.Contains(id) || GameManager.Instance.BoughtItemsID.Contains(id))
+                IsLocked = false;
         }
 
         public void SetLockState(bool state)
         {
             IsLocked = state;
+            if (!state && !GameManager.Instance.UnlockedItemsID.Contains(id))
+            {
+                GameManager.Instance.UnlockedItemsID.Add(id);
+                SaveManager.Instance.SaveGame();
+            }
             EventsManager.Instance.TriggerItemLockStateChanged(gameObject);
         }
 
