@@ -39,6 +39,15 @@ namespace Game.Tests
             NoErrors();
         }
 
+        [Fact]
+        public void ACharacterThatStartsOnAChairSits()
+        {
+            Wear(house.Mom, Seat("Chair", -3f, TagName.SittingArea));
+            house.Load();
+            Assert.Equal(StanceTypes.SITTING, house.Mom.CurrentStance);
+            NoErrors();
+        }
+
         [Theory]
         [InlineData(TagName.SittingArea, false, StanceTypes.SITTING)]
         [InlineData(TagName.SittingArea, true, StanceTypes.STANDING)]

@@ -84,6 +84,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOutfitPutOnAStandWithNoWearerShowsWorn()
+        {
+            Container stand = house.Socket(house.Room, "Stand", new Vector3(-9f, 3f, 0f), TagName.CharOutfit, new Vector2(1.5f, 2f));
+            stand.gameObject.AddComponent<OverriderSortOrder>();
+            stand.gameObject.AddComponent<Clothing>();
+            ClothSetup cloth = Outfit(house, "Suit", new Vector3(-5f, 2f, 0f), CharacterType.MOM);
+            house.Load();
+
+            house.Drag(cloth.GetComponent<PickController>(), stand.transform.position);
+            Assert.Same(stand.transform, cloth.transform.parent);
+            Assert.Same(cloth.Standing, Worn(cloth));
+            NoErrors();
+        }
+
+        [Fact]
         public void AHangerSnapsToTheClosetRail()
         {
             Prefabs(house);

@@ -540,7 +540,7 @@ namespace Zalmera
             }
             if (ParentContainer != null)
             {
-                if (ParentContainer.tagName == TagName.SittingArea && !ParentContainer.AcceptMultipleObj && ParentContainer.transform.childCount == 0)
+                if (ParentContainer.tagName == TagName.SittingArea && !ParentContainer.AcceptMultipleObj && ParentContainer.transform.childCount == 1)
                 {
                     ChangeStance(StanceTypes.SITTING);
                 }

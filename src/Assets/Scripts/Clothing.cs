@@ -103,7 +103,7 @@ namespace Zalmera {
 
             } else if (container.tagName != TagName.Mannequin) {
                 current_outfit = clothSetupFromContainer;
-                current_outfit.StandingSetup(ren.sortingOrder, character.CharType);
+                current_outfit.StandingSetup(ren.sortingOrder, CharController.CharacterType.DAD);
             } else if (container.tagName == TagName.Mannequin)
                 clothSetupFromContainer.StandingSetup(ren.sortingOrder, CharController.CharacterType.BABAYGIRL);
             SetScale();

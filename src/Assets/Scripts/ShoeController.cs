@@ -151,13 +151,14 @@ namespace Zalmera
         {
             selected_X_Y_Rot = Sleeping_X_Y_Rot;
             selectedSize = 1;
+            Single angle = negativAngle;
             foreach (var item in wearingOverwrites)
             {
                 if (item.charType == currentCharacter.CharType)
                 {
                     selected_X_Y_Rot = item.Sleeping_X_Y_Rot;
                     selectedSize = item.size;
-                    negativAngle = item.negativeAngle;
+                    angle = item.negativeAngle;
                 }
             }
             transform.localScale = new Vector3(selectedSize, selectedSize, selectedSize);
@@ -174,8 +175,8 @@ namespace Zalmera
                 }
                 else
                 {
-                    rightShoe.rotation = Quaternion.Euler(0, 0, negativAngle);
-                    leftShoe.rotation = Quaternion.Euler(0, 0, negativAngle);
+                    rightShoe.rotation = Quaternion.Euler(0, 0, angle);
+                    leftShoe.rotation = Quaternion.Euler(0, 0, angle);
                 }
             }
         }

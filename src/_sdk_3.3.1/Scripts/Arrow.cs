@@ -27,6 +27,7 @@ public class Arrow : MonoBehaviour
     void OnEnable()
     {
         ren = gameObject.GetComponent<SpriteRenderer>();
+        StopAllCoroutines();
         StartCoroutine(BeginFlicker());
     }
 }

@@ -117,8 +117,8 @@ namespace Zalmera {
             } else if (stanceType == CharController.StanceTypes.SLEEPING) {
                 leftShoeOn.transform.localScale = new Vector3(-1, -1, 1);
                 rightShoeOn.transform.localScale = new Vector3(-1, -1, 1);
-                rightShoeOn.transform.localEulerAngles = new Vector3(0, 0, showRotationZSleepLeft);
-                leftShoeOn.transform.localEulerAngles = new Vector3(0, 0, showRotationZSleepRight);
+                rightShoeOn.transform.localEulerAngles = new Vector3(0, 0, showRotationZSleepRight);
+                leftShoeOn.transform.localEulerAngles = new Vector3(0, 0, showRotationZSleepLeft);
                 leftShoeOn.transform.localPosition = new Vector3(shoeSleepPositionLeft.x, shoeSleepPositionLeft.y, leftShoeOn.transform.localPosition.z); ;
                 rightShoeOn.transform.localPosition = new Vector3(shoeSleepPositionRight.x, shoeSleepPositionRight.y, rightShoeOn.transform.localPosition.z);
 

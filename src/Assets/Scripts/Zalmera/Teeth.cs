@@ -22,6 +22,7 @@ public class Teeth : MonoBehaviour {
 		sr.enabled = true;
 		sr.transform.localScale = Vector3.one;
 		StopAllCoroutines ();
+		CancelInvoke ("DestroyPc");
 	}
 
 	void HandleAccepted (Container con)

@@ -59,12 +59,10 @@ namespace Zalmera
 
 		void HandleRemovedObject (PickController pc)
 		{
-			
-           currentCharacter.visibilityObject.GetComponent<Visibiliti>().OnVisibility -= HandleVisibility;
-
 			pc.GetComponentInChildren<EyeBlinking>().OnEnable();
 
 			if ( currentCharacter != null ) {
+				currentCharacter.visibilityObject.GetComponent<Visibiliti>().OnVisibility -= HandleVisibility;
 				currentCharacter.Feet.container.GetComponent<BoxCollider2D>().enabled = true;
 				if ( !currentCharacter.Feet.container.IsEmpty ) {
 					currentCharacter.Feet.container.GetComponentInChildren<PickController>().EnablePick();
