@@ -114,6 +114,8 @@ namespace Game.Tests
             Promoted(3, Color.red);
             Promoted(5, Color.blue);
             Promoted(9, Color.yellow, 0);
+            Promoted(6, Color.black);
+            File.Delete(Path.Combine(files, "icon6.png"));
             new games { user_id = SystemInfo.deviceUniqueIdentifier, game_id = 3 }.SaveAsync();
             int opens = ParseAnalytics.AppOpens;
             Start(house, 1f);
@@ -140,10 +142,12 @@ namespace Game.Tests
         {
             Promoted(Us, Color.white);
             Promoted(3, Color.red);
+            Promoted(5, Color.blue);
             Transform tray = Home(Start(house, 1f));
-            StepUntil(() => tray.childCount == 1);
+            StepUntil(() => tray.childCount == 2);
 
             Directory.Delete(files, true);
+            File.Delete(Path.Combine(Application.persistentDataPath, "Icon1.png"));
             tray = Home(Start(null, 1f, false));
             StepUntil(() => tray.childCount == 1);
             Assert.Equal("game_id_3", tray.GetChild(0).name);
