@@ -49,7 +49,7 @@ namespace Zalmera
 		bool _contentHidden;
 
 		public bool IsEmpty { get { return transform.childCount > 0 ? false : true; } }
-		public bool Disabled { get { return _coll.enabled; } set { _coll.enabled = value; } }
+		public bool Disabled { get { return !_coll.enabled; } set { _coll.enabled = !value; } }
 		float width, height;
 
 		void Awake()
@@ -141,13 +141,6 @@ namespace Zalmera
 						}
 					}
 				}
-
-				if ( descardLastItem == true && AcceptMultipleObj == false )
-				{
-					pc.BoxColliderObj.enabled = false;
-
-					Discard(lastPC);
-				}
 			}
 
 			// Check if size is bigger than this container can holde
@@ -167,6 +160,12 @@ namespace Zalmera
 				}
 			}
 
+			if ( descardLastItem == true && AcceptMultipleObj == false )
+			{
+				pc.BoxColliderObj.enabled = false;
+
+				Discard(lastPC);
+			}
 
 			lastPC = pc;
 
@@ -344,7 +343,8 @@ namespace Zalmera
 		{
 			if(hide)
 			{
-				BoxCol2DList = new List<BoxCollider2D>();
+				if(!_contentHidden)
+					BoxCol2DList = new List<BoxCollider2D>();
 
 				foreach (BoxCollider2D obj in GetComponentsInChildren<BoxCollider2D>()) 
 				{

@@ -100,19 +100,39 @@ namespace Game.Tests
         public void ASocketThatDiscardsItsLastItemDropsIt()
         {
             Container shelf = house.Socket(house.Room, "Shelf", new Vector3(0f, 5f, 0f), TagName.CupSocket, new Vector2(1f, 1f));
-            shelf.descardLastItem = true;
+            shelf.descardLastItem = shelf.checkWidthSize = true;
             PickController mug = house.Prop("Mug", new Vector3(-2f, 2f, 0f), new Vector2(0.6f, 0.6f), TagName.CupSocket);
+            PickController tray = house.Prop("Tray", new Vector3(2f, 2f, 0f), new Vector2(2f, 0.4f), TagName.CupSocket);
             house.Cup.targetContainers.Add(new PickController.TargetContainer { tagName = TagName.CupSocket });
             house.Load();
             PickController discarded = null;
             shelf.OnDiscardObject += pc => discarded = pc;
 
             house.Drag(house.Cup, shelf.transform.position);
+            house.Drag(tray, shelf.transform.position);
+            Assert.Same(shelf.transform, house.Cup.transform.parent);
+            Assert.Null(discarded);
+            Assert.True(tray.BoxColliderObj.enabled);
             house.Drag(mug, shelf.transform.position);
 
             Assert.Same(shelf.transform, mug.transform.parent);
             Assert.Same(house.Cup, discarded);
             Assert.NotSame(shelf.transform, house.Cup.transform.parent);
+        }
+
+        [Fact]
+        public void ADisabledSocketTakesNothingAndAPropLetGoOffTheFloorDoesNotFail()
+        {
+            house.Floor.GetComponent<BoxCollider2D>().size = new Vector2(10f, 5f);
+            house.Load();
+            Container hand = house.Mom.RightHand.container;
+            Assert.False(hand.Disabled);
+            hand.Disabled = true;
+            Assert.False(hand.GetComponent<BoxCollider2D>().enabled);
+
+            house.Drag(house.Cup, hand.transform.position);
+            Assert.NotSame(hand.transform, house.Cup.transform.parent);
+            NoErrors();
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Linq;
 using Example;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Zalmera;
 
@@ -70,6 +71,38 @@ namespace Game.Tests
             Assert.True(characters.isHidden);
             Assert.Equal(Scene.Type.MainMenu, house.Screens.SelectedScene);
             Assert.False(house.Menu.MenuIsActive);
+            NoErrors();
+        }
+
+        [Fact]
+        public void ItemsAddedDirectlyKnowTheirLayoutKeepTheDropOrderAndClickOnce()
+        {
+            house.Load();
+            MenuLayout clothes = house.Layouts[1];
+            TapUi(Button(house, MenuButton.ButtonType.Clothes));
+            // The third item is dropped just right of the first one, which is not the last.
+            GameObject[] items = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                items[i] = House.Ui(null, "Item" + i, Vector2.zero, new Vector2(100f, 100f));
+                items[i].AddComponent<Image>();
+                items[i].transform.position = i == 2 ? OnScreen(items[0].transform) + new Vector2(40f, 0f) : new Vector2(300f + 400f * i, 200f);
+                clothes.AddPrefabDirectly(items[i], true);
+                EngineHost.Run(1f);
+            }
+            MenuLayoutItem first = clothes.layoutItems.First(m => m.gameObject == items[0]);
+            Assert.Same(clothes, first.layout);
+            Assert.Equal(MenuLayout.LayoutType.ClothesLayout, first.layoutType);
+            Assert.Equal(new[] { items[0], items[2], items[1] }, clothes.layoutItems.Select(m => m.gameObject));
+
+            int clicks = 0;
+            first.onClicked += m => clicks++;
+            EngineHost.MovePointer(OnScreen(first));
+            EngineHost.Press();
+            EngineHost.Step(5);
+            EngineHost.Release();
+            EngineHost.Step();
+            Assert.Equal(1, clicks);
             NoErrors();
         }
 

@@ -217,7 +217,7 @@ public class InputManager : MonoBehaviour
 
 				if (hits == null || hits.Length == 0) {
 					if (!CharController.HoldingCharacter) {
-						if (!menuLayouts [0].LayoutDragged || !menuLayouts [1].LayoutDragged) {
+						if (!menuLayouts [0].LayoutDragged && !menuLayouts [1].LayoutDragged) {
 							ScreenManager.Instance.ScreenScroll (mousePos);
 							scrollInertiaHistory.EnqueueFloat (mousePos.x);
 						}

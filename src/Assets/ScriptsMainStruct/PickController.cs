@@ -149,6 +149,7 @@ namespace Zalmera
         public void MouseDown()
         {
             allRenderers = GetComponentsInChildren<Renderer>(true);
+            allOverWriters = GetComponentsInChildren<OverriderSortOrder>(true).ToList();
 
             oneTimeSound = false;
 
@@ -348,7 +349,8 @@ namespace Zalmera
                 {
                     oneTimeSound = true;
 
-                    SoundManager.Instance.Play(SoundManager.SoundType.Effect, DropSoundName, 1f, false, false, true, 0f);
+                    if (!IgnoreSounds)
+                        SoundManager.Instance.Play(SoundManager.SoundType.Effect, DropSoundName, 1f, false, false, true, 0f);
                 }
 
                 if (OnGround != null)
@@ -387,8 +389,6 @@ namespace Zalmera
                     {
                         SoundManager.Instance.Play(SoundManager.SoundType.Effect, DropSound.name, 1f, false, false, true, 0f);
                     }
-
-                    SoundManager.Instance.Play(SoundManager.SoundType.Effect, DropSoundName, 1f, false, false, true, 0f);
                 }
                 if (OnHitGround != null)
                 {
@@ -552,7 +552,7 @@ namespace Zalmera
                     hit1 = Physics2D.Raycast(boundsMin, Vector2.up, float.PositiveInfinity, (int)interactLayers);
                     hit2 = Physics2D.Raycast(boundsMax, Vector2.up, float.PositiveInfinity, (int)interactLayers);
                     float minY = PolyColliderObj.bounds.min.y;
-                    if (minY < hit1.collider.transform.position.y)
+                    if (hit1.collider != null && minY < hit1.collider.transform.position.y)
                     {
                         minY = transform.position.y + PolyColliderObj.offset.y + hit1.collider.transform.position.y + 0.12f;
                     }

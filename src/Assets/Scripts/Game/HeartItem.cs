@@ -86,7 +86,7 @@ namespace Zalmera
 
         public void StarGo()
         {
-            if(GameManager.Instance.HeartsCollected == 7) { return; }
+            if(GameManager.Instance.HeartsCollected >= 7) { return; }
             StartCoroutine(GoBar());
         }
 

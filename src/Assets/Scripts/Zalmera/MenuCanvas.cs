@@ -199,7 +199,7 @@ namespace Zalmera
                     foreach (RaycastResult item in results)
                     {
                         Obj = item.gameObject.GetComponent<T>();
-                        if (Obj != null)
+                        if (Obj != null && !Obj.Equals(null))
                         {
                             return true;
                         }

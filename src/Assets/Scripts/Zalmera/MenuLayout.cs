@@ -198,6 +198,8 @@ namespace Zalmera
                 itm.transform.localScale = new Vector3(1f, 1f, 1f);
             }
 
+            itm.layout = this;
+            itm.layoutType = layoutType;
             if (layoutItems.Count == 0)
             {
                 layoutItems.Add(itm);
@@ -206,8 +208,6 @@ namespace Zalmera
             }
             else
             {
-                itm.layout = this;
-                itm.layoutType = layoutType;
                 float anchorMinX = 9999f;
                 int minIndex = 0;
                 for (int i = 0; i < layoutItems.Count; i++)
@@ -220,12 +220,13 @@ namespace Zalmera
                         anchorMinX = calc;
                     }
                 }
+                if (itm.rect.anchoredPosition.x >= layoutItems[minIndex].rect.anchoredPosition.x) minIndex++;
                 List<MenuLayoutItem> MenuItems = new List<MenuLayoutItem>();
                 for (int i = minIndex; i < layoutItems.Count; i++)
                 {
                     MenuItems.Add(layoutItems[i]);
                 }
-                if (itm.rect.anchoredPosition.x < layoutItems[minIndex].rect.anchoredPosition.x || MenuItems.Count > 1)
+                if (MenuItems.Count > 0)
                 {
                     for (int i = 0; i < MenuItems.Count; i++)
                     {

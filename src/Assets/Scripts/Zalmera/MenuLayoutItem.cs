@@ -150,6 +150,7 @@ namespace Zalmera
         {
             if (Simple == true)
             {
+                Track = false;
                 if (onClicked != null)
                     onClicked(this);
                 return;

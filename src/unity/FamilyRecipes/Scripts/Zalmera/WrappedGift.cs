@@ -45,7 +45,7 @@ namespace Zalmera
 				NonMove += Time.time - lastTime;
 				Angle = Random.Range(-2f, 2f);
 
-				if ((transform.eulerAngles.z < 9) && (transform.eulerAngles.z > -9))
+				if ((transform.eulerAngles.z < 9) || (transform.eulerAngles.z > 351))
 				{
 					transform.Rotate(0f, 0f, Angle);
 				}
