@@ -83,7 +83,7 @@ namespace Game.Tests
             Assert.Equal(5, GiftTests.HeartsShown(bar));
             house.Game.HeartsCollected = 0;
             house.Save.LoadGame();
-            Assert.Equal(new[] { 5, 1, 1, DateTime.Now.Day }, new[] { house.Game.HeartsCollected, house.Game.CurrentDay, house.Game.LastRecivied, house.Game.LastDay });
+            Assert.Equal(new[] { 5, 1, 1, (DateTime.Today - DateTime.MinValue).Days }, new[] { house.Game.HeartsCollected, house.Game.CurrentDay, house.Game.LastRecivied, house.Game.LastDay });
 
             house.Screens.GoToScene(Scene.Type.FirstFloor);
             EngineHost.Run(3f);

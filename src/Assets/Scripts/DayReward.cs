@@ -135,7 +135,7 @@ namespace Zalmera
         {
             SoundManager.Instance.Play(SoundManager.SoundType.Effect, "daily bonus - collect button");
             GameManager.Instance.CurrentDay++;
-            GameManager.Instance.LastDay = DateTime.Now.Day;
+            GameManager.Instance.LastDay = (DateTime.Today - DateTime.MinValue).Days;
             GameManager.Instance.LastRecivied = currentDay+1;
             SaveManager.Instance.SaveGame();
             switch (currentDay)
@@ -236,7 +236,7 @@ namespace Zalmera
             {
                 currentDay = GameManager.Instance.CurrentDay;
                 
-                if (DateTime.Now.Day != GameManager.Instance.LastDay)
+                if ((DateTime.Today - DateTime.MinValue).Days != GameManager.Instance.LastDay)
                 {
                     if (GameManager.Instance.LastRecivied + 1 != currentDay)
                     {
