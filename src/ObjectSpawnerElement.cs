@@ -21,6 +21,7 @@ namespace Zalmera
             if (spawnobj != null && spawnobj.GetComponent<FoodElement>() != null)
             {
                 spawnobj.GetComponent<FoodElement>().OnConsumed -= HandleConsumed;
+                spawnobj.GetComponent<PickController>().OnSelfDestroy -= HandleSelfDestroy;
             }
             spawnobj = spawned;
             spawnobj.GetComponent<FoodElement>().OnConsumed += HandleConsumed;

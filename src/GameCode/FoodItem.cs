@@ -175,7 +175,7 @@ namespace Zalmera
 				targetSprite.gameObject.SetActive(false);
 				canBeDestroyed = true;
 
-				if(playSound && !a_controler.IsPlaying && oneBite)
+				if(a_controler != null && !a_controler.IsPlaying && oneBite)
 				{
 					oneBite = false;
 					a_controler.Play();

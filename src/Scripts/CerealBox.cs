@@ -126,7 +126,7 @@ namespace Zalmera
 
         void StartDropping()
         {
-            if (dishContainer.IsEmpty && !isDropping)
+            if (dishContainer != null && dishContainer.IsEmpty && !isDropping)
             {
                 ps.Play();
                 if (!ac.IsPlaying)

@@ -56,6 +56,9 @@ namespace Game.Tests
             FoodElement milk = Milk(Food("Milk", Vector3.zero, TagName.CharMouth, TagName.CabinetKitchen));
             milk.transform.SetParent(shelf.transform, false);
             milk.gameObject.AddComponent<RemoveLastContainer>();
+            milk.GetComponent<PickController>().targetContainers.Insert(1, new PickController.TargetContainer { tagName = TagName.TrashCan });
+            Container bin = house.Socket(house.Room, "Bin", V(0f, 1.5f), TagName.TrashCan, V(1f, 1f));
+            bin.destroyObj = true;
             ObjectSpawner spawner = fridge.gameObject.AddComponent<ObjectSpawner>();
             spawner.prefabToSpawn = new[] { Prefab(Milk(Food("Milk", Vector3.zero))).GetComponent<PickController>() };
             spawner.spawnWhenDistoryed = true;
@@ -73,6 +76,34 @@ namespace Game.Tests
 
             FoodElement fresh = shelf.GetComponentInChildren<FoodElement>();
             Assert.True(fresh != null && fresh != milk && fresh.currentState == 3);
+
+            // The empty glass thrown away, the fresh one drunk: the fridge gives a third.
+            house.Drag(milk.GetComponent<PickController>(), bin.transform.position);
+            EngineHost.Run(1f);
+            Assert.True(milk == null);
+            house.Hold(fresh.GetComponent<PickController>(), Mouth, 2f);
+            EngineHost.Release();
+            EngineHost.Run(3.5f);
+            FoodElement third = shelf.GetComponentInChildren<FoodElement>();
+            Assert.True(third != null && third != fresh && third.currentState == 3);
+            NoErrors();
+        }
+
+        [Fact]
+        public void CoffeeWithoutADrinkingSoundIsDrunkAtTheMouthAndNoMoreOnceTakenAway()
+        {
+            PickController pc = Food("Cup", V(-2f, 2f));
+            FillingWithCoffe cup = pc.gameObject.AddComponent<FillingWithCoffe>();
+            cup.coffee = House.Child(pc.gameObject, "Coffee", Vector3.zero).transform;
+            cup.canDrink = true;
+            house.Load();
+
+            house.Hold(pc, Mouth, 0.2f);
+            Assert.True(cup.coffee.localScale.x < 1f);
+            house.Hold(pc, V(-2f, 2f));
+            float left = cup.coffee.localScale.x;
+            EngineHost.Run(0.5f);
+            Assert.Equal(left, cup.coffee.localScale.x);
             NoErrors();
         }
 

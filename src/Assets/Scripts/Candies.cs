@@ -209,7 +209,7 @@ namespace Zalmera
 		void HandleMouseUp()
 		{
 			if (GetComponentInParent<Container> () == null || (GetComponentInParent<Container> () != null && GetComponentInParent<Container> ().tagName == TagName.CabinetKitchen)) {
-				transform.localEulerAngles = new Vector3 (0, 0, -90f);
+				transform.localEulerAngles = new Vector3 (0, 0, rotateZ);
 				rotateThis.localEulerAngles = rotateThisAngle;
 				if (GetComponentInParent<Container> () != null && GetComponentInParent<ContainerSlipping> () != null) {
 					GetComponentInParent<ContainerSlipping> ().HandleReceived (pc);	

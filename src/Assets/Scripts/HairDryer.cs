@@ -52,7 +52,7 @@ public class HairDryer : MonoBehaviour {
 		foreach(CharController cc in GameManager.Instance.allCharacters){
 			if(Mathf.Abs(cc.Hair.container.transform.position.x - transform.position.x) < 2){
 				if(transform.position.y - cc.Hair.container.transform.position.y < 0.8f || cc.Hair.container.transform.position.y - transform.position.y > 1.5f){
-					if(cc.Hair.container.gameObject.activeInHierarchy){
+					if(cc.Hair.container.gameObject.activeInHierarchy && Vector2.Distance(cc.Hat.container.transform.position, transform.position) < distance){
 						distance = Vector2.Distance(cc.Hat.container.transform.position, transform.position);
 						selectedHair = cc.Hat.container.transform;
 					}

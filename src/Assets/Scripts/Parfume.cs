@@ -77,6 +77,8 @@ public class Parfume : MonoBehaviour {
 		
 			inHand.enabled=false;
 			onShelf.enabled = true;
+			ps.Stop();
+			alreadyCalled = false;
 			CancelInvoke();	
 	
 	}

@@ -2,7 +2,7 @@ namespace Zalmera
 {
 	using UnityEngine;
 	
-	public class PepperAndSaltRotation : MonoBehaviour {
+	public class Pepper_and_saltController : MonoBehaviour {
 
 		public AudioClip loop;
 

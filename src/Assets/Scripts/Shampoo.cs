@@ -36,13 +36,14 @@ public class Shampoo : MonoBehaviour {
 			index = 5;
 			CancelInvoke("SoundFoam");
 			Invoke("SoundFoam", 0.3f);
+			CancelInvoke("FoamDisable");
 			Invoke("FoamDisable", UnityEngine.Random.Range(120,180));
 		}
 	}
 	
 	void SoundFoam(){
 		if(index > 0){
-			ac.Play();
+			if(ac != null) ac.Play();
 			index--;
 			Invoke("SoundFoam", 4.7f);
 		}

@@ -77,7 +77,7 @@ public class SinkLeftRight : MonoBehaviour {
 	}
 	
 	public void StopSound(){
-		ac.Stop();
+		if(ac != null) ac.Stop();
 	}
 }
 }

@@ -137,7 +137,8 @@ namespace Zalmera
         {
             alreadyCalled = false;
             isOver = false;
-            ac.Stop();
+            if (ac != null)
+                ac.Stop();
             StopAllCoroutines();
         }
     }
