@@ -35,6 +35,10 @@ namespace Game.Tests
             taps.waterInBath = water.transform;
             taps.loop = house.Sound.audioEffs[house.Sound.audioEffs.Length - 2];
             PickController duck = house.Prop("Duck", V(2f, 2f), V(0.5f, 0.5f), TagName.TubWater);
+            // a swinging toy like Newton's cradle, which the draining tub throws out
+            duck.gameObject.AddComponent<Animator>();
+            duck.gameObject.AddComponent<MovingBalls>();
+            duck.gameObject.AddComponent<MovingBallsPickController>();
             PickController shampoo = house.Prop("Shampoo", V(1f, 2f), V(0.3f, 0.6f), TagName.TubWater);
             shampoo.targetContainers[0].onlyDetectHover = true;
             Shampoo foam = shampoo.gameObject.AddComponent<Shampoo>();

@@ -129,6 +129,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnExtinguisherWithoutASoundPutsTheFireOutToo()
+        {
+            PickController silent = house.Prop("Silent", new Vector3(8f, 6f, 0f), new Vector2(0.6f, 1.2f));
+            Extinguisher spraying = silent.gameObject.AddComponent<Extinguisher>();
+            spraying.targetPoint = House.Child(silent.gameObject, "Nozzle", new Vector3(-1f, 0f, 0f)).transform;
+            spraying.ps = House.Particles(silent);
+            house.Drag(Log(-8f), fireplace.transform.position);
+            EngineHost.Run(0.5f);
+            house.Hold(silent, new Vector3(-4f, 5f, 0f), 2f);
+            Assert.False(fire.isOn);
+            EngineHost.Release();
+            EngineHost.Step();
+            Assert.False(spraying.ps.isPlaying);
+            NoErrors();
+        }
+
+        [Fact]
         public void LogsInTheStoveRaiseTheFlameWhichBurnsDown()
         {
             MakingFire making = stove.GetComponent<MakingFire>();

@@ -145,12 +145,24 @@ namespace Game.Tests
             house.Tap(tap.transform.position);
             house.Drag(hose, tap.plugged.transform.position);
             Assert.True(tap.ps_hose.isPlaying && !tap.ps_water.isPlaying);
+            Assert.True(tap.ac2.IsPlaying && !tap.ac1.IsPlaying);
             EngineHost.Run(1.5f);
             Assert.False(can.level[3].enabled);
 
+            EngineHost.MovePointerToWorld(hose.transform.position);
+            EngineHost.Press();
+            EngineHost.Step();
+            Assert.True(tap.ac1.IsPlaying && !tap.ac2.IsPlaying && !tap.ps_hose.isPlaying);
             house.Drag(hose, new Vector3(8f, 6f, 0f));
             EngineHost.Run(1.5f);
             Assert.True(can.level[3].enabled && !tap.isOn);
+
+            house.Drag(can.GetComponent<PickController>(), new Vector3(2f, 6f, 0f));
+            house.Drag(hose, tap.plugged.transform.position);
+            house.Tap(tap.transform.position);
+            Assert.True(tap.ac2.IsPlaying);
+            house.Drag(hose, new Vector3(8f, 6f, 0f));
+            Assert.False(tap.isOn || tap.ac2.IsPlaying || tap.ps_hose.isPlaying);
             NoErrors();
         }
 

@@ -111,6 +111,10 @@ namespace Game.Tests
             MovingChair moving = chair.AddComponent<MovingChair>();
             moving.con = house.Socket(chair, "Seat", Vector3.zero, TagName.SittingArea, new Vector2(1.5f, 1f));
             moving.loop = house.Effect("creak");
+            GameObject stool = House.Child(house.Room, "SilentChair", new Vector3(-9f, 3.5f, 0f));
+            Animator swaying = stool.AddComponent<Animator>();
+            MovingChair silent = stool.AddComponent<MovingChair>();
+            silent.con = house.Socket(stool, "Seat", Vector3.zero, TagName.SittingArea, new Vector2(1.5f, 1f));
             PickController globe = Toy("Globe", -1f, 1.5f);
             GlobeRotation turning = globe.gameObject.AddComponent<GlobeRotation>();
             turning.rotation = globe.gameObject.AddComponent<Animator>();
@@ -132,6 +136,10 @@ namespace Game.Tests
             Assert.True(rocking.currentState == "MovingChair" && Sounds(house.Room.transform, "creak"));
             house.Drag(mom, new Vector3(4f, 3.5f, 0f));
             Assert.False(rocking.enabled || Sounds(house.Room.transform, "creak"));
+            house.Drag(mom, silent.con.transform.position);
+            Assert.Equal("MovingChair", swaying.currentState);
+            house.Drag(mom, new Vector3(4f, 3.5f, 0f));
+            Assert.False(swaying.enabled);
             NoErrors();
         }
 
@@ -144,6 +152,11 @@ namespace Game.Tests
             slide.edgeCol = curtain.gameObject.AddComponent<EdgeCollider2D>();
             Transform view = House.Child(house.Room, "WindowView", new Vector3(-2f, 5f, 0f)).transform;
             slide.disables = new[] { view };
+            PickController left = Toy("LeftCurtain", -8f, 5f);
+            left.disableMove = true;
+            CurtainSlide leftSlide = left.gameObject.AddComponent<CurtainSlide>();
+            leftSlide.ifLeft = true;
+            leftSlide.disables = new Transform[0];
             house.Load();
 
             Swipe(curtain.transform.position, 3f, 20);
@@ -154,6 +167,8 @@ namespace Game.Tests
             Assert.Equal(55f, view.position.y, 2);
             Swipe(curtain.transform.position, 3f, 3);
             Assert.Equal(5f, view.position.y, 2);
+            Swipe(left.transform.position, -3f, 20);
+            Assert.Equal(0.2f, left.transform.localScale.x, 2);
             NoErrors();
         }
 

@@ -29,8 +29,8 @@ namespace Zalmera
 		{
 			if (Physics2D.Raycast (targetPoint.position, Vector2.down, 0, LayerMask.GetMask ("L_FREEZE")).transform) {
 				if (Vector2.Distance (lastMousePosition, InputManager.Instance.GetMousePosition) > 0.00000001f) {
+					CancelInvoke ("StopSound");
 					if (!ac.IsPlaying) {
-						CancelInvoke ("StopSound");
 						ac.Play ();
 					}
 				} else {

@@ -27,10 +27,12 @@ namespace Zalmera
 
                 if (wateringCanContainer.GetComponentInChildren<WateringCan>() != null)
                 {
+                    tap.ac1.Stop();
                     wateringCanContainer.GetComponentInChildren<WateringCan>().GetComponent<BoxCollider2D>().enabled = true;
                     wateringCanContainer.GetComponentInChildren<WateringCan>().Stop();
                 }
 
+                tap.ac2.Play();
                 tap.ps_hose.gameObject.SetActive(true);
                 tap.ps_hose.Play();
             }
@@ -45,16 +47,21 @@ namespace Zalmera
                     tap.onTap.enabled = false;
                     tap.offTap.enabled = true;
                     tap.tap_mask.enabled = false;
+                    tap.ac2.Stop();
                     tap.ps_hose.Stop();
                     tap.ps_hose.gameObject.SetActive(false);
                     tap.isOn = false;
                 }
                 else
                 {
+                    tap.ac2.Stop();
+                    tap.ps_hose.Stop();
+                    tap.ps_hose.gameObject.SetActive(false);
                     tap.ps_water.gameObject.SetActive(true);
                     tap.ps_water.Play();
                     if (wateringCanContainer.GetComponentInChildren<WateringCan>() != null)
                     {
+                        tap.ac1.Play();
                         wateringCanContainer.GetComponentInChildren<WateringCan>().GetComponent<BoxCollider2D>().enabled = false;
                         wateringCanContainer.GetComponentInChildren<WateringCan>().StartFilling();
                     }

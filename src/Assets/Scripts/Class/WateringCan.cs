@@ -47,8 +47,8 @@ namespace Zalmera
 
                 lastContainer = hit.transform.GetHashCode();
 
-                if (hit.transform.GetComponent<Container>().tagName == TagName.Flowers ||
-                    hit.transform.GetComponent<Container>().tagName == TagName.FlowerOnDoor && levelIndex > 0)
+                if ((hit.transform.GetComponent<Container>().tagName == TagName.Flowers ||
+                    hit.transform.GetComponent<Container>().tagName == TagName.FlowerOnDoor) && levelIndex > 0)
                 {
                     isAboveFlower = true;
                     if (!hit.transform.GetComponent<Container>().IsEmpty)

@@ -21,8 +21,11 @@ namespace Zalmera
         void HandleDiscarded(Container con)
         {
             anima.ac.transform.position = new Vector3(anima.ac.transform.position.x, anima.ac.transform.position.y, Camera.main.transform.position.z);
-            cc.GetComponent<PickController>().OnMouseDrag -= HandleCharDrag;
-            cc.visibilityObject.OnVisibility -= HandleVisibility;
+            if (cc != null)
+            {
+                cc.GetComponent<PickController>().OnMouseDrag -= HandleCharDrag;
+                cc.visibilityObject.OnVisibility -= HandleVisibility;
+            }
             cc = null;
         }
 

@@ -108,7 +108,10 @@ namespace Zalmera
                     f = Mathf.Clamp(transform.localScale.x + speed, 0.2f, 1f);
                     transform.localScale = new Vector3(f, 1, 1);
                     Vector2[] points = { Vector2.zero, new Vector2(-4 + 1 * 4 * f, 0) };
-                    edgeCol.points = points;
+                    if (edgeCol != null)
+                    {
+                        edgeCol.points = points;
+                    }
                     if (!alreadyCalled)
                     {
                         if (transform.localScale.x >= 0.95f)
@@ -127,7 +130,10 @@ namespace Zalmera
                     f = Mathf.Clamp(transform.localScale.x - speed, 0.2f, 1f);
                     transform.localScale = new Vector3(f, 1, 1);
                     Vector2[] points = { Vector2.zero, new Vector2(-4 + 1 * 4 * f, 0) };
-                    edgeCol.points = points;
+                    if (edgeCol != null)
+                    {
+                        edgeCol.points = points;
+                    }
                     if (transform.localScale.x < 0.25f)
                     {
                         ac.Stop();
@@ -146,6 +152,7 @@ namespace Zalmera
                 }
             }
             lastPos = InputManager.Instance.GetMousePosition;
+            lastMousePosition = InputManager.Instance.GetMousePosition;
         }
     }
 }

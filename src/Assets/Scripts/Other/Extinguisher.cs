@@ -25,7 +25,7 @@ namespace Zalmera
                 ac = SoundManager.Instance.Init(SoundManager.SoundType.Effect, loop ? loop.name : "no sound", 1f, true, transform, true);
             }
             else {
-                ac = null;
+                ac = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "no sound", 1f, true, transform, true);
             }
         }
 

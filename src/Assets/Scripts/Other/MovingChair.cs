@@ -16,7 +16,7 @@ namespace Zalmera
                 ac = SoundManager.Instance.Init(SoundManager.SoundType.Effect, loop ? loop.name : "no sound", 1f, true, transform.parent, true);
             }
             else {
-                ac = null;
+                ac = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "no sound", 1f, true, transform.parent, true);
             }
         }
 

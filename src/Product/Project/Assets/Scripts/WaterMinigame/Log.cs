@@ -143,7 +143,7 @@ namespace Zalmera
                 log.transform.position += new Vector3(0, 0.7f, 0);
                 log.GetComponent<PickController>().SetSortingOrderTo(770, "S_PICK");
                 screwDriver = false;
-                handSaw = false;
+                saw = false;
 
             }
         }
