@@ -84,10 +84,10 @@ namespace Zalmera
 
         private bool oneTimeSound = false;
 
-        private List<Container> tempContainers;
+        private List<Container> disabledContainers;
         private List<OverriderSortOrder> allOverWriters;
         private Renderer[] allRenderers;
-        List<Collider2D> tmpCollList;
+        List<Collider2D> disabledColliders;
 
         float _camYpos = 7.68f;
 
@@ -100,7 +100,7 @@ namespace Zalmera
         #region Unity Functions
         void Awake()
         {
-            tmpCollList = new List<Collider2D>();
+            disabledColliders = new List<Collider2D>();
             checkTrigger = false;
             RigidbodyObj = GetComponent<Rigidbody2D>();
             PolyColliderObj = GetComponent<PolygonCollider2D>();
@@ -453,14 +453,14 @@ namespace Zalmera
 
         public void EnablePick()
         {
-            foreach (Collider2D collItem in tmpCollList)
+            foreach (Collider2D collItem in disabledColliders)
             {
                 collItem.enabled = true;
             }
         }
         public void DisablePick()
         {
-            tmpCollList = new List<Collider2D>();
+            disabledColliders = new List<Collider2D>();
             RigidbodyObj.isKinematic = true;
 
 
@@ -469,7 +469,7 @@ namespace Zalmera
                 if (collItem.enabled)
                 {
                     collItem.enabled = false;
-                    tmpCollList.Add(collItem);
+                    disabledColliders.Add(collItem);
                 }
             }
         }
@@ -549,8 +549,8 @@ namespace Zalmera
             {
                 if (Camera.main.transform.position.y == _camYpos)
                 {
-                    hit1 = Physics2D.Raycast(boundsMin, Vector2.up, float.PositiveInfinity, (int)interactLayers);
-                    hit2 = Physics2D.Raycast(boundsMax, Vector2.up, float.PositiveInfinity, (int)interactLayers);
+                    hit1 = Physics2D.Raycast(boundsMin, Vector2.up, float.PositiveInfinity, interactLayers);
+                    hit2 = Physics2D.Raycast(boundsMax, Vector2.up, float.PositiveInfinity, interactLayers);
                     float minY = PolyColliderObj.bounds.min.y;
                     if (hit1.collider != null && minY < hit1.collider.transform.position.y)
                     {
@@ -662,7 +662,7 @@ namespace Zalmera
                 bonusH = MenuCanvas.Instance.bonusHeight;
             }
 
-            Vector3 returnVector = new Vector3(Mathf.Clamp(moveX,
+            return new Vector3(Mathf.Clamp(moveX,
                 Camera2D.Instance.TopLeft.x - spritesBound.y,
                 Camera2D.Instance.TopRight.x - spritesBound.x),
 
@@ -671,8 +671,6 @@ namespace Zalmera
                 Camera2D.Instance.TopLeft.y - spritesBound.z),
 
                 0f);
-
-            return returnVector;
         }
 
         private void IgnoredColliders()
@@ -764,28 +762,28 @@ namespace Zalmera
         }
 
         RaycastHit2D hitTarget;
-        private void NonTaggedContainers(bool show)
+        private void NonTaggedContainers(bool hide)
         {
-            if (show)
+            if (hide)
             {
-                tempContainers = new List<Container>();
+                disabledContainers = new List<Container>();
                 foreach (Container c in GameManager.Instance.allContainers)
                 {
                     if (!DoeasTargetContainersContainThis(c.tagName) &&
                         c.GetComponent<BoxCollider2D>().enabled)
                     {
-                        tempContainers.Add(c);
+                        disabledContainers.Add(c);
                         c.GetComponent<BoxCollider2D>().enabled = false;
                     }
                 }
             }
             else
             {
-                if (tempContainers == null)
+                if (disabledContainers == null)
                 {
-                    tempContainers = new List<Container>();
+                    disabledContainers = new List<Container>();
                 }
-                foreach (Container c in tempContainers)
+                foreach (Container c in disabledContainers)
                 {
                     if (c != null)
                     {
