@@ -24,7 +24,7 @@ namespace Zalmera
 		public int objectIndexToGenerated;
 
 		PickController pc;
-		Container c;
+		Container container;
 		public GameObject spawnedObj;
 
 		void Start()
@@ -38,7 +38,7 @@ namespace Zalmera
 			if(generateInThis == null)
 				generateInThis = transform;
 
-			c = generateInThis.GetComponent<Container>();
+			container = generateInThis.GetComponent<Container>();
 
 			if(generateInThis.childCount > 0  && spawnWhenDistoryed && generateInThis.GetChild(0).GetComponent<PickController>() != null)
 			{
@@ -58,9 +58,9 @@ namespace Zalmera
 			// return if nr of spawn == 0 && infiniteStack == false OR if container not empty
 			if ((nrOfSpawns == 0 && !infiniteStack) || 
 				( 
-					c != null &&
-					!c.AcceptMultipleObj &&
-					!c.IsEmpty &&
+					container != null &&
+					!container.AcceptMultipleObj &&
+					!container.IsEmpty &&
 			 		!generateInHand
 				)
 				|| (spawnOnlyIfEmpty && generateInThis.childCount > 0))
@@ -116,7 +116,7 @@ namespace Zalmera
 			if (random)
 				objectIndexToGenerated = UnityEngine.Random.Range(0, prefabToSpawn.Length);
 			
-            spawnedObj = Instantiate(prefabToSpawn[objectIndexToGenerated].gameObject) as GameObject;
+            spawnedObj = Instantiate(prefabToSpawn[objectIndexToGenerated].gameObject);
 			spawnedObj.GetComponent<PickController>().SetSortingOrderTo(base.transform.GetComponent<OverriderSortOrder>().sortingOrder, "S_PICK");
 			if(generateInThis != null)
 				spawnedObj.transform.SetParent(generateInThis);
