@@ -30,13 +30,13 @@ namespace Zalmera
 
 		IEnumerator Move ()
 		{
-			float temp = 0.0f;
+			float travelled = 0.0f;
 			RaycastHit2D isOnFreeze = Physics2D.Raycast (targetPoint.position, -Vector2.up, 0, LayerMask.GetMask(new string[] {"L_FREEZE"}));
-			while(temp < distance && isOnFreeze.transform != null)
+			while(travelled < distance && isOnFreeze.transform != null)
 			{
 				isOnFreeze = Physics2D.Raycast (targetPoint.position, -Vector2.up, 0, LayerMask.GetMask(new string[] {"L_FREEZE"}));
 				transform.position += new Vector3(0.05f,0,0);
-				temp += 0.05f;
+				travelled += 0.05f;
 				yield return null;
 			}
 		}

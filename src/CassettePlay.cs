@@ -21,8 +21,8 @@ namespace Zalmera
 		void HandleMouseDown ()
 		{
 			isOn = !isOn;
-			foreach (SpriteRenderer VARIABLE in pc.GetComponentsInChildren<SpriteRenderer>()) {
-				VARIABLE.enabled = !VARIABLE.enabled;
+			foreach (SpriteRenderer sr in pc.GetComponentsInChildren<SpriteRenderer>()) {
+				sr.enabled = !sr.enabled;
 			}
 			if (isOn) {
 				con.doNotAcceptAnything = false;

@@ -21,7 +21,7 @@ namespace Zalmera
 
         bool isDropping;
 
-        PickController obj;
+        PickController cerealToPour;
 
         void Start()
         {
@@ -77,11 +77,11 @@ namespace Zalmera
                         dishContainer = con.transform.parent.GetComponentInChildren<Container>();
                         if (con.transform.parent.GetComponentInChildren<Container>().tagName == TagName.BigPlateContainer)
                         {
-                            obj = cereal;
+                            cerealToPour = cereal;
                         }
                         else
                         {
-                            obj = cerealForBowl;
+                            cerealToPour = cerealForBowl;
                         }
                     }
                 }
@@ -146,7 +146,7 @@ namespace Zalmera
                 ResetAngle();
                 if (dishContainer != null)
                 {
-                    var cerealPC = GameObject.Instantiate<PickController>(obj);
+                    var cerealPC = GameObject.Instantiate<PickController>(cerealToPour);
                     cerealPC.transform.position = dishContainer.transform.position;
                     dishContainer.Receive(cerealPC);    
                 }
