@@ -13,7 +13,7 @@ namespace Zalmera
         {
             os = GetComponent<ObjectSpawner>();
             os.OnObjSpawn += HandleSpawn;
-            Setting(transform.GetChild(0).gameObject);
+            WatchSpawned(transform.GetChild(0).gameObject);
         }
 
         void HandleSpawn(GameObject spawned)
@@ -35,7 +35,7 @@ namespace Zalmera
             }
         }
 
-        void Setting(GameObject spawn)
+        void WatchSpawned(GameObject spawn)
         {
             spawnobj = spawn;
             if (os.spawnedObj != null)
