@@ -22,7 +22,7 @@ namespace Zalmera
         public GameObject Heart;
         public CharController chUnlock;
 
-        Sprite Ex;
+        Sprite replacedDaySprite;
 
         void Start()
         {
@@ -47,7 +47,7 @@ namespace Zalmera
             }
 
             i = 0;
-            GameObject ob = (GameObject)Instantiate(particle, DayImages[currentDay].transform.position + new Vector3(0, 0, 0.1f), Quaternion.identity);
+            GameObject ob = Instantiate(particle, DayImages[currentDay].transform.position + new Vector3(0, 0, 0.1f), Quaternion.identity);
             ob.GetComponent<ParticleSystem>().Play();
             Destroy(ob, 3);
             DayImages[currentDay].transform.SetAsLastSibling();
@@ -93,12 +93,12 @@ namespace Zalmera
 
             if (currentDay != 6) { DayImages[currentDay].sprite = Day; }
 
-            if (Ex != null && currentDay > 0)
+            if (replacedDaySprite != null && currentDay > 0)
             {
-                ThisDayImages[currentDay - 1].sprite = Ex;
+                ThisDayImages[currentDay - 1].sprite = replacedDaySprite;
             }
 
-            Ex = ThisDayImages[currentDay].sprite;
+            replacedDaySprite = ThisDayImages[currentDay].sprite;
             ThisDayImages[currentDay].sprite = Today;
             
         }
@@ -106,7 +106,7 @@ namespace Zalmera
         IEnumerator HeartToBar(Vector3 pos)
         {
             yield return null;
-            GameObject ob = (GameObject)Instantiate(Heart, DayImages[currentDay].transform.position, Quaternion.identity);
+            GameObject ob = Instantiate(Heart, DayImages[currentDay].transform.position, Quaternion.identity);
             ob.SetActive(true);
 
             Giftbar.Instance.Show();
