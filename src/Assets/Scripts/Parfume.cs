@@ -14,14 +14,14 @@ public class Parfume : MonoBehaviour {
 	public SpriteRenderer onShelf;
 	
 	private PickController pc;
-	private int nr;
+	private int puffsLeft;
 	private bool isOver;
 	private bool alreadyCalled;
 	
 	void Start () {
 		
 		pc = GetComponent<PickController>();
-		nr = 2;
+		puffsLeft = 2;
 		pc.OnMouseDown += HandleMouseDown;
 		pc.OnMouseDragCollHit += HandleDragCollHit;
 		pc.OnMouseDragNoCollHit += HandleNoCollHit;
@@ -47,11 +47,11 @@ public class Parfume : MonoBehaviour {
 	
 	void ParticleSystemOff(){
 		ps.Stop();
-		nr--;
-		if(nr>0){
+		puffsLeft--;
+		if(puffsLeft>0){
 			Invoke("ParticleSystemOn", 0.2f);
 		}else{
-			nr= 2;
+			puffsLeft= 2;
 			Invoke("ParticleSystemOn", 1.5f);
 		}
 	}
@@ -59,7 +59,7 @@ public class Parfume : MonoBehaviour {
 	
 	void HandleNoCollHit(){
 		alreadyCalled = false;
-		nr = 2;
+		puffsLeft = 2;
 		isOver = false;
 		ps.Stop();
 		CancelInvoke();

@@ -9,7 +9,7 @@ public class Shampoo : MonoBehaviour {
 
 	private bool alreadyCalled;
 	private AudioController ac;
-	private int index;
+	private int foamSoundsLeft;
 	
 	void Start () {
 		pc = GetComponent<PickController>();
@@ -17,7 +17,7 @@ public class Shampoo : MonoBehaviour {
 		pc.OnMouseDragNoCollHit += HandleNoColl;
 		if(bubbles != null) ac = SoundManager.Instance.Init(SoundManager.SoundType.Effect, bubbles ? bubbles.name : "no sound", 1, false, transform, true);
 		else ac = null;
-		index = 5;
+		foamSoundsLeft = 5;
 	}
 	
 	void HandleCollHit (Container con){
@@ -33,7 +33,7 @@ public class Shampoo : MonoBehaviour {
 			if(ac != null && !ac.IsPlaying) ac.Play();
 			wib.GetComponent<Animator>().Play("FoamOn");
 			alreadyCalled = true;
-			index = 5;
+			foamSoundsLeft = 5;
 			CancelInvoke("SoundFoam");
 			Invoke("SoundFoam", 0.3f);
 			CancelInvoke("FoamDisable");
@@ -42,9 +42,9 @@ public class Shampoo : MonoBehaviour {
 	}
 	
 	void SoundFoam(){
-		if(index > 0){
+		if(foamSoundsLeft > 0){
 			if(ac != null) ac.Play();
-			index--;
+			foamSoundsLeft--;
 			Invoke("SoundFoam", 4.7f);
 		}
 	}
