@@ -28,7 +28,7 @@ public class InputManager : MonoBehaviour
 	
 	public bool SimulateMouseDown;
 
-		private byte Last;
+		private byte lastButtonState;
 
 		#region queue
 		private FixedScrollQueue scrollInertiaHistory = new FixedScrollQueue (15);
@@ -130,15 +130,15 @@ public class InputManager : MonoBehaviour
 				return;
 			}
 
-			if (Input.GetMouseButtonDown (0) && Last != 0) {
+			if (Input.GetMouseButtonDown (0) && lastButtonState != 0) {
 				return;
 			}
-			Last = 1;
+			lastButtonState = 1;
 
-			if (Input.GetMouseButtonUp (0) && Last != 1) {
+			if (Input.GetMouseButtonUp (0) && lastButtonState != 1) {
 				return;
 			}
-			Last = 0;
+			lastButtonState = 0;
 
 
 			if (!Input.GetMouseButton (0) && Input.GetMouseButtonDown (0)) {
@@ -152,8 +152,8 @@ public class InputManager : MonoBehaviour
 				Vector3 scrollVector = (Vector3)lastCameraPosition - transform.position;
 			
 				if (scrollInertiaHistory.HasScrollHistory ()) {
-					float totalX = scrollInertiaHistory.AverageInertia ();
-					Vector3 vector = new Vector3 (totalX, 0f);
+					float averageX = scrollInertiaHistory.AverageInertia ();
+					Vector3 vector = new Vector3 (averageX, 0f);
 					vector.x /= 5f;
 					ScreenManager.Instance.ScreenScroll (vector);
 					scrollInertiaHistory.EnqueueFloat (scrollVector.x);
@@ -199,15 +199,15 @@ public class InputManager : MonoBehaviour
 			
 				currentPosition = Input.mousePosition;
 			
-				Vector3 mousePos = Camera.main.ScreenToWorldPoint (currentPosition) - Camera.main.ScreenToWorldPoint (lastPosition);
+				Vector3 dragDelta = Camera.main.ScreenToWorldPoint (currentPosition) - Camera.main.ScreenToWorldPoint (lastPosition);
 				deltaPosition = currentPosition - lastPosition;
 				lastPosition = currentPosition;
 
 				//disables drag if you have ticked UpdateOnMoveOnly
-				bool check = (!updateOnMoveOnly) || deltaPosition != Vector2.zero;
+				bool shouldDrag = (!updateOnMoveOnly) || deltaPosition != Vector2.zero;
 
 				//MOUSE DRAG HERE
-				if (TopMost != null && check) {
+				if (TopMost != null && shouldDrag) {
 					TopMost.MouseDrag ();
 				}
 			
@@ -218,8 +218,8 @@ public class InputManager : MonoBehaviour
 				if (hits == null || hits.Length == 0) {
 					if (!CharController.HoldingCharacter) {
 						if (!menuLayouts [0].LayoutDragged && !menuLayouts [1].LayoutDragged) {
-							ScreenManager.Instance.ScreenScroll (mousePos);
-							scrollInertiaHistory.EnqueueFloat (mousePos.x);
+							ScreenManager.Instance.ScreenScroll (dragDelta);
+							scrollInertiaHistory.EnqueueFloat (dragDelta.x);
 						}
 					}
 				}
