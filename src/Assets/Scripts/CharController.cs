@@ -209,8 +209,8 @@ namespace Zalmera
 
             if (!isDummy && visibilityPrefab != null)
             {
-                visibilityObject = (Instantiate(visibilityPrefab, transform.position,
-                    Quaternion.identity) as GameObject).GetComponent<Visibiliti>();
+                visibilityObject = Instantiate(visibilityPrefab, transform.position,
+                    Quaternion.identity).GetComponent<Visibiliti>();
                 visibilityObject.transform.parent = transform;
                 visibilityObject.OnVisibility += VisChanged;
                 visibilityObject.gameObject.SetActive(true);
@@ -290,18 +290,18 @@ namespace Zalmera
                 }
             }
 
-            if(ex != pc.MainSprite.sortingOrder)
+            if(handParticlesSortingOrder != pc.MainSprite.sortingOrder)
             {
-                ex = pc.MainSprite.sortingOrder;
+                handParticlesSortingOrder = pc.MainSprite.sortingOrder;
 
-                var lpa = LeftHand.container.GetComponentsInChildren<ParticleSystemRenderer>();
-                foreach (var item in lpa)
+                var leftHandParticles = LeftHand.container.GetComponentsInChildren<ParticleSystemRenderer>();
+                foreach (var item in leftHandParticles)
                 {
                     item.sortingOrder = pc.MainSprite.sortingOrder;
                 }
 
-                var lpt = RightHand.container.GetComponentsInChildren<ParticleSystemRenderer>();
-                foreach (var item in lpt)
+                var rightHandParticles = RightHand.container.GetComponentsInChildren<ParticleSystemRenderer>();
+                foreach (var item in rightHandParticles)
                 {
                     item.sortingOrder = pc.MainSprite.sortingOrder;
                 }
@@ -653,6 +653,6 @@ namespace Zalmera
 				OnChangeState(ChangeTo);
         }
         LayerMask mask;
-        int ex;
+        int handParticlesSortingOrder;
     }
 }
