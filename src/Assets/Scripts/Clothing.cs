@@ -18,9 +18,9 @@ namespace Zalmera {
         public UnityEvent onRemove;
         public bool removeAnim = true;
 
-        bool Ok(CharController.CharacterType[] ch) {
-            foreach (CharController.CharacterType a in ch) {
-                if (a == character.CharType) { return true; }
+        bool IsCompatible(CharController.CharacterType[] types) {
+            foreach (CharController.CharacterType type in types) {
+                if (type == character.CharType) { return true; }
             }
             return false;
         }
@@ -36,7 +36,7 @@ namespace Zalmera {
             Help.FillComponent<OverriderSortOrder>(gameObject, ref ren, Help.Fill.Default);
             if (transform.childCount > 0) {
                 Help.FillComponent<ClothSetup>(transform.GetChild(0).gameObject, ref current_outfit, Help.Fill.Default);
-                if (character != null && !Ok(current_outfit.compattible_character)) {
+                if (character != null && !IsCompatible(current_outfit.compattible_character)) {
                     current_outfit.FoldedSetup(ren.sortingOrder);
                     container.Discard(current_outfit.GetComponent<PickController>());
                     current_outfit = null;
@@ -67,7 +67,7 @@ namespace Zalmera {
             ClothSetup clothSetupFromContainer = obj.GetComponent<ClothSetup>();
             clothSetupFromContainer.setShoeZPosition();
             if (character != null) {
-                if (Ok(clothSetupFromContainer.compattible_character)) {
+                if (IsCompatible(clothSetupFromContainer.compattible_character)) {
                     if (current_outfit != null) {
                         current_outfit.FoldedSetup(ren.sortingOrder);
                         currentClothPosition = current_outfit.transform.position;
@@ -157,13 +157,11 @@ namespace Zalmera {
         IEnumerator drop(ClothSetup currentCloth) {
             PickController character = GetComponentInParent<PolygonCollider2D>().GetComponent<PickController>();
 
-            Vector3 startPositionV3 = currentCloth.transform.position;
-            float startPosition = startPositionV3.y;
+            float startPosition = currentCloth.transform.position.y;
             Container cont = character.GetComponentInParent<Container>();
             float targetPosition;
             if (cont == null) {
-                float h = character.transform.position.y + character.PolyCollBasePoint - currentCloth.GetComponent<PickController>().PolyCollBasePoint;
-                targetPosition = h;
+                targetPosition = character.transform.position.y + character.PolyCollBasePoint - currentCloth.GetComponent<PickController>().PolyCollBasePoint;
             } else {
                 SpriteRenderer sr = GetComponentInChildren<SpriteRenderer>();
 
