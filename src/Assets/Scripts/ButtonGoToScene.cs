@@ -14,7 +14,7 @@ namespace Zalmera
 
         private PickController pc;
         private float OverTimer = 0;
-        private float CharacterOverDiference;
+        private float lastOverTime;
 
         private void Start()
         {
@@ -39,11 +39,11 @@ namespace Zalmera
 
         public void Over()
         {
-            if (Time.time - this.CharacterOverDiference > 0.5f)
+            if (Time.time - this.lastOverTime > 0.5f)
             {
                 this.OverTimer = 0;
             }
-            this.CharacterOverDiference = Time.time;
+            this.lastOverTime = Time.time;
 
             this.OverTimer += Time.deltaTime;
             if (this.OverTimer >= 0.8f)
