@@ -87,7 +87,7 @@ namespace Zalmera{
 				parentObj = transform;
 			}
 		
-			AudioClip a = new AudioClip();
+			AudioClip clip = new AudioClip();
 		switch(clipType)
 			{
 			case SoundType.Voice:
@@ -95,7 +95,7 @@ namespace Zalmera{
 				foreach(AudioClip I in audioVoices)
 				{
 					
-					if(I.name == clipName)		{a = I; }
+					if(I.name == clipName)		{clip = I; }
 				}
 			
 				target = GetSoundObj(voices);
@@ -105,7 +105,7 @@ namespace Zalmera{
 			
 				foreach(AudioClip I in audioMusic)
 				{
-					if(I.name == clipName)		{a = I; }
+					if(I.name == clipName)		{clip = I; }
 				}
 				target = GetSoundObj(backgrounds);
 				target.name = "bg_" + clipName;
@@ -113,7 +113,7 @@ namespace Zalmera{
 			case SoundType.Effect:
 				foreach(AudioClip I in audioEffs)
 				{
-					if(I.name == clipName)		{a = I; }
+					if(I.name == clipName)		{clip = I; }
 				}
 				target = GetSoundObj(effects);
 				target.name = "eff_" + clipName;
@@ -126,7 +126,7 @@ namespace Zalmera{
 		
 			target.Mute = _isMute;
 			target.Volume = volume;
-			target.SoundClip = a;
+			target.SoundClip = clip;
 			target.Loop = loop;
 			target.Reuse = false;
 			target.MakeIt3D = makeIt3D;
@@ -157,7 +157,7 @@ namespace Zalmera{
 				parentObj = transform;
 			}
 		
-			AudioClip a = new AudioClip();
+			AudioClip clip = new AudioClip();
 			switch(clipType)
 			{
 			case SoundType.Voice:
@@ -165,7 +165,7 @@ namespace Zalmera{
 				foreach(AudioClip I in audioVoices)
 				{
 					
-					if(I.name == clipName)		{a = I; }
+					if(I.name == clipName)		{clip = I; }
 				}
 			
 				target = GetSoundObj(voices);
@@ -175,7 +175,7 @@ namespace Zalmera{
 			
 				foreach(AudioClip I in audioMusic)
 				{
-					if(I.name == clipName)		{a = I; }
+					if(I.name == clipName)		{clip = I; }
 				}
 				target = GetSoundObj(backgrounds);
 				target.name = "bg_" + clipName;
@@ -183,7 +183,7 @@ namespace Zalmera{
 			case SoundType.Effect:
 				foreach(AudioClip I in audioEffs)
 				{
-					if(I.name == clipName)		{a = I; }
+					if(I.name == clipName)		{clip = I; }
 				}
 				target = GetSoundObj(effects);
 				target.name = "eff_" + clipName;
@@ -198,7 +198,7 @@ namespace Zalmera{
 			target.transform.SetParent(parentObj);
 			target.transform.localPosition = Vector3.zero;
 		
-			target.SoundClip = a;
+			target.SoundClip = clip;
 			target.Loop = loop;
 			target.Reuse = reuse;
 			target.Mute = _isMute;
