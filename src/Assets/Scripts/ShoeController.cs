@@ -83,10 +83,10 @@ namespace Zalmera
                 currentCharacter.OnChangeState -= HandleChangeState;
                 currentCharacter = null;
             }
-            RaycastHit2D colF = Utilities.Ray2DCustomDown(pc.interactLayers, pc.PolyColliderObj.bounds.min);
-            if (colF.collider == null)
+            RaycastHit2D groundHit = Utilities.Ray2DCustomDown(pc.interactLayers, pc.PolyColliderObj.bounds.min);
+            if (groundHit.collider == null)
             {
-                colF = Physics2D.Raycast(pc.PolyColliderObj.bounds.min, Vector2.up, Single.PositiveInfinity, pc.interactLayers);
+                groundHit = Physics2D.Raycast(pc.PolyColliderObj.bounds.min, Vector2.up, Single.PositiveInfinity, pc.interactLayers);
                 Single dif = transform.position.y - pc.PolyColliderObj.bounds.min.y;
                 if (dif < 0)
                     dif = 0.3f;
