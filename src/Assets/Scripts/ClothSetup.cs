@@ -87,11 +87,11 @@ namespace Zalmera {
 
         //! the look goes on the PickController's MainSprite, a child of the outfit
         void Setup(Sprite sprite, Vector3 x_y_rot, int sortingOrder) {
-            Transform sr = pc.MainSprite.transform;
+            Transform spriteTransform = pc.MainSprite.transform;
             pc.MainSprite.sprite = sprite;
             pc.MainSprite.sortingOrder = sortingOrder;
-            sr.localPosition = new Vector3(x_y_rot.x, x_y_rot.y, sr.localPosition.z);
-            sr.localEulerAngles = new Vector3(0, 0, x_y_rot.z);
+            spriteTransform.localPosition = new Vector3(x_y_rot.x, x_y_rot.y, spriteTransform.localPosition.z);
+            spriteTransform.localEulerAngles = new Vector3(0, 0, x_y_rot.z);
             pc.RecalculateBounds();
         }
     }
