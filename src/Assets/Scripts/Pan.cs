@@ -90,10 +90,10 @@ namespace Zalmera
 		void HandleMouseUp ()
 		{
 
-			RaycastHit2D[] hit = 
+			RaycastHit2D[] hits = 
 					Physics2D.RaycastAll(targetPoint.position, Vector2.down, 0, LayerMask.GetMask("L_INTERACT")); 
 
-			foreach (var item in hit) 
+			foreach (var item in hits) 
 			{
 				if(item.transform != null)
 				{
