@@ -13,7 +13,7 @@ namespace Zalmera
 
         Color defaultColor;
         SwitchHandler burnerSwitch;
-        AudioController ac1, ac2;
+        AudioController reactionAc, explosionAc;
 
         void Start()
         {
@@ -24,8 +24,8 @@ namespace Zalmera
             burner.OnReceivedObject += HandleReceivedBurner;
 
 
-            ac1 = SoundManager.Instance.Init(SoundManager.SoundType.Effect, reaction ? reaction.name : " no sound", 1, true, transform, true);
-            ac2 = SoundManager.Instance.Init(SoundManager.SoundType.Effect, explosion ? explosion.name : " no sound", 1, false, transform, true);
+            reactionAc = SoundManager.Instance.Init(SoundManager.SoundType.Effect, reaction ? reaction.name : " no sound", 1, true, transform, true);
+            explosionAc = SoundManager.Instance.Init(SoundManager.SoundType.Effect, explosion ? explosion.name : " no sound", 1, false, transform, true);
 
         }
 
@@ -50,7 +50,7 @@ namespace Zalmera
             {
                 ps.startColor = defaultColor;
                 ps.Stop();
-                ac1.Stop();
+                reactionAc.Stop();
                 CancelInvoke("Explode");
                 CancelInvoke("ParticleStart");
             }
@@ -69,7 +69,7 @@ namespace Zalmera
             ps.Stop();
             CancelInvoke("ParticleStart");
             CancelInvoke("Explode");
-            ac1.Stop();
+            reactionAc.Stop();
         }
 
         void HandleRemovedBurner(PickController pc)
@@ -80,7 +80,7 @@ namespace Zalmera
             pc.GetComponentInChildren<SwitchHandler>().GetComponent<PickController>().OnMouseDown -= HandleMouseDownBurnerTurnItOn;
             CancelInvoke("ParticleStart");
             CancelInvoke("Explode");
-            ac1.Stop();
+            reactionAc.Stop();
         }
 
         void ParticleStart()
@@ -88,14 +88,14 @@ namespace Zalmera
             ps.gameObject.SetActive(true);
             ps.startColor = flask.GetComponentInChildren<Flask>().flask_Color;
             ps.Play();
-            ac1.Play();
+            reactionAc.Play();
             Invoke("Explode", 4);
         }
 
         void Explode()
         {
-            ac1.Stop();
-            ac2.Play();
+            reactionAc.Stop();
+            explosionAc.Play();
             ps.Stop();
             ps.gameObject.SetActive(false);
 
