@@ -26,8 +26,8 @@ namespace Zalmera
 		bool alreadyCalled;
 		Vector3 ghostsDefaultPosition;
 		Vector3 ghostSpritePosition;
-		bool wasFalse;
-		int i;
+		bool ghostWasHidden;
+		int ghostCalls;
 
 		void Start()
 		{
@@ -68,7 +68,7 @@ namespace Zalmera
 					if(!ghostPosition.gameObject.activeSelf)
 					{
 						ghostPosition.gameObject.SetActive (true);
-						wasFalse = true;
+						ghostWasHidden = true;
 					}
 					ghostsDefaultPosition = ghostPosition.position;
 					ghostPosition.position = ghostMidPosition.position;
@@ -94,8 +94,8 @@ namespace Zalmera
 				ghostPosition.position = (2 * Mathf.Sin (Time.time) * Vector3.up) + currentPosition;
 				yield return null;
 			}
-			print ("Called " + i);
-			i++;
+			print ("Called " + ghostCalls);
+			ghostCalls++;
 			ghostAnimator.gameObject.SetActive (true);
 			ghostAnimator.enabled = true;
 			ghostAnimator.Play ("GhostMoving2");
@@ -131,12 +131,12 @@ namespace Zalmera
 			Invoke ("ZapSparkleSound", 5);
 		}
 
-		void Switching(bool sw)
+		void Switching(bool broken)
 		{
-			wireOff.enabled = sw;
-			wireOn.enabled = !sw;
-			wireBroken.enabled = sw;
-			wireGood.enabled = !sw;
+			wireOff.enabled = broken;
+			wireOn.enabled = !broken;
+			wireBroken.enabled = broken;
+			wireGood.enabled = !broken;
 		}
 	}
 }
