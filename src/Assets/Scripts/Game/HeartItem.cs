@@ -93,8 +93,8 @@ namespace Zalmera
         public void ShowHeart()
         {
             gameObject.SetActive(true);
-            PickController ps = gameObject.GetComponent<PickController>();
-            ps.onFreezeLayer = true;
+            PickController pc = gameObject.GetComponent<PickController>();
+            pc.onFreezeLayer = true;
             StartCoroutine(Show());
         }
 
