@@ -15,8 +15,8 @@ public class GhostHeadVelocity : MonoBehaviour
         deltaX = lastPosition.x - transform.position.x;
         deltaY = lastPosition.y - transform.position.y;
         float direction ;
-        float dir = 57.29578f;
-        direction = dir*Mathf.Atan2(deltaY,deltaX);
+        float degreesPerRadian = 57.29578f;
+        direction = degreesPerRadian*Mathf.Atan2(deltaY,deltaX);
         lastPosition = transform.position;
         transform.localEulerAngles = new Vector3(0,0,direction);
     }
