@@ -6,13 +6,13 @@ namespace Zalmera
     {
         PickController pc;
         Vector3 defaultSoundPosition;
-        MovingBalls anima;
+        MovingBalls balls;
         CharController cc;
         // Use this for initialization
         void Start()
         {
             pc = GetComponent<PickController>();
-            anima = GetComponentInChildren<MovingBalls>();
+            balls = GetComponentInChildren<MovingBalls>();
             pc.OnWasAccepted += HandleAccepted;
             pc.OnWasRemoved += HandleRemoved;
             pc.OnWasDiscarded += HandleDiscarded;
@@ -20,7 +20,7 @@ namespace Zalmera
 
         void HandleDiscarded(Container con)
         {
-            anima.ac.transform.position = new Vector3(anima.ac.transform.position.x, anima.ac.transform.position.y, Camera.main.transform.position.z);
+            balls.ac.transform.position = new Vector3(balls.ac.transform.position.x, balls.ac.transform.position.y, Camera.main.transform.position.z);
             if (cc != null)
             {
                 cc.GetComponent<PickController>().OnMouseDrag -= HandleCharDrag;
@@ -31,28 +31,28 @@ namespace Zalmera
 
         void HandleVisibility(bool isVisible)
         {
-            if (isVisible && anima.isOn)
+            if (isVisible && balls.isOn)
             {
-                anima.ac.Play();
-                anima.GetComponent<Animator>().enabled = true;
-                anima.GetComponent<Animator>().Play("MovingBalls");
+                balls.ac.Play();
+                balls.GetComponent<Animator>().enabled = true;
+                balls.GetComponent<Animator>().Play("MovingBalls");
             }
             else
             {
-                anima.ac.Stop();
-                anima.GetComponent<Animator>().Play("Default");
+                balls.ac.Stop();
+                balls.GetComponent<Animator>().Play("Default");
             }
         }
 
         void HandleCharDrag()
         {
-            anima.ac.transform.position = new Vector3(anima.ac.transform.position.x, anima.ac.transform.position.y, Camera.main.transform.position.z);
+            balls.ac.transform.position = new Vector3(balls.ac.transform.position.x, balls.ac.transform.position.y, Camera.main.transform.position.z);
         }
 
         void HandleAccepted(Container con)
         {
             if (con.tagName == TagName.CharHandL || con.tagName == TagName.CharHandR) {
-                defaultSoundPosition = anima.ac.transform.position;
+                defaultSoundPosition = balls.ac.transform.position;
                 cc = GetComponentInParent<CharController>();
                 GetComponentInParent<CharController>().GetComponent<PickController>().OnMouseDrag += HandleCharDrag;
                 GetComponentInParent<CharController>().visibilityObject.OnVisibility += HandleVisibility;
@@ -66,7 +66,7 @@ namespace Zalmera
                 GetComponentInParent<CharController>().GetComponent<PickController>().OnMouseDrag -= HandleCharDrag;
                 GetComponentInParent<CharController>().visibilityObject.OnVisibility -= HandleVisibility;
                 cc = null;
-                anima.ac.transform.position = defaultSoundPosition;
+                balls.ac.transform.position = defaultSoundPosition;
             }
         }
     }
