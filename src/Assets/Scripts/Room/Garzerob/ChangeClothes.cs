@@ -25,26 +25,26 @@ public class ChangeClothes : MonoBehaviour
     }
     void HandleLeft()
     {
-        int curEid = currentEnabled();
-        if (curEid != -1)
+        int currentSet = currentEnabled();
+        if (currentSet != -1)
         {
-            int newEid = curEid - 1;
-            if (newEid == -1)
+            int newSet = currentSet - 1;
+            if (newSet == -1)
             {
-                newEid = sets.Length-1;
+                newSet = sets.Length-1;
             }
-            sets[curEid].SetActive(false);
-            sets[newEid].SetActive(true);
+            sets[currentSet].SetActive(false);
+            sets[newSet].SetActive(true);
         }
     }
     void HandleRight()
     {
-        int curEid = currentEnabled();
-        if (curEid != -1)
+        int currentSet = currentEnabled();
+        if (currentSet != -1)
         {
-            int newEid = (curEid + 1) % sets.Length;
-            sets[curEid].SetActive(false);
-            sets[newEid].SetActive(true);
+            int newSet = (currentSet + 1) % sets.Length;
+            sets[currentSet].SetActive(false);
+            sets[newSet].SetActive(true);
         }
     }
 }
