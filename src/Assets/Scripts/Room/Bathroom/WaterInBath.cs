@@ -25,12 +25,11 @@ public class WaterInBath : MonoBehaviour
     }
     IEnumerator Scaling()
     {
-        Vector3 startScale = transform.localScale;
-        float count = startScale.x;
-        while (count < 1f)
+        float scale = transform.localScale.x;
+        while (scale < 1f)
         {
-            count += 0.003f;
-            transform.localScale = new Vector3(count, count, count);
+            scale += 0.003f;
+            transform.localScale = new Vector3(scale, scale, scale);
             yield return null;
         }
         if(sink.isOnLeft){
@@ -47,13 +46,12 @@ public class WaterInBath : MonoBehaviour
 
     IEnumerator DeScaling()
     {
-        Vector3 startScale = transform.localScale;
-        float count = startScale.x;
-        while (count - 0.003f > 0f)
+        float scale = transform.localScale.x;
+        while (scale - 0.003f > 0f)
         {
-            count -= 0.003f;
-            transform.localScale = new Vector3(count, count, count);
-            if(count < 0.7f)
+            scale -= 0.003f;
+            transform.localScale = new Vector3(scale, scale, scale);
+            if(scale < 0.7f)
             {
                 if(!con.IsEmpty)
                 {
