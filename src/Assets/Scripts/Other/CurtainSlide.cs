@@ -37,7 +37,7 @@ namespace Zalmera
 
         void HandleMouseDrag()
         {
-            float f = 0.2f;
+            float scale = 0.2f;
             if ((Vector2.Distance(lastMousePosition, InputManager.Instance.GetMousePosition) > 0.01f) && transform.localScale.x < 0.95f && transform.localScale.x >= 0.25f)
             {
                 if (!ac.IsPlaying)
@@ -54,11 +54,11 @@ namespace Zalmera
             {
                 if (InputManager.Instance.GetMousePosition.x < lastPos.x)
                 {
-                    f = Mathf.Clamp(transform.localScale.x + speed, .2f, 1f);
-                    transform.localScale = new Vector3(f, 1, 1);
+                    scale = Mathf.Clamp(transform.localScale.x + speed, .2f, 1f);
+                    transform.localScale = new Vector3(scale, 1, 1);
                     if (edgeCol != null)
                     {
-                        Vector2[] points = { Vector2.zero, new Vector2(4 - 1 * 4 * f, 0) };
+                        Vector2[] points = { Vector2.zero, new Vector2(4 - 1 * 4 * scale, 0) };
                         edgeCol.points = points;
                         if (!alreadyCalled)
                         {
@@ -76,11 +76,11 @@ namespace Zalmera
                 }
                 else if (InputManager.Instance.GetMousePosition.x > lastPos.x)
                 {
-                    f = Mathf.Clamp(transform.localScale.x - speed, 0.2f, 1f);
-                    transform.localScale = new Vector3(f, 1, 1);
+                    scale = Mathf.Clamp(transform.localScale.x - speed, 0.2f, 1f);
+                    transform.localScale = new Vector3(scale, 1, 1);
                     if (edgeCol != null)
                     {
-                        Vector2[] points = { Vector2.zero, new Vector2(4 - 1 * 4 * f, 0) };
+                        Vector2[] points = { Vector2.zero, new Vector2(4 - 1 * 4 * scale, 0) };
                         edgeCol.points = points;
 
                         if (transform.localScale.x < 0.25f)
@@ -105,9 +105,9 @@ namespace Zalmera
             {
                 if (InputManager.Instance.GetMousePosition.x > lastPos.x)
                 {
-                    f = Mathf.Clamp(transform.localScale.x + speed, 0.2f, 1f);
-                    transform.localScale = new Vector3(f, 1, 1);
-                    Vector2[] points = { Vector2.zero, new Vector2(-4 + 1 * 4 * f, 0) };
+                    scale = Mathf.Clamp(transform.localScale.x + speed, 0.2f, 1f);
+                    transform.localScale = new Vector3(scale, 1, 1);
+                    Vector2[] points = { Vector2.zero, new Vector2(-4 + 1 * 4 * scale, 0) };
                     if (edgeCol != null)
                     {
                         edgeCol.points = points;
@@ -127,9 +127,9 @@ namespace Zalmera
                 }
                 else if (InputManager.Instance.GetMousePosition.x < lastPos.x)
                 {
-                    f = Mathf.Clamp(transform.localScale.x - speed, 0.2f, 1f);
-                    transform.localScale = new Vector3(f, 1, 1);
-                    Vector2[] points = { Vector2.zero, new Vector2(-4 + 1 * 4 * f, 0) };
+                    scale = Mathf.Clamp(transform.localScale.x - speed, 0.2f, 1f);
+                    transform.localScale = new Vector3(scale, 1, 1);
+                    Vector2[] points = { Vector2.zero, new Vector2(-4 + 1 * 4 * scale, 0) };
                     if (edgeCol != null)
                     {
                         edgeCol.points = points;
