@@ -69,7 +69,7 @@ namespace Zalmera
 				if (!alreadyCalled) {
 					alreadyCalled = true;
 					//!check if the liquid the player is pouring is coffee or else milk
-					if (con.GetComponentInParent<FoodElement> ().currentState == 0 && con.GetComponentInParent<PickController>()!=null) {
+					if (con.GetComponentInParent<FoodElement> ().currentState == FoodState.Raw && con.GetComponentInParent<PickController>()!=null) {
 						for (int i = 0; i < liquid.Length; i++) {
 							con.GetComponentInParent<FoodElement> ().foodStates [i] = liquid [i];
 						}

@@ -32,7 +32,7 @@ namespace Zalmera
 				foreach (SpriteRenderer sr in GetComponentsInChildren<SpriteRenderer> ()) {
 					sr.enabled = false;
 				}
-				if (GetComponent<FoodElement> ().currentState == 0) {
+				if (GetComponent<FoodElement> ().currentState == FoodState.Raw) {
 					broken_liquid.sprite = brokenEmpty;
 				}
 				broken_liquid.enabled = true;
