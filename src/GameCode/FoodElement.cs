@@ -77,7 +77,7 @@ namespace Zalmera
 			currentState -= 1;
 
 			// normal bite.
-			if(currentState == 0 && destroyIfStageZero)
+			if(currentState == FoodState.Raw && destroyIfStageZero)
 			{
 				SoundManager.Instance.Play(SoundManager.SoundType.Effect, sound != null ? sound.name : "no sound");
 				pc.SelfDestroy();
