@@ -74,7 +74,7 @@ namespace Zalmera
 
             if (saw == true && hammer == true)
             {
-                log = (GameObject)Instantiate(log_plane, GetComponentInParent<Container>().transform.position, Quaternion.identity);
+                log = Instantiate(log_plane, GetComponentInParent<Container>().transform.position, Quaternion.identity);
                 log.transform.position += new Vector3(0, 0.5f, 0);
                 log.GetComponent<PickController>().SetSortingOrderTo(770, "S_PICK");
                 pc.SelfDestroy();
@@ -85,7 +85,7 @@ namespace Zalmera
             if (screwDriver == true && planer == true) //train
             {
                 pc.SelfDestroy();
-                log = (GameObject)Instantiate(log_train, GetComponentInParent<Container>().transform.position, Quaternion.identity);
+                log = Instantiate(log_train, GetComponentInParent<Container>().transform.position, Quaternion.identity);
                 log.transform.position += new Vector3(0, 0.5f, 0);
                 log.GetComponent<PickController>().SetSortingOrderTo(770, "S_PICK");
                 screwDriver = false;
@@ -95,7 +95,7 @@ namespace Zalmera
             {
 
                 pc.SelfDestroy();
-                log = (GameObject)Instantiate(log_pony, GetComponentInParent<Container>().transform.position, Quaternion.identity);
+                log = Instantiate(log_pony, GetComponentInParent<Container>().transform.position, Quaternion.identity);
                 log.transform.position += new Vector3(0, 0.7f, 0);
                 log.GetComponent<PickController>().SetSortingOrderTo(770, "S_PICK");
                 axe = false;
@@ -107,7 +107,7 @@ namespace Zalmera
             {
 
                 pc.SelfDestroy();
-                log = (GameObject)Instantiate(log_boat, GetComponentInParent<Container>().transform.position, Quaternion.identity);
+                log = Instantiate(log_boat, GetComponentInParent<Container>().transform.position, Quaternion.identity);
                 log.transform.position += new Vector3(0, 0.5f, 0);
                 log.GetComponent<PickController>().SetSortingOrderTo(770, "S_PICK");
                 saw = false;
@@ -116,7 +116,7 @@ namespace Zalmera
             else if (screwDriver == true && handSaw == true) //dwarf
             {
 
-                log = (GameObject)Instantiate(log_dwarf, GetComponentInParent<Container>().transform.position, Quaternion.identity);
+                log = Instantiate(log_dwarf, GetComponentInParent<Container>().transform.position, Quaternion.identity);
                 log.GetComponent<PickController>().SetSortingOrderTo(770, "S_PICK");
                 log.transform.position += new Vector3(0, 1f, 0);
                 pc.SelfDestroy();
@@ -128,7 +128,7 @@ namespace Zalmera
             {
 
                 pc.SelfDestroy();
-                log = (GameObject)Instantiate(log_truck, GetComponentInParent<Container>().transform.position, Quaternion.identity);
+                log = Instantiate(log_truck, GetComponentInParent<Container>().transform.position, Quaternion.identity);
                 log.transform.position += new Vector3(0, 0.5f, 0);
                 log.GetComponent<PickController>().SetSortingOrderTo(770, "S_PICK");
                 planer = false;
@@ -139,7 +139,7 @@ namespace Zalmera
             {
 
                 pc.SelfDestroy();
-                log = (GameObject)Instantiate(log_bear, GetComponentInParent<Container>().transform.position, Quaternion.identity);
+                log = Instantiate(log_bear, GetComponentInParent<Container>().transform.position, Quaternion.identity);
                 log.transform.position += new Vector3(0, 0.7f, 0);
                 log.GetComponent<PickController>().SetSortingOrderTo(770, "S_PICK");
                 screwDriver = false;

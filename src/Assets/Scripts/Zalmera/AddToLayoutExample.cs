@@ -124,7 +124,7 @@ namespace Zalmera
             //Instantiate icons based on icons count
             for (int i = 0; i < iconCount; i++)
             {
-                GameObject go = Instantiate(prefab) as GameObject;
+                GameObject go = Instantiate(prefab);
 
 
                 go.name = "game_id_" + gameIDArray[i].game_id;

@@ -96,7 +96,7 @@ namespace Zalmera
             int ind = 0;
             SoundManager.Instance.Play(SoundManager.SoundType.Effect, "selected_prize");
             print(otherGifts[0].obj);
-            GameObject ne = (GameObject)Instantiate(otherGifts[0].obj, pos.position, Quaternion.identity);
+            GameObject ne = Instantiate(otherGifts[0].obj, pos.position, Quaternion.identity);
 
             pushup(ne, pos);
             StarItem star = ne.GetComponent<StarItem>();
@@ -132,7 +132,7 @@ namespace Zalmera
                     while ((idoi != -1 && idoi == iunu && obj_two.activeInHierarchy) || (itrei != -1 && itrei == iunu && obj_three.activeInHierarchy))
                     { iunu = Random.Range(0, objects.Count); }
                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "reveal_prize1");
-                    unu = (GameObject)GameObject.Instantiate(objects[iunu].obj, obj_one.transform.position, Quaternion.identity);
+                    unu = GameObject.Instantiate(objects[iunu].obj, obj_one.transform.position, Quaternion.identity);
                     unu.GetComponent<GiftItem>().SetScale();
                     unu.GetComponent<GiftItem>().SetOffset();
                     pushup(unu, obj_one.transform);
@@ -142,7 +142,7 @@ namespace Zalmera
                     while ((iunu != -1 && iunu == idoi && obj_one.activeInHierarchy) || (itrei != -1 && itrei == idoi && obj_three.activeInHierarchy))
                     { idoi = Random.Range(0, objects.Count); }
                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "reveal_prize2");
-                    doi = (GameObject)GameObject.Instantiate(objects[idoi].obj, obj_two.transform.position, Quaternion.identity);
+                    doi = GameObject.Instantiate(objects[idoi].obj, obj_two.transform.position, Quaternion.identity);
                     doi.GetComponent<GiftItem>().SetScale();
                     doi.GetComponent<GiftItem>().SetOffset();
                     pushup(doi, obj_two.transform);
@@ -152,7 +152,7 @@ namespace Zalmera
                     while ((idoi != -1) && idoi == itrei && obj_two.activeInHierarchy || ((iunu != -1 && iunu == itrei && obj_one.activeInHierarchy)))
                     { itrei = Random.Range(0, objects.Count); }
                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "reveal_prize3");
-                    trei = (GameObject)GameObject.Instantiate(objects[itrei].obj, obj_three.transform.position, Quaternion.identity);
+                    trei = GameObject.Instantiate(objects[itrei].obj, obj_three.transform.position, Quaternion.identity);
                     trei.GetComponent<GiftItem>().SetScale();
                     trei.GetComponent<GiftItem>().SetOffset();
                     pushup(trei, obj_three.transform);

@@ -273,7 +273,7 @@ namespace Zalmera
         {
             if (layoutType == LayoutType.GamesLayout) return;
 
-            GameObject itm = Instantiate(itemPrefab, ItemsTransform.position, Quaternion.identity) as GameObject;
+            GameObject itm = Instantiate(itemPrefab, ItemsTransform.position, Quaternion.identity);
             itm.GetComponentInChildren<RawImage>().texture = null;
             Resources.UnloadUnusedAssets();
             itm.GetComponentInChildren<RawImage>().texture = texture;
