@@ -73,8 +73,8 @@ namespace Zalmera
             UICharactersPanel.Instance.Drag();
             Vector3 TranslateCameraV3 = InteriorToMenu();
 
-            TranslateCameraV3 -= Ex;
-            Ex = InteriorToMenu();
+            TranslateCameraV3 -= lastMenuPoint;
+            lastMenuPoint = InteriorToMenu();
 
             //Disable vertical movements
             TranslateCameraV3.y = 0;
@@ -92,14 +92,14 @@ namespace Zalmera
 
         }
 
-        Vector3 Ex;
+        Vector3 lastMenuPoint;
 
         void Down()
         {
             if (enabled == false)
                 return;
 
-            Ex = InteriorToMenu();
+            lastMenuPoint = InteriorToMenu();
             RaycastHit2D hit = Physics2D.Raycast(cam.position + InteriorToMenu(), Vector2.zero);
             if (hit.collider != null)
             {
