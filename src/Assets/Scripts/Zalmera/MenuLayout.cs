@@ -131,11 +131,11 @@ namespace Zalmera
         {
             if (layoutType == LayoutType.GamesLayout) return;
 
-            float stanga = this.scroll.rect.sizeDelta.x / 2f - ItemWidth / 2 - SpaceBetwen;
+            float leftEdge = this.scroll.rect.sizeDelta.x / 2f - ItemWidth / 2 - SpaceBetwen;
             for (int i = 0; i < layoutItems.Count; i++)
             {
                 float amount = (float)ItemWidth * (float)i + SpaceBetwen * ((float)i - 1);
-                amount -= stanga;
+                amount -= leftEdge;
                 layoutItems[i].UpdatePosition = true;
                 layoutItems[i].TargetPosition = amount;
             }
