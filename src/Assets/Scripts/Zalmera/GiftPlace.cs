@@ -12,7 +12,7 @@ namespace Zalmera
 
 		public Action done;
 
-		IEnumerator BringAnim(GameObject obj, GameObject o)
+		IEnumerator BringAnim(GameObject obj, GameObject giftPrefab)
 		{
 			Vector3 cameraStartPosition = Camera.main.transform.position;
 
@@ -28,12 +28,12 @@ namespace Zalmera
 			}
 
 			Vector3 start = obj.transform.position;
-			StartCoroutine(GoToPostion(obj.transform, start, this.transform.position, true, obj, o));
+			StartCoroutine(GoToPostion(obj.transform, start, this.transform.position, true, obj, giftPrefab));
 
 			yield return null;
 		}
 
-		public void Bring(GameObject obj, GameObject o)
+		public void Bring(GameObject obj, GameObject giftPrefab)
 		{
 			this.gameObject.SetActive(true);
 
@@ -45,7 +45,7 @@ namespace Zalmera
 					sprite.enabled = false;
 				}
 			}
-			StartCoroutine(BringAnim(obj, o));
+			StartCoroutine(BringAnim(obj, giftPrefab));
 		}
 
 		public void Unlocked(GameObject obj)
@@ -77,7 +77,7 @@ namespace Zalmera
 			activeSprites = new List<SpriteRenderer>();
 		}
 
-		IEnumerator GoToPostion(Transform what, Vector3 start, Vector3 to, bool destroy = false, GameObject obj = null, GameObject o = null)
+		IEnumerator GoToPostion(Transform what, Vector3 start, Vector3 to, bool destroy = false, GameObject obj = null, GameObject giftPrefab = null)
 		{
 			float i = 0;
 
@@ -92,32 +92,32 @@ namespace Zalmera
 
 			if (destroy)
 			{
-				Unlocked(o);
+				Unlocked(giftPrefab);
 				Destroy(obj);
 			}
 		}
 
 		private float GetMaxPosition(bool left)
 		{
-			float val1 = 0;
-			float val2 = 0;
+			float leftX = 0;
+			float rightX = 0;
 
 			foreach (Scene scene in ScreenManager.Instance.Scenes)
 			{
 				if (ScreenManager.Instance.SelectedScene == scene.currentScene)
 				{
-					val1 = scene.Left.transform.position.x;
-					val2 = scene.Right.transform.position.x;
+					leftX = scene.Left.transform.position.x;
+					rightX = scene.Right.transform.position.x;
 				}
 			}
 
 			if (left)
 			{
-				return val1 + .1f + (Camera2D.Instance.Width / 2);
+				return leftX + .1f + (Camera2D.Instance.Width / 2);
 			}
 			else
 			{
-				return val2 - .1f - (Camera2D.Instance.Width / 2);
+				return rightX - .1f - (Camera2D.Instance.Width / 2);
 			}
 		}
 	}
