@@ -23,8 +23,8 @@ namespace Zalmera
         public UnityEvent onEnable;
         public GameObject obj_one, obj_two, obj_three;
         public GameObject Particles;
-        GameObject unu, doi, trei;
-        int iunu, idoi, itrei;
+        GameObject giftOne, giftTwo, giftThree;
+        int giftOneIndex, giftTwoIndex, giftThreeIndex;
         StarItem it;
         void Awake()
         {
@@ -80,10 +80,10 @@ namespace Zalmera
             print("goto : 1");
         }
 
-        void pushup(GameObject ne, Transform parent)
+        void pushup(GameObject gift, Transform parent)
         {
-            ne.transform.parent = parent;
-            SpriteRenderer[] sprites = ne.GetComponentsInChildren<SpriteRenderer>();
+            gift.transform.parent = parent;
+            SpriteRenderer[] sprites = gift.GetComponentsInChildren<SpriteRenderer>();
             foreach (var s in sprites)
             {
                 s.sortingOrder = 999;
@@ -96,12 +96,12 @@ namespace Zalmera
             int ind = 0;
             SoundManager.Instance.Play(SoundManager.SoundType.Effect, "selected_prize");
             print(otherGifts[0].obj);
-            GameObject ne = Instantiate(otherGifts[0].obj, pos.position, Quaternion.identity);
+            GameObject gift = Instantiate(otherGifts[0].obj, pos.position, Quaternion.identity);
 
-            pushup(ne, pos);
-            StarItem star = ne.GetComponent<StarItem>();
+            pushup(gift, pos);
+            StarItem star = gift.GetComponent<StarItem>();
             if (star != null) { star.StarGo(); }
-            if (ne.GetComponent<GiftItem>() || ne.name.Contains("Mask"))
+            if (gift.GetComponent<GiftItem>() || gift.name.Contains("Mask"))
             {
                 print("goto : 2");
                 GameManager.Instance.UnlockedItemsID.Add(otherGifts[ind].id);
@@ -113,7 +113,7 @@ namespace Zalmera
                         GameObject part = Instantiate(Particles);
                         part.transform.position = place.transform.position;
 
-                        place.Bring(ne, otherGifts[ind].obj);
+                        place.Bring(gift, otherGifts[ind].obj);
                         place.Unlocked(otherGifts[ind].obj);
                     }
                 }
@@ -128,34 +128,34 @@ namespace Zalmera
             {
                 case 1:
 
-                    iunu = Random.Range(0, objects.Count);
-                    while ((idoi != -1 && idoi == iunu && obj_two.activeInHierarchy) || (itrei != -1 && itrei == iunu && obj_three.activeInHierarchy))
-                    { iunu = Random.Range(0, objects.Count); }
+                    giftOneIndex = Random.Range(0, objects.Count);
+                    while ((giftTwoIndex != -1 && giftTwoIndex == giftOneIndex && obj_two.activeInHierarchy) || (giftThreeIndex != -1 && giftThreeIndex == giftOneIndex && obj_three.activeInHierarchy))
+                    { giftOneIndex = Random.Range(0, objects.Count); }
                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "reveal_prize1");
-                    unu = GameObject.Instantiate(objects[iunu].obj, obj_one.transform.position, Quaternion.identity);
-                    unu.GetComponent<GiftItem>().SetScale();
-                    unu.GetComponent<GiftItem>().SetOffset();
-                    pushup(unu, obj_one.transform);
+                    giftOne = GameObject.Instantiate(objects[giftOneIndex].obj, obj_one.transform.position, Quaternion.identity);
+                    giftOne.GetComponent<GiftItem>().SetScale();
+                    giftOne.GetComponent<GiftItem>().SetOffset();
+                    pushup(giftOne, obj_one.transform);
                     break;
                 case 2:
-                    idoi = Random.Range(0, objects.Count);
-                    while ((iunu != -1 && iunu == idoi && obj_one.activeInHierarchy) || (itrei != -1 && itrei == idoi && obj_three.activeInHierarchy))
-                    { idoi = Random.Range(0, objects.Count); }
+                    giftTwoIndex = Random.Range(0, objects.Count);
+                    while ((giftOneIndex != -1 && giftOneIndex == giftTwoIndex && obj_one.activeInHierarchy) || (giftThreeIndex != -1 && giftThreeIndex == giftTwoIndex && obj_three.activeInHierarchy))
+                    { giftTwoIndex = Random.Range(0, objects.Count); }
                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "reveal_prize2");
-                    doi = GameObject.Instantiate(objects[idoi].obj, obj_two.transform.position, Quaternion.identity);
-                    doi.GetComponent<GiftItem>().SetScale();
-                    doi.GetComponent<GiftItem>().SetOffset();
-                    pushup(doi, obj_two.transform);
+                    giftTwo = GameObject.Instantiate(objects[giftTwoIndex].obj, obj_two.transform.position, Quaternion.identity);
+                    giftTwo.GetComponent<GiftItem>().SetScale();
+                    giftTwo.GetComponent<GiftItem>().SetOffset();
+                    pushup(giftTwo, obj_two.transform);
                     break;
                 case 3:
-                    itrei = Random.Range(0, objects.Count);
-                    while ((idoi != -1) && idoi == itrei && obj_two.activeInHierarchy || ((iunu != -1 && iunu == itrei && obj_one.activeInHierarchy)))
-                    { itrei = Random.Range(0, objects.Count); }
+                    giftThreeIndex = Random.Range(0, objects.Count);
+                    while ((giftTwoIndex != -1) && giftTwoIndex == giftThreeIndex && obj_two.activeInHierarchy || ((giftOneIndex != -1 && giftOneIndex == giftThreeIndex && obj_one.activeInHierarchy)))
+                    { giftThreeIndex = Random.Range(0, objects.Count); }
                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "reveal_prize3");
-                    trei = GameObject.Instantiate(objects[itrei].obj, obj_three.transform.position, Quaternion.identity);
-                    trei.GetComponent<GiftItem>().SetScale();
-                    trei.GetComponent<GiftItem>().SetOffset();
-                    pushup(trei, obj_three.transform);
+                    giftThree = GameObject.Instantiate(objects[giftThreeIndex].obj, obj_three.transform.position, Quaternion.identity);
+                    giftThree.GetComponent<GiftItem>().SetScale();
+                    giftThree.GetComponent<GiftItem>().SetOffset();
+                    pushup(giftThree, obj_three.transform);
                     break;
             }
         }
@@ -168,102 +168,102 @@ namespace Zalmera
             {
                 case 1:
 
-                    if (objects[iunu].destroyOnSelect)
+                    if (objects[giftOneIndex].destroyOnSelect)
                     {
-                        GameManager.Instance.UnlockedItemsID.Add(objects[iunu].id);
+                        GameManager.Instance.UnlockedItemsID.Add(objects[giftOneIndex].id);
                         SaveManager.Instance.SaveGame();
-                        if (unu.GetComponent<GiftItem>() || unu.name.Contains("Flower"))
+                        if (giftOne.GetComponent<GiftItem>() || giftOne.name.Contains("Flower"))
                         {
                             foreach (var place in GameManager.Instance.Places)
                             {
-                                if (place.ob == objects[iunu].obj)
+                                if (place.ob == objects[giftOneIndex].obj)
                                 {
                                     GameObject part = Instantiate(Particles);
-                                    part.transform.parent = unu.transform;
+                                    part.transform.parent = giftOne.transform;
                                     part.transform.localPosition = Vector3.zero;
 
-                                    place.Bring(unu, objects[iunu].obj);
+                                    place.Bring(giftOne, objects[giftOneIndex].obj);
                                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "selected_gift_flying_to_place");
                                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "gift_selected");
 
                                 }
                             }
                         }
-                        objects.RemoveAt(iunu);
+                        objects.RemoveAt(giftOneIndex);
                     }
-                    unu.transform.parent = null;
-                    StarItem st1 = unu.GetComponent<StarItem>();
+                    giftOne.transform.parent = null;
+                    StarItem st1 = giftOne.GetComponent<StarItem>();
                     if (st1 != null) { st1.StarGo(); }
-                    if (doi != null) { Destroy(doi); }
-                    if (trei != null) { Destroy(trei); }
+                    if (giftTwo != null) { Destroy(giftTwo); }
+                    if (giftThree != null) { Destroy(giftThree); }
 
                     break;
                 case 2:
-                    if (objects[idoi].destroyOnSelect)
+                    if (objects[giftTwoIndex].destroyOnSelect)
                     {
-                        GameManager.Instance.UnlockedItemsID.Add(objects[idoi].id);
+                        GameManager.Instance.UnlockedItemsID.Add(objects[giftTwoIndex].id);
                         SaveManager.Instance.SaveGame();
-                        if (doi.GetComponent<GiftItem>() || doi.name.Contains("Flower"))
+                        if (giftTwo.GetComponent<GiftItem>() || giftTwo.name.Contains("Flower"))
                         {
                             foreach (var place in GameManager.Instance.Places)
                             {
-                                if (place.ob == objects[idoi].obj)
+                                if (place.ob == objects[giftTwoIndex].obj)
                                 {
                                     GameObject part = Instantiate(Particles);
-                                    part.transform.parent = doi.transform;
+                                    part.transform.parent = giftTwo.transform;
                                     part.transform.localPosition = Vector3.zero;
 
-                                    place.Bring(doi, objects[idoi].obj);
+                                    place.Bring(giftTwo, objects[giftTwoIndex].obj);
                                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "selected_gift_flying_to_place");
                                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "gift_selected");
                                 }
                             }
                         }
-                        objects.RemoveAt(idoi);
+                        objects.RemoveAt(giftTwoIndex);
                     }
-                    doi.transform.parent = null;
-                    StarItem st2 = doi.GetComponent<StarItem>();
+                    giftTwo.transform.parent = null;
+                    StarItem st2 = giftTwo.GetComponent<StarItem>();
                     if (st2 != null) { st2.StarGo(); }
-                    if (unu != null) { Destroy(unu); }
-                    if (trei != null) { Destroy(trei); }
+                    if (giftOne != null) { Destroy(giftOne); }
+                    if (giftThree != null) { Destroy(giftThree); }
                     break;
                 case 3:
-                    if (objects[itrei].destroyOnSelect)
+                    if (objects[giftThreeIndex].destroyOnSelect)
                     {
-                        GameManager.Instance.UnlockedItemsID.Add(objects[itrei].id);
+                        GameManager.Instance.UnlockedItemsID.Add(objects[giftThreeIndex].id);
                         SaveManager.Instance.SaveGame();
-                        if (trei.GetComponent<GiftItem>() || trei.name.Contains("Flower"))
+                        if (giftThree.GetComponent<GiftItem>() || giftThree.name.Contains("Flower"))
                         {
                             foreach (var place in GameManager.Instance.Places)
                             {
-                                if (place.ob == objects[itrei].obj)
+                                if (place.ob == objects[giftThreeIndex].obj)
                                 {
                                     GameObject part = Instantiate(Particles);
-                                    part.transform.parent = trei.transform;
+                                    part.transform.parent = giftThree.transform;
                                     part.transform.localPosition = Vector3.zero;
 
-                                    place.Bring(trei, objects[itrei].obj);
+                                    place.Bring(giftThree, objects[giftThreeIndex].obj);
                                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "selected_gift_flying_to_place");
                                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, "gift_selected");
                                 }
                             }
                         }
-                        objects.RemoveAt(itrei);
+                        objects.RemoveAt(giftThreeIndex);
                     }
-                    trei.transform.parent = null;
-                    StarItem st3 = trei.GetComponent<StarItem>();
+                    giftThree.transform.parent = null;
+                    StarItem st3 = giftThree.GetComponent<StarItem>();
                     if (st3 != null) { st3.StarGo(); }
 
-                    if (unu != null) { Destroy(unu); }
-                    if (doi != null) { Destroy(doi); }
+                    if (giftOne != null) { Destroy(giftOne); }
+                    if (giftTwo != null) { Destroy(giftTwo); }
                     break;
             }
-            unu = null;
-            doi = null;
-            trei = null;
-            iunu = -1;
-            idoi = -1;
-            itrei = -1;
+            giftOne = null;
+            giftTwo = null;
+            giftThree = null;
+            giftOneIndex = -1;
+            giftTwoIndex = -1;
+            giftThreeIndex = -1;
             gameObject.SetActive(false);
             if (objects.Count == 0)
             {
