@@ -15,12 +15,12 @@ namespace Zalmera
  
         PickController pc;
  
-        bool isVet;
+        bool isWet;
         bool alreadyCalled;
         bool alreadyCalledPs;
         Vector2 lastMousePosition;
-        bool alreadyCalled2;
-        AudioController ac1;
+        bool bucketSoundPlayed;
+        AudioController bucketAc;
 
         void Start()
         {
@@ -34,14 +34,14 @@ namespace Zalmera
             if (loop != null)
                 ac = SoundManager.Instance.Init(SoundManager.SoundType.Effect, loop ? loop.name : "no sound", 3, true, transform, true);
             else ac = null;
-            ac1 = SoundManager.Instance.Init(SoundManager.SoundType.Effect, bucketWithWater ? bucketWithWater.name : "no sound");
+            bucketAc = SoundManager.Instance.Init(SoundManager.SoundType.Effect, bucketWithWater ? bucketWithWater.name : "no sound");
         }
 
         void HandleMouseDown()
         {
-            if (isVet && Vector2.Distance(transform.position, mopSocket.transform.position) > 1)
+            if (isWet && Vector2.Distance(transform.position, mopSocket.transform.position) > 1)
             {
-                if (ac != null && !(ac.IsPlaying) && isVet)
+                if (ac != null && !(ac.IsPlaying) && isWet)
                     ac.Play();
             }
             else
@@ -53,10 +53,10 @@ namespace Zalmera
         {
             if (Vector2.Distance(InputManager.Instance.GetMousePosition, (Vector2)mopSocket.transform.position) < 2)
             {
-                if (!ac1.IsPlaying && !alreadyCalled2 && mopSocket.GetComponentInParent<Bucket>().isFull)
+                if (!bucketAc.IsPlaying && !bucketSoundPlayed && mopSocket.GetComponentInParent<Bucket>().isFull)
                 {
-                    ac1.Play();
-                    alreadyCalled2 = true;
+                    bucketAc.Play();
+                    bucketSoundPlayed = true;
 
                 }
 
@@ -65,7 +65,7 @@ namespace Zalmera
                     mopSocket.transform.position.z);
                 pc.SetSortingOrderTo(mopSocket.GetComponent<OverriderSortOrder>().sortingOrder, "S_PICK");
 
-                if (isVet)
+                if (isWet)
                 {
                     ps.Stop();
                     spark.Stop();
@@ -73,9 +73,9 @@ namespace Zalmera
 
                 if (!alreadyCalled)
                 {
-                    if (bucket.growThis.localScale.x > 0.8f && !isVet)
+                    if (bucket.growThis.localScale.x > 0.8f && !isWet)
                     {
-                        isVet = true;
+                        isWet = true;
                         alreadyCalled = true;
 
 
@@ -88,7 +88,7 @@ namespace Zalmera
             else
             {
                 alreadyCalled = false;
-                if (isVet)
+                if (isWet)
                 {
 
                     spark.Play();
@@ -127,8 +127,8 @@ namespace Zalmera
                         ps.Stop();
                     }
 
-                    ac1.Stop();
-                    alreadyCalled2 = false;
+                    bucketAc.Stop();
+                    bucketSoundPlayed = false;
                 }
                 
                 pc.SetSortingOrderTo(mopSocket.GetComponent<OverriderSortOrder>().sortingOrder, "S_DRAG");
@@ -163,7 +163,7 @@ namespace Zalmera
         void DisableParticle()
         {
             CancelInvoke("SoundStop");
-            isVet = false;
+            isWet = false;
             ps.Stop();
             spark.Stop();
 
