@@ -42,21 +42,18 @@ namespace Zalmera
         {
             if (tap.isOn)
             {
+                tap.ac2.Stop();
+                tap.ps_hose.Stop();
+                tap.ps_hose.gameObject.SetActive(false);
                 if (wateringCanContainer.IsEmpty)
                 {
                     tap.onTap.enabled = false;
                     tap.offTap.enabled = true;
                     tap.tap_mask.enabled = false;
-                    tap.ac2.Stop();
-                    tap.ps_hose.Stop();
-                    tap.ps_hose.gameObject.SetActive(false);
                     tap.isOn = false;
                 }
                 else
                 {
-                    tap.ac2.Stop();
-                    tap.ps_hose.Stop();
-                    tap.ps_hose.gameObject.SetActive(false);
                     tap.ps_water.gameObject.SetActive(true);
                     tap.ps_water.Play();
                     if (wateringCanContainer.GetComponentInChildren<WateringCan>() != null)
